@@ -1,0 +1,81 @@
+using UnityEngine;
+/// <summary>
+/// Slope trigger: on entry it turns the slope's tilt into a slide velocity and hands it to the
+/// player, then forwards enter, stay and exit to the player.
+/// </summary>
+public class HuapoController : MonoBehaviour {
+    static int state = 0;
+    Bear0Controller player;
+    public float speed = 20;
+    public bool isStop;
+    public bool isMoveLeft;
+    Transform parent;
+    Vector2 ssss;
+    // Use this for initialization
+    public void Start() {
+        state = 0;
+        player = GameManager.CurPigController;
+        parent = transform;
+    }
+
+    public void OnTriggerEnter(Collider other) {
+        if (other.CompareTag("Player")) {
+            player = other.gameObject.GetComponent<Bear0Controller>();
+            logic(this.player);
+            player.OnEnterHuapo(this);
+        }
+    }
+    public void OnTriggerStay(Collider other) {
+        if (other.CompareTag("Player")) {
+            player = other.gameObject.GetComponent<Bear0Controller>();
+            player.OnStayHuapo(this);
+        }
+    }
+    public void OnTriggerExit(Collider other) {
+        if (other.CompareTag("Player")) {
+            player = other.gameObject.GetComponent<Bear0Controller>();
+            player.OnExitHuapo(this);
+        }
+    }
+
+    void logic(Bear0Controller mybear) {
+        float eu = 0;
+        // Maps the 0..360 Euler z to -180..180 so the cos/sin below work on the smallest tilt,
+        // e.g. 330 becomes -30.
+        if (parent.rotation.eulerAngles.z < 180)
+            eu = parent.rotation.eulerAngles.z;
+        else
+            eu = parent.rotation.eulerAngles.z - 360;
+
+
+        // Magnitudes only; signs are set by quadrant next. With speed 20 and tilt 30, x is about
+        // 17.3 and y is 10.
+        ssss.x = Mathf.Abs(speed * Mathf.Cos(Mathf.Abs(eu) * Mathf.PI / 180));
+        ssss.y = Mathf.Abs(speed * Mathf.Sin(Mathf.Abs(eu) * Mathf.PI/ 180));
+        //logic of direction
+        if (parent.rotation.eulerAngles.z >= 0 &&parent.rotation.eulerAngles.z <= 90){
+        }
+        else if (parent.rotation.eulerAngles.z > 90 && parent.rotation.eulerAngles.z <= 180){
+            ssss.x = -ssss.x;
+        }
+        else if (parent.rotation.eulerAngles.z >= 270 && parent.rotation.eulerAngles.z < 360){
+            ssss.y = -ssss.y;
+        }
+        else if (parent.rotation.eulerAngles.z >= 180 && parent.rotation.eulerAngles.z < 270){
+            ssss.x = -ssss.x;
+            ssss.y = -ssss.y;
+        }
+
+        // isMoveLeft flips both components and the facing, so the same slope can push either way.
+        if (isMoveLeft){
+            ssss.x = ssss.x * -1;
+            ssss.y = ssss.y * -1;
+            player.setDir(-1);
+        }else{
+            player.setDir(1);
+        }
+
+        // Overwrites the player's velocity outright rather than adding to it.
+        mybear.moveDirection = ssss;
+    }
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+using PathologicalGames_FH;
+
+
+/// <summary>
+/// Coin pool: spawns dropped coins from "obj_pool" with no timed despawn.
+/// </summary>
+public class Obj_poolManager : MonoBehaviour
+{
+    public static Obj_poolManager instance;
+    public SpawnPool sPool;
+    public void Awake()
+    {
+        instance = this;
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+        sPool = PoolManager.Pools["obj_pool"];
+    }
+
+    public enum ObjType
+    {
+        OBJ_jinBi,
+        OBJ_YinBi,
+        OBJ_TongBi
+    }
+
+    public void remove(Transform tf)
+    {
+        sPool.Despawn(tf);
+    }
+
+    public GameObject addObj(Vector3 v3, ObjType type, float removeTime = 1.5f)
+    {
+
+        Transform boy = null;
+        switch (type)
+        {
+            case ObjType.OBJ_jinBi:
+                boy = sPool.Spawn("drop_jinbi");
+                break;
+            case ObjType.OBJ_YinBi:
+                boy = sPool.Spawn("drop_YinBi");
+                break;
+            case ObjType.OBJ_TongBi:
+                boy = sPool.Spawn("drop_TongBi");
+                break;
+
+        }
+        boy.position = v3;
+        boy.gameObject.SetActive(true);
+        return boy.gameObject;
+    }
+
+    /// <summary>
+    /// Splits score greedily into 100, 20 and 5 coins, at most 5 in all, big coins first. E.g. 245
+    /// gives 2, 2 and 1; a remainder below 5 is dropped.
+    /// </summary>
+    public void addJinBi(Vector3 v3, int score)
+    {
+        int[] ss = { 100, 20, 5 };
+        int[] temp = new int[3];
+        int max = 5;
+        int count = 0;
+        int temp3 = score;
+        for (int i = 0; i < ss.Length; i++)
+        {
+            temp[i] = temp3 / ss[i];
+            temp3 = temp3 % ss[i];
+        }
+
+
+        for (int i = 0; i < temp.Length; i++)
+        {
+            for (int j = 0; j < temp[i]; j++)
+            {
+                GameObject gm = null;
+                if (i == 0)
+                {
+                    gm = addObj(v3, ObjType.OBJ_jinBi);
+                }
+                else if (i == 1)
+                {
+                    gm = addObj(v3, ObjType.OBJ_YinBi);
+                }
+                else if (i == 2)
+                {
+                    gm = addObj(v3, ObjType.OBJ_TongBi);
+                }
+
+                // Each drop prefab must have GoldAI2; it is given that coin's value.
+                GoldAI2 ai = gm.GetComponent<GoldAI2>();
+                ai.init(ss[i]);
+                ai.gameObject.SetActive(true);
+
+                count++;
+                if (count >= max)
+                {
+                    return;
+                }
+            }
+        }
+    }
+}
