@@ -1,4 +1,5 @@
 using UnityEngine;
+using DG.Tweening;
 using System.Collections;
 
 public class Boss2_shuren : MyEnemy {

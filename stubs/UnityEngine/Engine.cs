@@ -175,6 +175,7 @@ namespace UnityEngine
             foreach (var d in toDestroy.ToList())
                 if (d.at <= Time.time) { toDestroy.Remove(d); DestroyNow(d.obj); }
             Input.EndFrame();
+            PlayerPrefs.Flush();
         }
 
         static List<MonoBehaviour> Live()
@@ -222,9 +223,13 @@ namespace UnityEngine
                 DestroyNow(go);
         }
 
+        /// <summary>How many times Reset has run.</summary>
+        public static int ResetCount { get; private set; }
+
         /// <summary>Removes every object: a fresh start for the host or a test.</summary>
         public static void Reset()
         {
+            ResetCount++;
             foreach (var go in objects.ToList()) go.destroyed = true;
             objects.Clear(); behaviours.Clear(); toDestroy.Clear(); Errors.Clear();
             building = 0; fixedAccumulator = 0; Updated = null;

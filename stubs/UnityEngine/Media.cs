@@ -336,3 +336,17 @@ namespace UnityEngine
         public void Emit(int count) { }
     }
 }
+
+namespace UnityEngine
+{
+    public static class Gizmos
+    {
+        public static Color color;
+        public static void DrawWireCube(Vector3 c, Vector3 s) { }
+        public static void DrawCube(Vector3 c, Vector3 s) { }
+        public static void DrawWireSphere(Vector3 c, float r) { }
+        public static void DrawSphere(Vector3 c, float r) { }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawRay(Vector3 a, Vector3 d) { }
+    }
+}

@@ -27,7 +27,7 @@ namespace UnityEngine
         internal static void Reset() { deltaTime = unscaledDeltaTime = time = unscaledTime = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
     }
 
-    public enum KeyCode { None, Escape, Space, Return, A, D, S, W, J, K, L, UpArrow, DownArrow, LeftArrow, RightArrow, Mouse0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5 }
+    public enum KeyCode { None, Escape, Space, Return, A, D, S, W, J, K, L, P, UpArrow, DownArrow, LeftArrow, RightArrow, Keypad1, Keypad2 }
 
     public static class Input
     {
@@ -144,7 +144,10 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, Values.Select(kv => Escape(kv.Key) + "\t" + Escape(kv.Value)));
         }
-        static void Set(string k, string v) { Values[k] = v; Save(); }
+        static bool dirty;
+        static void Set(string k, string v) { Values[k] = v; dirty = true; }
+        /// <summary>Written at the end of each frame, as the host runs them.</summary>
+        internal static void Flush() { if (dirty) { dirty = false; Save(); } }
         public static void SetInt(string k, int v) => Set(k, "i" + v);
         public static void SetFloat(string k, float v) => Set(k, "f" + v.ToString(System.Globalization.CultureInfo.InvariantCulture));
         public static void SetString(string k, string v) => Set(k, "s" + v);
@@ -152,8 +155,8 @@ namespace UnityEngine
         public static float GetFloat(string k, float def = 0) => Values.TryGetValue(k, out var v) && v.StartsWith("f") ? float.Parse(v.Substring(1), System.Globalization.CultureInfo.InvariantCulture) : def;
         public static string GetString(string k, string def = "") => Values.TryGetValue(k, out var v) && v.StartsWith("s") ? v.Substring(1) : def;
         public static bool HasKey(string k) => Values.ContainsKey(k);
-        public static void DeleteKey(string k) { Values.Remove(k); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
+        public static void DeleteKey(string k) { Values.Remove(k); dirty = true; }
+        public static void DeleteAll() { Values.Clear(); dirty = true; }
     }
 
     public class ScriptableObject : Object

@@ -112,6 +112,16 @@ namespace UnityEngine
 
     public enum Space { World, Self }
 
+    public static class RectTransformUtility
+    {
+        public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 local)
+        {
+            Vector3 p = cam == null ? new Vector3(screenPoint.x, screenPoint.y, 0) : cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, 1));
+            local = cam == null ? (Vector2)(p - new Vector3(Screen.width / 2f, Screen.height / 2f, 0)) : (Vector2)rect.InverseTransformPoint(p);
+            return true;
+        }
+    }
+
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }

@@ -5,13 +5,11 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public class UIBehaviour : MonoBehaviour
-    {
-        public RectTransform rectTransform => transform as RectTransform;
-    }
+    public class UIBehaviour : MonoBehaviour { }
 
     public class Graphic : UIBehaviour
     {
+        public RectTransform rectTransform => transform as RectTransform;
         public Color color = Color.white;
         public bool raycastTarget = true;
         public Material material;

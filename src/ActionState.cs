@@ -1,0 +1,38 @@
+/// <summary>
+/// The hero's actions; each name is the suffix of its animation clip.
+/// </summary>
+public enum ActionState
+{
+	idle,
+	idle1,
+	idle2,
+	run,
+	jump,
+	jump2,
+	jumpdown,
+	jump_attack,
+	jump_attack2,
+	attack1,
+	attack2,
+	attack3,
+	attack4,
+	chongci,
+	dead,
+	diaohuan0,
+	diaohuan1,
+	diaohuan_idle0,
+	diaohuan_idle1,
+	hit,
+	huaxue,
+	juxiangzi,
+	juxiangzi_idle,
+	juxiangzi_jump,
+	juxiangzi_run,
+	pawang0,
+	pawang1,
+	pawang_idle,
+	rengxiangzi,
+	tuixiangzi,
+	zhaopai,
+	Win,
+}

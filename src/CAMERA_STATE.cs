@@ -1,0 +1,5 @@
+public enum CAMERA_STATE
+{
+	Follow,
+	Stay,
+}

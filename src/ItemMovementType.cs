@@ -1,0 +1,5 @@
+public enum ItemMovementType
+{
+	VerticalGrow,
+	Bounce,
+}

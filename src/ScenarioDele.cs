@@ -1,0 +1,3 @@
+public delegate void ScenarioDele();
+
+public delegate bool IsInput();

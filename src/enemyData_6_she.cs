@@ -1,0 +1,17 @@
+using UnityEngine;
+
+[System.Serializable]
+public class enemyData_6_she : ScriptableObject {    
+	public enemyData_6_sheData[] dataArray;
+
+
+	[SerializeField, HideInInspector]
+	public string SheetName = string.Empty, WorksheetName = string.Empty;
+
+
+	private void OnEnable() {
+		if (dataArray == null) {
+			dataArray = new enemyData_6_sheData[0];
+		}
+	}
+}
