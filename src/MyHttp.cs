@@ -26,6 +26,13 @@ public class MyHttp {
 	public static string baseUrl = JsonMapper.ToObject(MyTools.loadTxt("Settings"))["server"].ToString();
 	private static readonly HttpClient client = new HttpClient();
 
+	static MyHttp()
+	{
+		// Mail dates are whole milliseconds, which the reader takes as long.
+		JsonMapper.RegisterImporter<long, double>(v => v);
+		JsonMapper.RegisterImporter<int, double>(v => v);
+	}
+
 	private IEnumerator get(string path, System.Action<JsonData> done)
 	{
 		Task<string> task = client.GetStringAsync(baseUrl + path);

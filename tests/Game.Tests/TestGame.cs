@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the host does, on a fresh save folder (or a given one), with the game's
+/// server stand-in on a free port of this machine.
+/// </summary>
+public static class TestGame
+{
+    static GameServer server;
+
+    public static string NewSave() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
+
+    public static Player Start(string save = null)
+    {
+        if (server == null)
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            MyHttp.baseUrl = "http://127.0.0.1:" + port + "/";
+            server = new GameServer(MyHttp.baseUrl, GameServer.DefaultData);
+            AndroidBridge.Uid = LitJson.JsonMapper.ToObject(MyTools.loadTxt("Settings"))["phone"].ToString();
+        }
+        return new Player(save ?? NewSave());
+    }
+
+    /// <summary>Runs frames until the condition holds or the seconds pass.</summary>
+    public static bool Until(this Player p, Func<bool> done, float seconds = 10)
+    {
+        for (float t = 0; t < seconds; t += Player.FrameTime)
+        {
+            if (done()) return true;
+            p.Frames(1);
+        }
+        return done();
+    }
+
+    public static T Get<T>(string path) where T : Component => Player.Find(path).GetComponent<T>();
+}
