@@ -25,6 +25,10 @@ public static class Scenes
         SceneManager.Register(Root, RootScene.Build);
         SceneManager.Register(LoadLevel.SceneName.LoadingHUD.ToString(), LoadingScene.Build);
         SceneManager.Register(LoadLevel.SceneName.StartHUD.ToString(), StartHUDScene.Build);
+        SceneManager.Register(LoadLevel.SceneName.LobbyHUD.ToString(), LobbyHUDScene.Build);
+        SceneManager.Register(LoadLevel.SceneName.MapHUD.ToString(), MapHUDScene.Build);
+        SceneManager.Register(LoadLevel.SceneName.GameHUD.ToString(), GameHUDScene.Build);
+        LevelScene.Register();
         foreach (var kv in Levels) SceneManager.Register(kv.Key, kv.Value);
     }
 

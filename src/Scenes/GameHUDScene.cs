@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class GameHUDScene
+{
+    public static void Build()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class LobbyHUDScene
+{
+    public static void Build()
+    {
+    }
+}

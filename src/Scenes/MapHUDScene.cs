@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class MapHUDScene
+{
+    public static void Build()
+    {
+    }
+}
