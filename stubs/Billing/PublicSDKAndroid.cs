@@ -1,6 +1,6 @@
 // Stand-in for the phone's billing SDK (PublicSDKAndroid). No payment can be made here: every
 // purchase answers unpaid through SdkControl's failCallBack. Only a test's own call to
-// AnswerPaidForTest makes the next purchase answer paid. ExitWithUI is recorded.
+// AnswerPaidForTest makes the next purchase answer paid. ExitWithUI is recorded and printed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,7 +13,11 @@ public class PublicSDKAndroid
     /// <summary>For tests only: the next purchase answers paid.</summary>
     public void AnswerPaidForTest() => paidOnce = true;
 
-    public void ExitWithUI() => Calls.Add("ExitWithUI");
+    public void ExitWithUI()
+    {
+        Calls.Add("ExitWithUI");
+        System.Console.WriteLine("[billing SDK] ExitWithUI: the phone's exit dialog");
+    }
     public void doBilling(int index, string callback) => Bill("doBilling", index, callback);
     public void doBilling_YD(int index, string callback) => Bill("doBilling_YD", index, callback);
     public void doBilling_DX(int index, string callback) => Bill("doBilling_DX", index, callback);

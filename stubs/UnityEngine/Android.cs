@@ -24,6 +24,7 @@ namespace UnityEngine
         {
             AndroidBridge.Calls.Add(method);
             if (method == "runOnUiThread" && args.Length == 1 && args[0] is AndroidJavaRunnable r) { AndroidBridge.Calls.RemoveAt(AndroidBridge.Calls.Count - 1); r(); }
+            else if (method == "moreGame") Console.WriteLine("[phone] moreGame: the store's page of more games");
             else if (method == "getUID" && args.Length == 2)
                 GameObject.Find((string)args[0])?.SendMessage((string)args[1], AndroidBridge.Uid);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -32,12 +33,36 @@ public static class TestGame
         return new Player(save ?? NewSave());
     }
 
-    /// <summary>Runs frames until the condition holds or the seconds pass.</summary>
+    /// <summary>The title screen, with the server's first answers in.</summary>
+    public static Player Title(string save = null)
+    {
+        var p = Start(save);
+        Assert.True(p.Until(() => UnityEngine.SceneManagement.SceneManager.LoadedNames.Contains("StartHUD")));
+        Assert.True(p.UntilServer(() => GameData.severTime != "01/01/2016" && GameData.mails.Count > 0));
+        return p;
+    }
+
+    /// <summary>The text of the last tip shown.</summary>
+    public static string Tip() => Get<UnityEngine.UI.Text>("FrameworkInit/TipsCanvas/tips/Text").text;
+
+    /// <summary>Runs frames until the condition holds or the seconds of game time pass.</summary>
     public static bool Until(this Player p, Func<bool> done, float seconds = 10)
     {
         for (float t = 0; t < seconds; t += Player.FrameTime)
         {
             if (done()) return true;
+            p.Frames(1);
+        }
+        return done();
+    }
+
+    /// <summary>Runs frames until the condition holds, waiting in real time for the server.</summary>
+    public static bool UntilServer(this Player p, Func<bool> done)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && clock.Elapsed.TotalSeconds < 10)
+        {
+            System.Threading.Thread.Sleep(10);
             p.Frames(1);
         }
         return done();
