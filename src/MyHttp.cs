@@ -78,6 +78,10 @@ public class MyHttp {
 				GameData.huoyuedu = 0;
 				GameData.huoyueLingqu = new int[GameData.huoyueLingqu.Length];
 				GameBean.newRenwu();
+				for (int i = 0; i < 8; i++)
+				{
+					GameBean.renwuBean[i].xianshi = 1;
+				}
 			}
 			SaveData.save();
 		});

@@ -27,8 +27,12 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke() { foreach (var c in calls.ToList()) c(); }
-        internal override UnityEventBase Remapped(Func<object, object> map) =>
-            new UnityEvent { calls = calls.Select(c => Retarget(c, map)).ToList() };
+        internal override UnityEventBase Remapped(Func<object, object> map)
+        {
+            var e = (UnityEvent)MemberwiseClone();
+            e.calls = calls.Select(c => Retarget(c, map)).ToList();
+            return e;
+        }
     }
 
     public class UnityEvent<T0> : UnityEventBase
