@@ -51,7 +51,7 @@ public class Player
         string result;
         switch (cmd)
         {
-            case "click": result = Target<Button>(arg, b => { if (!b.interactable) return "not interactable"; b.Press(); return null; }); break;
+            case "click": result = Target<Button>(arg, b => { if (!b.interactable) return "not interactable"; Touch(b); b.Press(); return null; }); break;
             case "toggle": result = Target<Toggle>(arg, t => { t.isOn = !t.isOn; return "isOn=" + t.isOn; }); break;
             case "type":
                 {
@@ -95,6 +95,16 @@ public class Player
         }
         Frames(1);
         return result ?? "";
+    }
+
+    /// <summary>A touch on a button with pointer entries: down for one frame, then up.</summary>
+    void Touch(Button b)
+    {
+        var trigger = b.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        if (trigger == null) return;
+        trigger.OnPointerDown(new UnityEngine.EventSystems.PointerEventData());
+        Frames(1);
+        trigger.OnPointerUp(new UnityEngine.EventSystems.PointerEventData());
     }
 
     static string Target<T>(string path, Func<T, string> act) where T : Component

@@ -247,7 +247,7 @@ public class ItemSceneController : MonoBehaviour
     float SetAngle2 = 20;
     float cameraPosZ = -25.5f;
     /// <summary>
-    /// All four layers start from the first point's position, offset by how far the camera has
+    /// Each layer starts from its own point's position, offset by how far the camera has
     /// moved from the Left/Down corner.
     /// </summary>
     internal void InitBackPos()
@@ -278,9 +278,9 @@ public class ItemSceneController : MonoBehaviour
 
 
             lastBackPos1 = backPoint[0].transform.position;
-            lastBackPos2 = backPoint[0].transform.position;
-            lastBackPos3 = backPoint[0].transform.position;
-            lastBackPos4 = backPoint[0].transform.position;
+            lastBackPos2 = backPoint[1].transform.position;
+            lastBackPos3 = backPoint[2].transform.position;
+            lastBackPos4 = backPoint[3].transform.position;
 
 
             // Each layer moves by camera travel times its offse factor; for example, with offse

@@ -29,8 +29,8 @@ namespace DG.Tweening
         internal virtual void Startup() { }
         internal virtual void Apply(float p) { }
 
-        /// <summary>True when the target, or one still to play, is a destroyed Unity object.</summary>
-        internal virtual bool Dead() => target is UnityEngine.Object o && o == null;
+        /// <summary>True when the target, or one still to play, is missing or a destroyed Unity object (safe mode kills it).</summary>
+        internal virtual bool Dead() => target == null || target is UnityEngine.Object o && o == null;
 
         /// <summary>Plays dt seconds; returns the time left over once complete, or -1 while it runs.</summary>
         internal float Advance(float dt)

@@ -324,6 +324,8 @@ namespace UnityEngine
             foreach (var c in All())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+                // as in Unity, a ray does not hit a collider it starts inside
+                if (c.bounds.Contains(origin)) continue;
                 if (RayBox(ray, c.bounds, out float d, out Vector3 n) && d <= maxDistance)
                     hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = n });
             }
