@@ -86,6 +86,7 @@ public static class GameHUDScene
         lose.shou = Builder.UI("shou", lose.losePanel.transform);
 
         BuildLibao(canvas);
+        EndPanelsScene.Build(canvas);
     }
 
     /// <summary>Goal rows 0-2: each a row with its text and its star (xx).</summary>

@@ -121,6 +121,7 @@ public static class LevelScene
     /// (bosses on maps 5, 11, 17); their pooled effects are prefabs of level.effPool.</summary>
     static void AddEnemies(Level level)
     {
+        EnemyScene.Add(level);
     }
 
     /// <summary>Issue of traps, traversal and pickups: each level's objects go under
@@ -128,6 +129,7 @@ public static class LevelScene
     /// level.map; dropped coins are prefabs of level.objPool.</summary>
     static void AddLevelObjects(Level level)
     {
+        LevelObjectsScene.Add(level);
     }
 
     static SpawnPool Pool<T>(string name, string poolName) where T : MonoBehaviour

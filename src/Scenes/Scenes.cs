@@ -29,6 +29,7 @@ public static class Scenes
         SceneManager.Register(LoadLevel.SceneName.MapHUD.ToString(), MapHUDScene.Build);
         SceneManager.Register(LoadLevel.SceneName.GameHUD.ToString(), GameHUDScene.Build);
         LevelScene.Register();
+        TutorialScene.Register();
         foreach (var kv in Levels) SceneManager.Register(kv.Key, kv.Value);
     }
 
