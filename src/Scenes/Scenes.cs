@@ -55,7 +55,7 @@ public static class Scenes
             statics = new List<(FieldInfo, object)>();
             foreach (var t in asm.GetTypes())
             {
-                if (t.IsGenericTypeDefinition || t.Namespace == "System") continue;
+                if (t.IsGenericTypeDefinition || t.Namespace == "System" || t == typeof(Scenes)) continue;
                 foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly && !f.Name.Contains("<")) statics.Add((f, Copy(f.GetValue(null))));
             }
