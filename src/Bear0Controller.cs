@@ -734,6 +734,30 @@ public class Bear0Controller : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Only entered from JUMP, as on the vine. The hero slides along the bar the way its right axis
+    /// points, at run speed, as on a slope.
+    /// </summary>
+    internal void OnEnterHuagan(HuagansController huagan)
+    {
+        if (this.FSM.CurrentStateName == U_STATE.JUMP)
+        {
+            this.moveDirection = huagan.transform.right * this.speed;
+            this.setDir(GetUnitDirection(this.moveDirection.x));
+            this.FSM.ChangeState(U_STATE.HUAPO);
+        }
+    }
+
+    /// <summary>
+    /// Leaves the bar as a jump with turning locked, as off a slope.
+    /// </summary>
+    internal void OnExitHuagan(HuagansController huagan)
+    {
+        this.FSM.ChangeState(U_STATE.JUMP);
+        StateJump stateJump = (StateJump) this.FSM.GetState(U_STATE.JUMP);
+        stateJump.LockTurnning = true;
+    }
+
     public bool isJuXiangZi()
     {
         if (this.FSM.CurrentStateName == U_STATE.RAISE)
