@@ -227,9 +227,20 @@ public class LevelScript : MonoBehaviour
             case 2:
                 if (!buyHero)
                 {
-                    // Hero purchases go through billing with product ids offset by 7, so hero 0 is
-                    // product 7.
-                    SdkControl.onBilling(heroID+7);
+                    // Heroes 2 and 3 use their own billing ids; the rest map to 7 + heroID, as in
+                    // heroxiangqing.buyHero.
+                    if (heroID == 2)
+                    {
+                        SdkControl.onBilling(16);
+                    }
+                    else if (heroID == 3)
+                    {
+                        SdkControl.onBilling(9);
+                    }
+                    else
+                    {
+                        SdkControl.onBilling(heroID+7);
+                    }
                 }
                 else
                 {

@@ -111,8 +111,8 @@ public class zhujiemian : MonoBehaviour {
 				break;
 			case 3:
 			case 4:
-				// Next(0, 3) yields only 0 to 2.
-				int rand = LobbyHUDControl.Instance.rand.Next(0, 3);
+				// Next(0, 4) yields 0 to 3, one for each hero pack.
+				int rand = LobbyHUDControl.Instance.rand.Next(0, 4);
 				switch (rand) {
 				case 0:
 					if (GameBean.heroBean[1].yongyou == 0) {
