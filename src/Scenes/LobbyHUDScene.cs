@@ -49,7 +49,7 @@ public static class LobbyHUDScene
         canvas.gameObject.AddComponent<LoadUIHero>().Model = Engine.Prefab("UIHero", BuildModels);
 
         ShopPanels.Build(canvas, main.tobPanel.transform, lobby.openShop);
-        LobbyPanels.Build(canvas);
+        LobbyPanels.Build(canvas, main.bottomPanel.transform);
     }
 
     static void BuildHeroInfo(Transform panel, LobbyHUDControl lobby, zhujiemian main)

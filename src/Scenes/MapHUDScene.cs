@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -52,7 +53,12 @@ public static class MapHUDScene
         for (int i = 0; i < 3; i++)
         {
             int id = i;
-            var box = Builder.Button(map.buttomPanel.transform, "box" + i, () => { map.lingquDown(id); map.lingquUp(); });
+            var box = Builder.Button(map.buttomPanel.transform, "box" + i, null);
+            var press = box.gameObject.AddComponent<EventTrigger>();
+            press.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerDown });
+            press.triggers[0].callback.AddListener(e => map.lingquDown(id));
+            press.triggers.Add(new EventTrigger.Entry { eventID = EventTriggerType.PointerUp });
+            press.triggers[1].callback.AddListener(e => map.lingquUp());
             map.yilingqu[i] = Builder.Text(box.transform, "yilingqu", "已领取", false).gameObject;
         }
 

@@ -14,8 +14,8 @@ public class LobbyTests
     {
         string save = TestGame.NewSave();
         File.WriteAllText(Path.Combine(save, "PlayerPrefs.txt"), "guideProgress\ti200\n" + prefs);
-        var p = TestGame.Start(save);
-        p.Until(() => SceneManager.LoadedNames.Contains("StartHUD") && GameData.noitce.Count > 0 && GameData.kaiguan_3 == 1);
+        var p = TestGame.Title(save);
+        p.UntilServer(() => GameData.noitce.Count > 0);
         p.Run("click Canvas/bottomPanel/yiyueduBox");
         p.Run("click Canvas/bottomPanel/enter");
         p.Until(() => SceneManager.LoadedNames.Contains("LobbyHUD"));
@@ -110,7 +110,7 @@ public class LobbyTests
         var p = Enter();
         p.Run("click " + C + "rightPanel/yijianmanji");
         Assert.Equal("doBilling_YD 15", PublicSDKAndroid.Instance.Calls.Last());
-        Assert.Equal("支付失败", TestGame.Get<Text>("FrameworkInit/TipsCanvas/tips/Text").text);
+        Assert.Equal("支付失败", TestGame.Tip());
         Assert.Equal(0, GameBean.heroBean[0].lv);
         PublicSDKAndroid.Instance.AnswerPaidForTest();
         p.Run("click " + C + "rightPanel/yijianmanji");
@@ -142,7 +142,7 @@ public class LobbyTests
         Assert.Equal("220", TestGame.Get<Text>(C + "tiliPlane/tiliObj/price").text);
         p.Run("click " + C + "tiliPlane/tiliObj/buy");
         Assert.Equal(300, GameData.diamond);
-        Assert.Equal("体力已满，无需购买", TestGame.Get<Text>("FrameworkInit/TipsCanvas/tips/Text").text);
+        Assert.Equal("体力已满，无需购买", TestGame.Tip());
 
         GameData.tili = 0;
         GameData.buyTiliCishu = 20;

@@ -42,7 +42,7 @@ public class MapTests
         var p = Map("LevelStar1\ti1\n");
         p.Run("tap Map/x_2");
         Assert.False(Active(Panel));
-        Assert.Equal("请先通关第2关", TestGame.Get<Text>("FrameworkInit/TipsCanvas/tips/Text").text);
+        Assert.Equal("请先通关第2关", TestGame.Tip());
 
         p.Run("tap Map/x_1");
         Assert.True(Active(Panel));
@@ -79,7 +79,7 @@ public class MapTests
         Assert.Equal(29, GameData.tili);
         Assert.Equal(1, GameBean.chengjiuBean[4].jindu);
         Assert.Equal("Level_0_1", LoadLevel.sceneName);
-        Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("LoadingHUD")));
+        Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("Level_0_1")));
     }
 
     [Fact]
