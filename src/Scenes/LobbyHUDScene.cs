@@ -10,9 +10,7 @@ public static class LobbyHUDScene
 {
     public static void Build()
     {
-        var uiCamera = Builder.Obj("UICamera");
-        uiCamera.AddComponent<Camera>();
-        var canvas = Builder.Canvas("Canvas", uiCamera.transform).transform;
+        var canvas = Builder.Canvas("Canvas", Builder.Obj("UICamera").transform).transform;
         var lobby = canvas.gameObject.AddComponent<LobbyHUDControl>();
         var main = canvas.gameObject.AddComponent<zhujiemian>();
         lobby.parent = canvas;

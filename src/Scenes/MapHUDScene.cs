@@ -11,10 +11,6 @@ public static class MapHUDScene
 {
     public static void Build()
     {
-        var cam = Builder.Obj("Main Camera", null, 0, 0, -10);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>();
-
         var canvas = Builder.Canvas("Canvas").transform;
         var map = canvas.gameObject.AddComponent<MapHUDControl>();
         map.parent = canvas;
