@@ -180,7 +180,6 @@ namespace UnityEngine
         {
             if (current != null && current != s) current.enabled = false;
             current = s; s.enabled = true; s.time = 0; s.weight = 1;
-            lastTime = 0;
         }
         public void CrossFade(string n) => Play(n);
         public void CrossFade(string n, float fade) => Play(n);
@@ -203,7 +202,6 @@ namespace UnityEngine
         public void Sample() { }
         public void Blend(string n, float w = 1, float fade = 0.3f) { }
 
-        float lastTime;
         internal static void TickAll(float dt)
         {
             all.RemoveAll(a => a.destroyed || (a.go != null && a.go.destroyed));

@@ -8,7 +8,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal int framesLeft;
-        internal Action complete;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation = true;
