@@ -2,9 +2,9 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// The electric area of an ElectricGenerator: grows to scale over scaleDuration after delay,
-/// looping as loops and loopType say, resting interval seconds between rounds (collider off then
-/// when isInIntervalDisable).
+/// The electric area an ElectricGenerator spawns: it appears after delay and grows to scale over
+/// scaleDuration, looping as loops and loopType say. With an interval it rests that long after
+/// each step, its collider off meanwhile when isInIntervalDisable is set.
 /// </summary>
 public class AreaGear : MonoBehaviour {
 
@@ -19,38 +19,33 @@ public class AreaGear : MonoBehaviour {
 	public float nextTime = 0.0f;
 	public float lastTime = 0.0f;
 
-	void Start()
-	{
+	private Tween tween;
+	private bool isInInterval;
+
+	void Start () {
 		transform.localScale = Vector3.zero;
-		grow();
+		tween = transform.DOScale(scale, scaleDuration).SetEase(easeType).SetLoops(loops, loopType).SetDelay(delay)
+			.OnStepComplete(StepDelay);
 	}
 
-	void grow()
-	{
+	void Update () {
+		if (isInInterval && Time.time >= nextTime) {
+			isInInterval = false;
+			GetComponent<Collider>().enabled = true;
+			tween.Play();
+		}
+	}
+
+	private void StepDelay () {
+		if (interval <= 0) {
+			return;
+		}
 		lastTime = Time.time;
-		nextTime = lastTime + delay + scaleDuration * (loops < 0 ? 1 : loops) + interval;
-		setColliderOn(true);
-		Tweener t = transform.DOScale(scale, scaleDuration).SetEase(easeType).SetDelay(delay);
-		if (interval > 0) {
-			t.SetLoops(loopType == LoopType.Yoyo ? 2 : 1, loopType).OnComplete(rest);
-		} else {
-			t.SetLoops(loops, loopType);
-		}
-	}
-
-	void rest()
-	{
+		nextTime = lastTime + interval;
+		isInInterval = true;
+		tween.Pause();
 		if (isInIntervalDisable) {
-			setColliderOn(false);
-		}
-		Invoke("grow", interval);
-	}
-
-	void setColliderOn(bool on)
-	{
-		Collider c = GetComponent<Collider>();
-		if (c != null) {
-			c.enabled = on;
+			GetComponent<Collider>().enabled = false;
 		}
 	}
 }

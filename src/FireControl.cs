@@ -64,14 +64,11 @@ public class FireControl : OrganBase
         m_boxCollider.enabled = false;
     }
 
-    /// <summary>
-    /// The box collider is never re-enabled here, so after setActivation disables it the fire no
-    /// longer deals damage.
-    /// </summary>
     public override void setDeactivation()
     {
         m_particle.Play();
         m_animation.Play();
+        m_boxCollider.enabled = true;
     }
 
     public override void setPlay()

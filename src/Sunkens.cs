@@ -53,5 +53,6 @@ public class Sunkens : OrganBase
     public void Attack()
     {
        GameManager.CurPigController.UnderAttack(m_attack);
+       GameRunSetting.setNum_XianJingHit();
     }
 }

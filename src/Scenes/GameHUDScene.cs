@@ -73,6 +73,9 @@ public static class GameHUDScene
         Builder.Button(pause.pauseObj, "close", pause.ClosePause);
         Builder.Button(pause.pauseObj, "back", () => hud.backMap(0));
 
+        hud.coinFlyPoint = Builder.UI("coinFlyPoint", top.transform).GetComponent<RectTransform>();
+        hud.bangbangtangFlyPoint = Builder.UI("bangbangtangFlyPoint", top.transform).GetComponent<RectTransform>();
+
         // The panels the HUD opens. Revive and lose hold only what the HUD touches (the revive
         // panel it opens, the hero heads it shows); the end-of-level panels (win, lose, revive,
         // lottery, coin grab) are built out here.

@@ -141,11 +141,12 @@ public static class LevelScene
         return pool;
     }
 
-    /// <summary>A solid box on layer "Map", x and y its centre.</summary>
+    /// <summary>A solid box tagged and on layer "Map", x and y its centre.</summary>
     public static GameObject Solid(Transform parent, string name, float x, float y, float width, float height)
     {
         var go = Builder.Obj(name, parent, x, y);
         go.layer = LayerMask.NameToLayer("Map");
+        go.tag = "Map";
         Builder.Box(go, new Vector3(width, height, 4));
         return go;
     }

@@ -81,23 +81,31 @@ namespace UnityEngine
         {
             var flags = CollisionFlags.None;
             Vector3 start = transform.position;
+            var solids = Physics.Solids(this).ToList();
             for (int axis = 0; axis < 3; axis++)
             {
                 float d = motion[axis];
                 if (d == 0) continue;
-                Vector3 step = Vector3.zero; step[axis] = d;
-                transform.position += step;
-                var me = bounds;
-                foreach (var c in Physics.Solids(this))
+                // Swept as Unity's is: in steps of at most 0.1, so a long move does not pass through thin colliders.
+                int n = Mathf.CeilToInt(Mathf.Abs(d) / 0.1f);
+                bool hit = false;
+                for (int k = 0; k < n && !hit; k++)
                 {
-                    var b = c.bounds;
-                    if (!Physics.Overlap(me, b)) continue;
-                    Vector3 p = transform.position;
-                    p[axis] -= d > 0 ? me.max[axis] - b.min[axis] : me.min[axis] - b.max[axis];
-                    transform.position = p;
-                    me = bounds;
-                    flags |= axis == 1 ? (d < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
-                    Engine.SendTo(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this });
+                    Vector3 step = Vector3.zero; step[axis] = d / n;
+                    transform.position += step;
+                    var me = bounds;
+                    foreach (var c in solids)
+                    {
+                        var b = c.bounds;
+                        if (!Physics.Overlap(me, b)) continue;
+                        Vector3 p = transform.position;
+                        p[axis] -= d > 0 ? me.max[axis] - b.min[axis] : me.min[axis] - b.max[axis];
+                        transform.position = p;
+                        me = bounds;
+                        hit = true;
+                        flags |= axis == 1 ? (d < 0 ? CollisionFlags.Below : CollisionFlags.Above) : CollisionFlags.Sides;
+                        Engine.SendTo(gameObject, "OnControllerColliderHit", new ControllerColliderHit { collider = c, controller = this });
+                    }
                 }
             }
             if (motion.y <= 0 && !flags.HasFlag(CollisionFlags.Below) && Physics.Touching(this, Vector3.down * 0.02f)) flags |= CollisionFlags.Below;

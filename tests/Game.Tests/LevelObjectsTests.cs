@@ -1,0 +1,235 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class LevelObjectsTests
+{
+    /// <summary>Boots and enters a level as the map does (run counters reset, map id set); group = guanID % 3.</summary>
+    static Player Level(int guanID)
+    {
+        var p = TestGame.Start();
+        p.Until(() => SceneManager.LoadedNames.Contains("StartHUD"));
+        GameData.guideProgress = 100;
+        GameData.heroID = 0;
+        GameData.guanID = guanID;
+        GameRunSetting.reset();
+        GameRunSetting.setMapID(guanID);
+        LoadLevel.loadLevel("Level_0_" + guanID);
+        p.Until(() => SceneManager.LoadedNames.Contains("GameHUD"));
+        p.Until(() => State == U_STATE.IDLE);
+        return p;
+    }
+
+    static Bear0Controller Pig => GameManager.CurPigController;
+    static U_STATE State => Pig.FSM.CurrentStateName;
+    static Transform Item(string path) => Player.Find("ItemSceneController/" + path)?.transform;
+    static void Stand(float x, float y = 0) => Pig.transform.position = new Vector3(x, y, 0);
+
+    [Theory]
+    [InlineData("diaohuan/diaohuan", U_STATE.DIAOHUAN)]
+    [InlineData("tengwan/tengwan", U_STATE.TENGWAN)]
+    [InlineData("huagan/huagan", U_STATE.HUAPO)]
+    [InlineData("jiguan/huapo", U_STATE.HUAPO)]
+    [InlineData("jiguan/jumpBed", U_STATE.JUMP)]
+    [InlineData("jiguan/ball", U_STATE.PUSH)]
+    public void EachTraversalObjectTakesTheHeroAsItsScriptSays(string path, U_STATE state)
+    {
+        var p = Level(0);
+        var obj = Item(path);
+        Vector3 at = obj.position;
+        Stand(at.x - 2.5f);
+        p.Run("axis Horizontal 1");
+        if (at.y > 2) p.Run("key Jump");
+        Assert.True(p.Until(() => State == state, 2));
+        Vector3 from = Pig.transform.position, objFrom = obj.position;
+        p.Wait(0.5f);
+        Vector3 to = Pig.transform.position;
+        switch (path)
+        {
+            case "diaohuan/diaohuan":
+                Assert.Equal(new Vector3(at.x, at.y - 1, 0), to);
+                Assert.Equal("zhuzhuxia_diaohuan_idle", Pig.m_animation.Playing.TrimEnd('0', '1'));
+                p.Run("key Jump");
+                Assert.Equal(U_STATE.JUMP, State);
+                break;
+            case "tengwan/tengwan":
+                Assert.InRange(to.y, at.y - 1.1f, at.y - 0.9f);
+                Assert.True(to.x > from.x + 0.5f);
+                break;
+            case "huagan/huagan":
+                Assert.Equal(from.y, to.y, 3);
+                Assert.InRange(to.x - from.x, Pig.speed * 0.5f - 0.1f, Pig.speed * 0.5f + 0.1f);
+                Assert.True(p.Until(() => State == U_STATE.JUMP, 2));
+                Assert.True(Pig.transform.position.x > at.x + 3);
+                break;
+            case "jiguan/huapo":
+                Assert.True(to.x > from.x + 4, "slides faster than a run");
+                break;
+            case "jiguan/jumpBed":
+                Assert.True(p.Until(() => State == U_STATE.RUN, 2));
+                p.Run("axis Horizontal 0");
+                p.Wait(0.2f);
+                Assert.Equal(4, Pig.transform.position.y, 2);
+                break;
+            default:
+                Assert.True(obj.position.x > objFrom.x + 0.5f);
+                break;
+        }
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void LiftsCarryTheirRiders()
+    {
+        var p = Level(0);
+        var lift = Item("jiguan/lift");
+        Assert.True(p.Until(() => lift.position.y > 1, 5) && p.Until(() => lift.position.y < 0.21f, 5));
+        Stand(lift.position.x, 1);
+        p.Wait(0.5f);
+        Assert.Equal(lift, Pig.transform.parent);
+        Assert.True(p.Until(() => lift.position.y > 4.1f, 4));
+        Assert.Equal(lift.position.y + 0.25f, Pig.transform.position.y, 1);
+        p.Run("axis Horizontal 1");
+        p.Run("key Jump");
+        Assert.True(p.Until(() => State == U_STATE.RUN, 2));
+        p.Run("axis Horizontal 0");
+        p.Wait(0.2f);
+        Assert.Equal(4.5f, Pig.transform.position.y, 2);
+        Assert.Null(Pig.transform.parent);
+
+        p = Level(2);
+        var seat = Enumerable.Range(0, 4).Select(i => Item("jiguan/lift3/seat" + i)).OrderBy(s => s.position.y).First();
+        Stand(seat.position.x, seat.position.y + 0.5f);
+        p.Wait(0.5f);
+        Assert.Equal(seat, Pig.transform.parent);
+        Vector3 rel = Pig.transform.position - seat.position, seatFrom = seat.position;
+        p.Wait(2);
+        Assert.True(Vector3.Distance(seatFrom, seat.position) > 0.5f);
+        Assert.True(Vector3.Distance(rel, Pig.transform.position - seat.position) < 0.05f);
+
+        var lift2 = Item("jiguan/lift2");
+        Stand(lift2.position.x, 2);
+        p.Wait(2.5f);
+        Assert.True(lift2.position.y < -2);
+        Assert.Equal(0, Pig.transform.position.y, 2);
+        Assert.True(p.Until(() => lift2.position.y == 1 && lift2.localScale == Vector3.one, 5));
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Theory]
+    [InlineData(1, "dici")]
+    [InlineData(1, "axe")]
+    [InlineData(1, "fire")]
+    [InlineData(1, "fireBox")]
+    [InlineData(1, "sunkens")]
+    [InlineData(1, "dici2")]
+    [InlineData(1, "stone")]
+    [InlineData(1, "boom")]
+    [InlineData(1, "electricGenerator")]
+    [InlineData(1, "rotateGear")]
+    [InlineData(1, "movingGear")]
+    public void ATrapHurtsByTheOrganTableAndCountsTowardTheTrapGoal(int guanID, string trap)
+    {
+        var p = Level(guanID);
+        var t = Item("jiguan/" + trap);
+        int hp = Pig.Props.HP;
+        Stand(t.position.x - (trap == "movingGear" ? 2 : 0));
+        Assert.True(p.Until(() => Pig.Props.HP < hp, 5));
+        Assert.Equal(hp - PigData.instance.OrganData.dataArray[guanID].Att, Pig.Props.HP);
+        Assert.True(GameRunSetting.getNum_XianJingHit() >= 1);
+        Assert.Equal(U_STATE.HITED, State);
+        if (trap == "boom") Assert.True(p.Until(() => Item("jiguan/boom") == null, 1));
+    }
+
+    [Fact]
+    public void ElectricAreaRestsSwitchedOffBetweenSteps()
+    {
+        var p = Level(1);
+        var area = Item("jiguan/electricGenerator/center").GetComponentInChildren<AreaGear>();
+        Assert.True(p.Until(() => !area.GetComponent<Collider>().enabled, 4));
+        Assert.Equal(3, area.transform.localScale.x, 2);
+        p.Wait(0.5f);
+        Assert.Equal(3, area.transform.localScale.x, 2);
+        Assert.True(p.Until(() => area.GetComponent<Collider>().enabled, 1));
+        p.Wait(1);
+        Assert.True(area.transform.localScale.x < 3);
+    }
+
+    [Fact]
+    public void APlateOpensItsDoorAndALeverOrALookingPlateTheirs()
+    {
+        var p = Level(0);
+        Stand(LevelObjectsScene.DoorX - 1.5f);
+        p.Run("axis Horizontal 1");
+        p.Wait(0.5f);
+        Assert.Equal(LevelObjectsScene.DoorX - 1, Pig.transform.position.x, 2);
+        p.Run("axis Horizontal -1");
+        p.Wait(0.5f);
+        Assert.False(Item("jiguan/door2/left").GetComponent<BoxCollider>().enabled);
+        p.Run("axis Horizontal 1");
+        Assert.True(p.Until(() => Pig.transform.position.x > LevelObjectsScene.DoorX + 1, 2));
+
+        p = Level(2);
+        var door = Item("jiguan/door").GetComponent<Animator>();
+        Stand(Item("jiguan/lock3").position.x - 1.5f);
+        p.Run("axis Horizontal 1");
+        Assert.True(p.Until(() => door.GetBool("isOpen"), 1));
+
+        var lift = Item("jiguan/fireBoxLift");
+        Stand(Item("jiguan/lookPlate").position.x);
+        p.Wait(0.5f);
+        Assert.True(GameRunSetting.getPigMoveStop());
+        Assert.True(p.Until(() => BearCameraController.Instance.transform.position == Item("jiguan/lookLift").position, 3));
+        Assert.True(p.Until(() => !GameRunSetting.getPigMoveStop(), 5));
+        Assert.True(p.Until(() => lift.position.y > 1, 5));
+    }
+
+    [Fact]
+    public void PickupsRaiseTheScoreShown()
+    {
+        var p = Level(2);
+        Stand(LevelObjectsScene.CoinsX - 1);
+        p.Run("axis Horizontal 1");
+        p.Wait(1);
+        p.Run("axis Horizontal 0");
+        Assert.Equal(5 * LevelObjectsScene.CoinScore, GameRunSetting.getNum_Score());
+        p.Frames(25);
+        Assert.Equal("分数 250", TestGame.Get<Text>("Canvas/topPanel/count").text);
+
+        Stand(LevelObjectsScene.ThornX + 1.5f);
+        p.Run("axis Horizontal 1");
+        p.Wait(0.6f);
+        Assert.Equal(3, GameRunSetting.getNum_BangBangTang());
+        Assert.Equal(250 + 3 * LevelObjectsScene.LollipopScore, GameRunSetting.getNum_Score());
+
+        p = Level(0);
+        Stand(LevelObjectsScene.GroupX - 1.5f);
+        p.Run("key K");
+        Assert.True(p.Until(() => Item("jiguan/cacti") == null, 1));
+        Assert.Equal(4, Player.Find("Obj_poolManager").transform.childCount);
+        p.Wait(1);
+        Stand(LevelObjectsScene.GroupX - 5);
+        p.Run("axis Horizontal 1");
+        p.Wait(1.7f);
+        Assert.Equal(50 + LevelObjectsScene.LollipopScore * GameRunSetting.getNum_BangBangTang(), GameRunSetting.getNum_Score());
+    }
+
+    [Fact]
+    public void APitHurtsAndPutsTheHeroBackOnTheLastCheckpoint()
+    {
+        var p = Level(2);
+        var checkpoint = Item("jiguan/checkpoint");
+        Stand(checkpoint.position.x);
+        p.Frames(2);
+        int hp = Pig.Props.HP;
+        Stand(Item("jiguan/hole").position.x);
+        p.Frames(2);
+        Assert.Equal(hp - 20, Pig.Props.HP);
+        Assert.True(BearCameraController.Instance.isPigDropInHole);
+        p.Wait(1.1f);
+        Assert.Equal(checkpoint.position.x, Pig.transform.position.x, 1);
+        Assert.False(BearCameraController.Instance.isPigDropInHole);
+    }
+}
