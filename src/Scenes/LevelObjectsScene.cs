@@ -7,11 +7,11 @@ using VacuumShaders.CurvedWorld;
 /// <summary>
 /// The traversal objects, traps, switches, doors and pickups each level holds, right of the start.
 /// Every level has the same first stretch: coins, a bounce pad to a ledge, a hanging ring, a
-/// pressure plate with the door it opens, a lift up to a second ledge, spikes, and eight
-/// lollipops on the way. After it each level holds one of three groups (guanID % 3): traversal
-/// (cactus, vine, slope, swing bar, physics box, ball), traps, or lifts and switches (falling
-/// lift, turntable, organ lift with its plate and camera view, lever and door, checkpoint and pit,
-/// treasure, the Curved World runner pieces). Ground top is y = 0.
+/// pressure plate with the door it opens, a lift up to a second ledge, spikes, and eight lollipops
+/// on the way. After it each level holds one of three groups (guanID % 3): traversal (cactus,
+/// vine, slope, swing bar, physics box up to a kerb, ball), traps, or lifts and switches (falling
+/// lift, turntable, organ lift with its plate and camera view, lever and door, checkpoint and a
+/// pit's zone, treasure, the Curved World runner pieces). Ground top is y = 0.
 /// </summary>
 public static class LevelObjectsScene
 {
@@ -58,6 +58,7 @@ public static class LevelObjectsScene
         Slope(items.jiguanParent.transform, GroupX + 13);
         Bar(items.hauganParent.transform, GroupX + 21, RingY);
         PhysicBox(items.jiguanParent.transform, GroupX + 27);
+        LevelScene.Solid(level.map, "kerb", GroupX + 30, 0.075f, 0.5f, 0.15f);
         Ball(items.jiguanParent.transform, GroupX + 33);
     }
 
@@ -214,7 +215,9 @@ public static class LevelObjectsScene
         return go.AddComponent<PlayerBall>();
     }
 
-    /// <summary>A box with a rigidbody that moves away from a hero leaning on it.</summary>
+    /// <summary>A box with a rigidbody that moves away from a hero leaning on it. Its trigger, wider than
+    /// the box, starts above the ground, so a low kerb stops the box without touching the trigger
+    /// (the script takes whatever is in its trigger for a hero).</summary>
     static Physic_box PhysicBox(Transform parent, float x)
     {
         var go = Builder.Obj("physicBox", parent, x, 0.5f);
@@ -432,6 +435,7 @@ public static class LevelObjectsScene
         return boom;
     }
 
+    /// <summary>The bomb: the same fuse and blast around its centre (its script deals no damage).</summary>
     static BombController Bomb(Transform parent, float x)
     {
         var go = Builder.Obj("bomb", parent, x, 0);

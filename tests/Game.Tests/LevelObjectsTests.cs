@@ -39,7 +39,7 @@ public class LevelObjectsTests
         var p = Level(0);
         var obj = Item(path);
         Vector3 at = obj.position;
-        Stand(at.x - 2.5f);
+        Stand(at.x - 2);
         p.Run("axis Horizontal 1");
         if (at.y > 2) p.Run("key Jump");
         Assert.True(p.Until(() => State == state, 2));
@@ -210,7 +210,7 @@ public class LevelObjectsTests
         Assert.True(p.Until(() => Item("jiguan/cacti") == null, 1));
         Assert.Equal(4, Player.Find("Obj_poolManager").transform.childCount);
         p.Wait(1);
-        Stand(LevelObjectsScene.GroupX - 5);
+        Stand(LevelObjectsScene.GroupX - 4.5f);
         p.Run("axis Horizontal 1");
         p.Wait(1.7f);
         Assert.Equal(50 + LevelObjectsScene.LollipopScore * GameRunSetting.getNum_BangBangTang(), GameRunSetting.getNum_Score());
