@@ -64,6 +64,7 @@ public static class GameHUDScene
             ui.zhenwang[i] = Builder.Image(icon.transform, "zhenwang").gameObject;
             ui.xuanwo[i] = Builder.Image(icon.transform, "xuanwo").gameObject;
         }
+        EnemyScene.BossHud(canvas, ui);
 
         pause.pausePanel = Builder.UI("pausePanel", canvas, false);
         pause.pauseObj = Builder.UI("pauseObj", pause.pausePanel.transform).transform;

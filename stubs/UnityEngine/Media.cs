@@ -116,6 +116,31 @@ namespace UnityEngine
         internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
         public AnimationEvent[] events_ => events.ToArray();
         public void AddEvent(AnimationEvent e) => events.Add(e);
+        internal readonly List<(string path, AnimationCurve curve)> activeCurves = new List<(string, AnimationCurve)>();
+        /// <summary>Only a child's active state ("m_IsActive" of GameObject) is animated here.</summary>
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            if (type == typeof(GameObject) && propertyName == "m_IsActive") activeCurves.Add((relativePath, curve));
+        }
+    }
+
+    public struct Keyframe
+    {
+        public float time, value;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; }
+    }
+
+    /// <summary>Stepped, as an active-state curve is: a key's value holds until the next key.</summary>
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public float Evaluate(float t)
+        {
+            float v = keys.Length > 0 ? keys[0].value : 0;
+            foreach (var k in keys) if (k.time <= t) v = k.value;
+            return v;
+        }
     }
 
     public class AnimationState
@@ -218,6 +243,7 @@ namespace UnityEngine
             s.time += dt * s.speed;
             foreach (var e in s.clip.events)
                 if (e.time > from - 1e-6f && e.time <= s.time && !(from > 0 && e.time <= from)) Fire(e);
+            if (s == current) ApplyCurves(s, Mathf.Min(s.time, s.length));
             if (s != current || s.time < s.length) return;
             var wm = s.wrapMode;
             if (wm == WrapMode.Loop || wm == WrapMode.PingPong) { s.time = s.length > 0 ? s.time % s.length : 0; return; }
@@ -225,6 +251,14 @@ namespace UnityEngine
             if (wm == WrapMode.ClampForever) { s.time = s.length; return; }
             s.enabled = false; s.time = 0;
             if (current == s) current = null;
+        }
+        void ApplyCurves(AnimationState s, float t)
+        {
+            foreach (var (path, curve) in s.clip.activeCurves)
+            {
+                var target = transform.Find(path);
+                if (target != null) target.gameObject.SetActive(curve.Evaluate(t) > 0.5f);
+            }
         }
         void Fire(AnimationEvent e)
         {
