@@ -85,7 +85,7 @@ public static class LevelScene
         items.Down = Marker(t, "Down", 0, -2);
         for (int i = 0; i < 4; i++)
         {
-            items.backPoint[i] = Builder.Obj("back" + i, t, 0, 0, 10 * (i + 1)).transform;
+            items.backPoint[i] = Builder.Obj("back" + i, t, 5 * i, 0, 10 * (i + 1)).transform;
             items.offse[i] = new Vector2(0.2f * (i + 1), 0.1f * (i + 1));
         }
         items.enemyParent = Builder.Obj("enemys", t).transform;
