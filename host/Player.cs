@@ -140,7 +140,7 @@ public class Player
         if (t.GetComponent<Slider>() is Slider sl) parts.Add("value=" + sl.value.ToString("0.##", CultureInfo.InvariantCulture) + "/" + sl.maxValue.ToString("0.##", CultureInfo.InvariantCulture));
         if (t.GetComponent<InputField>() is InputField f) parts.Add("[input \"" + f.text + "\"]");
         var anim = t.GetComponent<Animation>();
-        if (anim != null && anim.isPlaying) parts.Add("anim=" + anim.Playing);
+        if (anim != null && anim.isPlaying) parts.Add("anim=" + anim.Playing + " at=" + (Vector2)t.position);
         if (parts.Count > 0) sb.AppendLine(PathOf(t) + " " + string.Join(" ", parts));
         foreach (Transform c in t) Walk(c, sb);
     }

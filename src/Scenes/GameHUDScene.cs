@@ -73,9 +73,17 @@ public static class GameHUDScene
         Builder.Button(pause.pauseObj, "close", pause.ClosePause);
         Builder.Button(pause.pauseObj, "back", () => hud.backMap(0));
 
-        // The panels the HUD opens. Revive and lose hold only what the HUD touches (the revive
-        // panel it opens, the hero heads it shows); the end-of-level panels (win, lose, revive,
-        // lottery, coin grab) are built out here.
+        hud.coinFlyPoint = Builder.UI("coinFlyPoint", top.transform).GetComponent<RectTransform>();
+        hud.bangbangtangFlyPoint = Builder.UI("bangbangtangFlyPoint", top.transform).GetComponent<RectTransform>();
+
+        EndPanels(canvas);
+        BuildLibao(canvas);
+    }
+
+    /// <summary>The end-of-level panels: win, lose, revive, lottery, coin grab. For now only what
+    /// the HUD itself touches: the revive panel it opens, the hero heads it shows.</summary>
+    static void EndPanels(Transform canvas)
+    {
         var fuhuo = Builder.Obj("fuhuo", canvas).AddComponent<FuhuoScript>();
         fuhuo.fuhuoPanel = Builder.UI("fuhuoPanel", canvas, false);
         fuhuo.fuhuoObj = Builder.UI("fuhuoObj", fuhuo.fuhuoPanel.transform).transform;
@@ -84,8 +92,6 @@ public static class GameHUDScene
         lose.losePanel = Builder.UI("losePanel", canvas, false);
         lose.info = Builder.UI("info", lose.losePanel.transform);
         lose.shou = Builder.UI("shou", lose.losePanel.transform);
-
-        BuildLibao(canvas);
     }
 
     /// <summary>Goal rows 0-2: each a row with its text and its star (xx).</summary>
