@@ -163,10 +163,10 @@ public class LevelTests
     public void BobiTripleJumpsDashesAndClimbsTheNet()
     {
         var p = Level(2);
-        p.Run("key Jump"); p.Wait(0.3f);
-        p.Run("key Jump"); p.Wait(0.3f);
+        p.Run("click Canvas/bottomPanel/jump"); p.Wait(0.3f);
+        p.Run("click Canvas/bottomPanel/jump"); p.Wait(0.3f);
         float y = Pig.transform.position.y;
-        p.Run("key Jump"); p.Wait(0.2f);
+        p.Run("click Canvas/bottomPanel/jump"); p.Wait(0.2f);
         Assert.True(Pig.transform.position.y > y + 0.5f);
         p.Run("key K");
         Assert.Equal(U_STATE.JUMP_ATTACK, State);
