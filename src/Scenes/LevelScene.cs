@@ -10,7 +10,10 @@ using PathologicalGames_FH;
 /// </summary>
 public static class LevelScene
 {
-    /// <summary>What a level's builder hands to the jobs that add to it.</summary>
+    /// <summary>What a level's builder hands to the jobs that add to it (EnemyScene: enemies under
+    /// items.enemyParent, their pooled effects in effPool; LevelObjectsScene: traps, traversal and
+    /// pickups under items' parents or map, dropped coins in objPool; TutorialScene: Build(0) and
+    /// its study objects on manager).</summary>
     public class Level
     {
         public int guanID;
@@ -107,27 +110,14 @@ public static class LevelScene
         portal.AddComponent<Portal>();
         portal.AddComponent<NearItem>();
 
-        AddEnemies(level);
-        AddLevelObjects(level);
+        EnemyScene.Add(level);
+        LevelObjectsScene.Add(level);
 
         var manager = Builder.Obj("GameManager").AddComponent<GameManager>();
         manager.mainGameCamera = cam;
         manager.heros = HeroPrefabs.Build();
         level.manager = manager;
         return level;
-    }
-
-    /// <summary>Issue of enemies and bosses: each level's enemies go under level.items.enemyParent
-    /// (bosses on maps 5, 11, 17); their pooled effects are prefabs of level.effPool.</summary>
-    static void AddEnemies(Level level)
-    {
-    }
-
-    /// <summary>Issue of traps, traversal and pickups: each level's objects go under
-    /// level.items (jiguanParent, tengwanParent, DiaohuanParent, hauganParent, m_shouJiParent) or
-    /// level.map; dropped coins are prefabs of level.objPool.</summary>
-    static void AddLevelObjects(Level level)
-    {
     }
 
     static SpawnPool Pool<T>(string name, string poolName) where T : MonoBehaviour

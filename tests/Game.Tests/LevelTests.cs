@@ -9,8 +9,7 @@ public class LevelTests
     /// <summary>Boots, sets what the map sets, loads the level through the loading scene and waits for the entrance to end.</summary>
     static Player Level(int heroID = 0, int guanID = 0, bool ownAll = true)
     {
-        var p = TestGame.Start();
-        p.Until(() => SceneManager.LoadedNames.Contains("StartHUD"));
+        var p = TestGame.Title();
         GameData.guideProgress = 100;
         GameData.heroID = heroID;
         GameData.guanID = guanID;
@@ -45,8 +44,7 @@ public class LevelTests
     [Fact]
     public void LevelStartPlacesTheChosenHeroWithItsEntranceAndLaysOutTheHud()
     {
-        var p = TestGame.Start();
-        p.Until(() => SceneManager.LoadedNames.Contains("StartHUD"));
+        var p = TestGame.Title();
         GameData.guideProgress = 100;
         GameData.heroID = 2;
         GameBean.heroBean[2].yongyou = 1;
@@ -293,7 +291,7 @@ public class LevelTests
         Assert.Equal(70, Pig.Props.HP);
 
         p.Run("click Canvas/rightPanel/item0");
-        Assert.Equal("道具已用完", Text("FrameworkInit/TipsCanvas/tips/Text"));
+        Assert.Equal("道具已用完", TestGame.Tip());
         GameData.kaiguan_10 = 1;
         p.Run("click Canvas/rightPanel/item1");
         Assert.True(Active("Canvas/libaoPlane/libao6"));
@@ -330,7 +328,7 @@ public class LevelTests
         GameData.guideProgress = 2;
         p.Run("click Canvas/topPanel/pause");
         p.Run("click Canvas/pausePanel/pauseObj/back");
-        Assert.Equal("正在进行新手引导，无法退出游戏", Text("FrameworkInit/TipsCanvas/tips/Text"));
+        Assert.Equal("正在进行新手引导，无法退出游戏", TestGame.Tip());
         Assert.Contains("GameHUD", SceneManager.LoadedNames);
         GameData.guanID = 3;
         p.Run("click Canvas/pausePanel/pauseObj/back");
