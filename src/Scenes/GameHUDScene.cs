@@ -74,19 +74,10 @@ public static class GameHUDScene
         Builder.Button(pause.pauseObj, "close", pause.ClosePause);
         Builder.Button(pause.pauseObj, "back", () => hud.backMap(0));
 
-        // The panels the HUD opens. Revive and lose hold only what the HUD touches (the revive
-        // panel it opens, the hero heads it shows); the end-of-level panels (win, lose, revive,
-        // lottery, coin grab) are built out here.
-        var fuhuo = Builder.Obj("fuhuo", canvas).AddComponent<FuhuoScript>();
-        fuhuo.fuhuoPanel = Builder.UI("fuhuoPanel", canvas, false);
-        fuhuo.fuhuoObj = Builder.UI("fuhuoObj", fuhuo.fuhuoPanel.transform).transform;
-        var lose = Builder.Obj("lose", canvas).AddComponent<loseScript>();
-        lose.heroSprite = Builder.Sprites("hero", 5);
-        lose.losePanel = Builder.UI("losePanel", canvas, false);
-        lose.info = Builder.UI("info", lose.losePanel.transform);
-        lose.shou = Builder.UI("shou", lose.losePanel.transform);
+        hud.coinFlyPoint = Builder.UI("coinFlyPoint", top.transform).GetComponent<RectTransform>();
+        hud.bangbangtangFlyPoint = Builder.UI("bangbangtangFlyPoint", top.transform).GetComponent<RectTransform>();
 
-        BuildLibao(canvas);
+        ShopPanels.BuildLibao(canvas);
         EndPanelsScene.Build(canvas);
     }
 
@@ -115,29 +106,5 @@ public static class GameHUDScene
         trigger.triggers.Add(d);
         trigger.triggers.Add(u);
         return go;
-    }
-
-    /// <summary>The gift packs 0-10 (child index = pack id): child 1 close, 2 buy (with the hand),
-    /// 3 price, 4 the other price; packs 2-5 (heroes) child 5 the coin price.</summary>
-    public static Libao BuildLibao(Transform canvas)
-    {
-        var libao = Builder.Obj("libao", canvas).AddComponent<Libao>();
-        libao.parent = canvas;
-        libao.libaoPlane = Builder.UI("libaoPlane", canvas, false);
-        libao.closeSprite = Builder.Sprites("close", 2);
-        libao.buySprite = Builder.Sprites("buy", 3);
-        for (int i = 0; i < 11; i++)
-        {
-            int id = i;
-            var pack = Builder.UI("libao" + i, libao.libaoPlane.transform, false).transform;
-            Builder.Image(pack, "bg");
-            Builder.Button(pack, "close", libao.closeLibao);
-            var buy = Builder.Button(pack, "buy", () => libao.buyLibao(id));
-            Builder.UI("shou", buy.transform);
-            Builder.Text(pack, "price");
-            Builder.UI("price1", pack);
-            if (i >= 2 && i <= 5) Builder.UI("goldPrice", pack);
-        }
-        return libao;
     }
 }
