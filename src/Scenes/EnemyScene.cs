@@ -211,7 +211,7 @@ public static class EnemyScene
         var money = Builder.Obj("BossMoney", arena).AddComponent<BossMoney>();
         money.moneyPoint = new Transform[4];
         for (int i = 0; i < 4; i++) money.moneyPoint[i] = Builder.Obj("moneyPoint" + i, money.transform, 4 * i - 6, 3).transform;
-        var box = Builder.Obj("bossBox", arena, -7, 2);
+        var box = Builder.Obj("bossBox", arena, -3, 2);
         Builder.Box(box, new Vector3(2, 4, 4), true);
         switch (boss)
         {

@@ -134,6 +134,7 @@ public static class LevelScene
     {
         var go = Builder.Obj(name, parent, x, y);
         go.layer = LayerMask.NameToLayer("Map");
+        go.tag = "Map";
         Builder.Box(go, new Vector3(width, height, 4));
         return go;
     }

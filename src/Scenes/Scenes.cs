@@ -40,6 +40,9 @@ public static class Scenes
         RestoreStatics();
         Application.persistentDataPath = dataDir;
         Array.Copy(layers, LayerMask.Names, layers.Length);
+        // The project's collision matrix: heroes and enemies pass through each other (bosses dash
+        // past the hero); their attack boxes, on other layers, still meet them.
+        Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Player"), LayerMask.NameToLayer("Enemy"));
         RegisterAll();
         SceneManager.LoadNow(Root);
     }

@@ -1,0 +1,182 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class EnemyTests
+{
+    /// <summary>Boots, picks the map as the map screen does (run reset, map id) and enters its level.</summary>
+    static Player Level(int map)
+    {
+        var p = TestGame.Title();
+        GameData.guideProgress = 100;
+        GameData.heroID = 0;
+        GameData.guanID = map;
+        GameRunSetting.reset();
+        GameRunSetting.setMapID(map);
+        LoadLevel.loadLevel("Level_0_" + map);
+        p.Until(() => SceneManager.LoadedNames.Contains("GameHUD"));
+        p.Until(() => Pig.FSM.CurrentStateName == U_STATE.IDLE);
+        return p;
+    }
+
+    static Bear0Controller Pig => GameManager.CurPigController;
+    static Transform Enemies => ItemSceneController.Instance.enemyParent;
+    static GameObject[] Coins => Engine.AllObjects().Where(g => g.name.StartsWith("drop_") && g.activeInHierarchy).ToArray();
+
+    /// <summary>Leaves only the first enemy, or only the boss arena.</summary>
+    static void ClearAllBut(string keep)
+    {
+        foreach (Transform t in Enemies) if (t.name != keep) Object.Destroy(t.gameObject);
+    }
+
+    static void WalkTo(Player p, float x, float seconds = 6)
+    {
+        p.Run("axis Horizontal " + (x > Pig.transform.position.x ? 1 : -1));
+        p.Until(() => Mathf.Abs(Pig.transform.position.x - x) < 0.3f, seconds);
+        p.Run("axis Horizontal 0");
+    }
+
+    /// <summary>The hero walks up to the enemy, turns to it and attacks, until it dies.</summary>
+    static void Beat(Player p, MyEnemy e)
+    {
+        for (int i = 0; i < 40 && e.hp > 0; i++)
+        {
+            p.Until(() => Pig.FSM.CurrentStateName == U_STATE.IDLE, 3);
+            float dx = e.transform.position.x - Pig.transform.position.x;
+            if (Mathf.Abs(dx) > 1.4f) WalkTo(p, e.transform.position.x - Mathf.Sign(dx), 2);
+            p.Run("axis Horizontal " + Mathf.Sign(e.transform.position.x - Pig.transform.position.x));
+            p.Run("axis Horizontal 0");
+            p.Run("key K");
+            p.Wait(0.4f);
+        }
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    [InlineData(2)]
+    [InlineData(3)]
+    [InlineData(4)]
+    [InlineData(5)]
+    [InlineData(6)]
+    public void EachEnemySeesAndHurtsTheHeroAndDiesToItsHitsForAKillAndCoins(int kind)
+    {
+        // Level `kind` has that kind of enemy first.
+        var p = Level(kind);
+        var holder = Enemies.GetChild(0);
+        var e = holder.GetComponentInChildren<MyEnemy>();
+        ClearAllBut(holder.name);
+        WalkTo(p, EnemyScene.FirstX - 1);
+        Assert.True(p.Until(() => Pig.Props.HP < Pig.Props.MaxHP, 20));
+
+        e.hp = Pig.Props.ATK;
+        e.score_JiLv = 100;
+        Beat(p, e);
+        Assert.Equal(0, e.hp);
+        Assert.Equal(1, GameRunSetting.getNum_killEnemy());
+        Assert.Equal(1, GameHUDControl.Instance.jishaNum);
+        Assert.True(p.Until(() => holder == null, 5));
+        // The bat's drop counts its task, but drops no coins.
+        if (e is Enemy14) { Assert.Empty(Coins); return; }
+        // The coins (worth the enemy's score) lie about; the hero walks over them.
+        float x = Pig.transform.position.x;
+        WalkTo(p, x - 5, 2);
+        WalkTo(p, x + 5, 3);
+        Assert.Empty(Coins);
+        p.Wait(1);
+        Assert.Equal(e.score, gameUiScript.Instance.count);
+        Assert.Equal("分数 " + e.score, TestGame.Get<Text>("Canvas/topPanel/count").text);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void Enemy13ChasesTheHeroHurtsByContactAndFallsToFiveBlowsWithoutAKill()
+    {
+        var p = Level(7);
+        var holder = Enemies.GetChild(0);
+        var e = holder.GetComponentInChildren<Enemy_13>();
+        ClearAllBut(holder.name);
+        WalkTo(p, EnemyScene.FirstX - 7);
+        Assert.True(p.Until(() => e.playerAnimation.Playing == "En13_Run" && e.transform.position.x < EnemyScene.FirstX - 1, 5));
+        Assert.True(p.Until(() => Pig.Props.HP < Pig.Props.MaxHP, 5));
+        for (int i = 0; i < 4; i++) e.GoUnderAttacK();
+        Assert.Equal("En13_UnderAttack", e.playerAnimation.Playing);
+        e.GoUnderAttacK();
+        Assert.Equal("En13_Die", e.playerAnimation.Playing);
+        Assert.True(p.Until(() => holder == null, 5));
+        Assert.Equal(0, GameRunSetting.getNum_killEnemy());
+    }
+
+    [Fact]
+    public void ALevelHoldsEnoughEnemiesAwayFromTheStartForItsKillGoal()
+    {
+        var p = Level(24);
+        var enemies = Enemies.GetComponentsInChildren<MyEnemy>(true);
+        Assert.Equal(8, enemies.Length);
+        Assert.All(enemies, e => Assert.True(e.transform.position.x >= EnemyScene.FirstX));
+        foreach (var e in enemies) e.UnderAttack(e.hp, 999, Vector2.zero, false);
+        p.Frames(1);
+        Assert.Equal("击杀怪物数量8/8个", TestGame.Get<Text>("Canvas/leftPanel/mubiao1/text").text);
+        Assert.True(Player.Find("Canvas/leftPanel/mubiao1/xx").activeSelf);
+    }
+
+    [Theory]
+    [InlineData(5, typeof(Boss_0_KaLunGuai))]
+    [InlineData(11, typeof(Boss_1_ShiXiangGui))]
+    [InlineData(17, typeof(Boss2_shuren))]
+    public void BossArenaLocksTheBossFightsAndItsDeathOpensTheGates(int map, System.Type bossType)
+    {
+        var p = Level(map);
+        ClearAllBut("bossArena");
+        var cam = BearCameraController.Instance;
+        var ui = gameUiScript.Instance;
+        var behind = Player.Find("ItemSceneController/enemys/bossArena/gateBehind").GetComponent<Animator>();
+        var ahead = Player.Find("ItemSceneController/enemys/bossArena/gateAhead/left").GetComponent<BoxCollider>();
+        Assert.True(behind.GetBool("isOpen") && ahead.enabled);
+        WalkTo(p, EnemyScene.ArenaX, 15);
+        Assert.True(cam.isBossWar);
+        Assert.False(behind.GetBool("isOpen"));
+        Assert.True(p.Until(() => ui.bossCome.activeSelf && LevelControl._Instance.isPause, 6));
+        Assert.True(p.Until(() => ui.bossHpObj.activeSelf, 6));
+        Assert.False(ui.bossCome.activeSelf || LevelControl._Instance.isPause);
+        Assert.Equal("1000/1000", ui.bossHpText.text);
+
+        var boss = (MyEnemy)Object.FindObjectOfType(bossType);
+        Assert.True(p.Until(() => Pig.Props.HP < Pig.Props.MaxHP, 20));
+        boss.hp = Pig.Props.ATK;
+        Beat(p, boss);
+        Assert.Equal("0/1000", ui.bossHpText.text);
+        Assert.True(GameRunSetting.getBossDead() && cam.isLookBossDead);
+        Assert.True(p.Until(() => Time.timeScale < 0.5f, 2));
+        Assert.True(p.Until(() => !ahead.enabled && behind.GetBool("isOpen"), 10));
+        Assert.True(p.Until(() => Coins.Length > 0, 10));
+        Assert.True(p.Until(() => !cam.isBossWar && Time.timeScale == 1, 20));
+    }
+
+    /// <summary>Each skill, fired as its clip's event fires it, with the boss itself held still.</summary>
+    [Theory]
+    [InlineData(5, typeof(Boss_0_KaLunGuai), "doEvent_DaoDan")]
+    [InlineData(5, typeof(Boss_0_KaLunGuai), "doEvent_ZhaoHuan")]
+    [InlineData(11, typeof(Boss_1_ShiXiangGui), "doEvent_PaoDan")]
+    [InlineData(17, typeof(Boss2_shuren), "skill2Fire")]
+    [InlineData(17, typeof(Boss2_shuren), "skill3ReadyBall skill3Shoot")]
+    public void BossSkillsHitTheHero(int map, System.Type bossType, string events)
+    {
+        var p = Level(map);
+        ClearAllBut("bossArena");
+        WalkTo(p, EnemyScene.ArenaX, 15);
+        Assert.True(p.Until(() => gameUiScript.Instance.bossHpObj.activeSelf, 12));
+        var boss = (MyEnemy)Object.FindObjectOfType(bossType);
+        boss.enabled = false;
+        p.Wait(Bear0Controller.PRT_TIME);
+        int hp = Pig.Props.HP;
+        foreach (var e in events.Split(' ')) boss.SendMessage(e);
+        Assert.True(p.Until(() => Pig.Props.HP == hp - boss.att, 5));
+        // The summoned fireball lands and a 杰克怪 stands where it fell.
+        if (events == "doEvent_ZhaoHuan")
+            Assert.True(p.Until(() => Object.FindObjectOfType<Enemy_1_JieKeGuai>() != null, 5));
+        Assert.Empty(Engine.Errors);
+    }
+}
