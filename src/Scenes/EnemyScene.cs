@@ -8,9 +8,9 @@ using PathologicalGames_FH;
 /// from FirstX (as many as the level's kill goal asks, at least three); the kinds take turns from
 /// level to level. On maps 5, 11 and 17 the boss's arena lies near the end: its trigger box, the
 /// camera point, the gates either side and the coin shower, with the boss of that map.
-/// Each enemy stands under a holder of its own (the scripts remove the holder when it dies):
-/// child 0 its home point, child 1 the enemy, child 2 its two HP bars. The enemy's own child 0 is
-/// its centre and child 1 its mesh; its clips are named as its states.
+/// Each enemy stands under a holder of its own (the scripts remove the holder when it dies), with
+/// its two HP bars and, for those that walk back, its home point. The enemy's own child 0 is its
+/// centre and child 1 its mesh; its clips are named as its states.
 /// </summary>
 public static class EnemyScene
 {
@@ -217,7 +217,7 @@ public static class EnemyScene
         {
             case 0:
                 var box0 = box.AddComponent<Boss_0_kaLunGuai_Box>();
-                box0.boss_kaLun = KaLunGuai(level);
+                box0.boss_kaLun = KaLunGuai();
                 box0.organBs = gates;
                 box0.LockOnCamera = cam.transform.position;
                 break;
@@ -262,10 +262,11 @@ public static class EnemyScene
     }
 
     /// <summary>卡伦怪 (map 5): the prefab the arena box spawns; it flies in from the left.</summary>
-    static GameObject KaLunGuai(LevelScene.Level level)
+    static GameObject KaLunGuai()
     {
         return Engine.Prefab("Boss_0_KaLunGuai", holder =>
         {
+            // The box takes the boss as the prefab's child 1.
             var home = Home(holder);
             var e = Body<Boss_0_KaLunGuai>(holder, 3);
             e.gameObject.AddComponent<BossDeadControl>();
