@@ -232,7 +232,7 @@ public class choujiangScript : MonoBehaviour {
         //0.金币   1钻石   2.体力   3超级护盾   4生命守护
         if (type == 0)//第一抽
         {
-            int t = GameHUDControl.Instance.rand.Next(0, data1.Length - 1);
+            int t = GameHUDControl.Instance.rand.Next(0, data1.Length);
             // Every 12 levels form a world that picks which Num1/Num2 column is used: 0–11 use
             // index 0, 12–23 index 1, the rest index 2.
             switch (GameData.guanID / 12)
@@ -285,7 +285,7 @@ public class choujiangScript : MonoBehaviour {
             {
                 bool conti = true;
                 count++;
-                t = GameHUDControl.Instance.rand.Next(0, data2.Length -1);
+                t = GameHUDControl.Instance.rand.Next(0, data2.Length);
                 switch (data2[t].Id)
                 {
                     case 5:
@@ -320,7 +320,7 @@ public class choujiangScript : MonoBehaviour {
         {
             int t = 0;
 
-            t = GameHUDControl.Instance.rand.Next(0, data3.Length - 1);
+            t = GameHUDControl.Instance.rand.Next(0, data3.Length);
             zhongjiangType[id] = data3[t].Id;
             // These filler cards use the fixed Num from the table instead of a random range.
             zhongjiangNum[id] = data3[t].Num;

@@ -137,8 +137,9 @@ public class loseScript : MonoBehaviour
 			}
 			break;
 		case 2:
-			// Hero purchases use billing ids offset by 7 from the hero id.
-			SdkControl.onBilling(heroID+7);
+			// Heroes 2 and 3 use their own billing ids; the rest map to 7 + heroID, as in
+			// heroxiangqing.buyHero.
+			SdkControl.onBilling(heroID == 2 ? 16 : heroID == 3 ? 9 : heroID+7);
 			break;
 		}
 		SaveData.save ();
