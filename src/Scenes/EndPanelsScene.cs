@@ -3,7 +3,6 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The end-of-level panels on the GameHUD canvas: win, gold grab, card lottery, revive, lose.
-/// Revive and lose are the objects GameHUDScene made; their buttons and cards are added here.
 /// </summary>
 public static class EndPanelsScene
 {
@@ -15,12 +14,18 @@ public static class EndPanelsScene
         Choujiang(canvas);
 
         // 复活: revive for diamonds, or close and lose
-        var fuhuo = canvas.Find("fuhuo").GetComponent<FuhuoScript>();
+        var fuhuo = Builder.Obj("fuhuo", canvas).AddComponent<FuhuoScript>();
+        fuhuo.fuhuoPanel = Builder.UI("fuhuoPanel", canvas, false);
+        fuhuo.fuhuoObj = Builder.UI("fuhuoObj", fuhuo.fuhuoPanel.transform).transform;
         Builder.Button(fuhuo.fuhuoObj, "fuhuo", fuhuo.fuhuo);
         Builder.Button(fuhuo.fuhuoObj, "close", fuhuo.CloseFuhuo);
 
         // 失败: two item cards and the hero card, restart and back to the map
-        var lose = canvas.Find("lose").GetComponent<loseScript>();
+        var lose = Builder.Obj("lose", canvas).AddComponent<loseScript>();
+        lose.heroSprite = Builder.Sprites("hero", 5);
+        lose.losePanel = Builder.UI("losePanel", canvas, false);
+        lose.info = Builder.UI("info", lose.losePanel.transform);
+        lose.shou = Builder.UI("shou", lose.losePanel.transform);
         var info = lose.info.transform;
         lose.item = new GameObject[3];
         lose.itemNum = new Text[2];
