@@ -80,11 +80,6 @@ public class winScript : MonoBehaviour {
 		// Pauses the level before rewards are granted, whichever panel opens next.
 		LevelControl._Instance.isPause = true;
 		win = true;
-		getStar ();
-		Debug.Log ("winStar==========="+winStar);
-		// getStar adds one per met challenge, so a level with more than three challenges can
-		// exceed three; the star array shows at most three.
-		if(winStar>3)winStar=3;
 		// The gold-grab panel takes priority, then the lottery; the win panel only opens once both
 		// are open or switched off, so openWin is expected to be called again.
 		if(GameData.kaiguan_qiangjinbi_20==1&&!qiangjinbiScript.Instance.open)
@@ -97,6 +92,11 @@ public class winScript : MonoBehaviour {
 		}
 		else
 		{
+			getStar ();
+			Debug.Log ("winStar==========="+winStar);
+			// getStar adds one per met challenge, so a level with more than three challenges can
+			// exceed three; the star array shows at most three.
+			if(winStar>3)winStar=3;
 			winPanel.SetActive (true);
 			GameHUDControl.Instance.setMubiao (0,0);
 			GameHUDControl.Instance.setMubiao (3,0);
@@ -214,8 +214,7 @@ public class winScript : MonoBehaviour {
 	/// </summary>
 	void getStar()
 	{
-		// Rewards are granted here on every call, so calling openWin more than once grants them
-		// again.
+		// Rewards are granted here, when the win panel opens.
 		winStar = 0;
 		for (int i = 0; i < GameData.Instance.levelObj.dataArray [GameData.guanID].Mubiaotype.Length; i++) 
 		{

@@ -108,6 +108,7 @@ public class EndTests
     public void TheGoldGrabPaysTheTapsAndFastTappingGoesThroughTheUnpaidOffer(bool fast)
     {
         var p = Level(1, true, false);
+        int before = GameData.gold;
         WalkIntoPortal(p);
         p.Wait(2.1f);
         Assert.True(Active("goldPanel"));
@@ -125,8 +126,8 @@ public class EndTests
         Assert.Equal("金币+150", TestGame.Tip());
         Assert.Equal(fast ? bills + 1 : bills, PublicSDKAndroid.Instance.Calls.Count);
         if (fast) Assert.Equal("doBilling_YD 3", LastBill);
-        // Leaving the grab reopens the win, whose pass goal pays its 120 once more.
-        Assert.Equal(gold + 150 + 120, GameData.gold);
+        // Leaving the grab opens the win, whose pass goal pays its 120 once.
+        Assert.Equal(before + 150 + 120, GameData.gold);
         Assert.False(Active("goldPanel"));
         Assert.True(Active("winPanel"));
     }
