@@ -121,7 +121,7 @@ public class EndTests
         p.Until(() => Active("goldPanel/queding"), 5);
         Assert.Equal(fast ? "x36000" : "x150", Text("goldPanel/goldNum"));
         Assert.Equal(fast, Active("goldPanel/str3"));
-        int gold = GameData.gold, bills = PublicSDKAndroid.Instance.Calls.Count;
+        int bills = PublicSDKAndroid.Instance.Calls.Count;
         Click(p, "goldPanel/queding");
         Assert.Equal("金币+150", TestGame.Tip());
         Assert.Equal(fast ? bills + 1 : bills, PublicSDKAndroid.Instance.Calls.Count);
