@@ -1,45 +1,49 @@
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using PathologicalGames_FH;
 using VacuumShaders.CurvedWorld;
 
 /// <summary>
-/// The traversal objects, traps, switches, doors and pickups each level holds, right of the start.
-/// Every level has the same first stretch: coins, a bounce pad to a ledge, a hanging ring, a
-/// pressure plate with the door it opens, a lift up to a second ledge, spikes, and eight lollipops
-/// on the way. After it each level holds one of three groups (guanID % 3): traversal (cactus,
-/// vine, slope, swing bar, physics box up to a kerb, ball), traps, or lifts and switches (falling
-/// lift, turntable, organ lift with its plate and camera view, lever and door, checkpoint and a
-/// pit's zone, treasure, the Curved World runner pieces). Ground top is y = 0.
+/// The traversal objects, traps, switches, doors and pickups each level holds, past the enemies'
+/// first stand (EnemyScene.FirstX). Every level has the same first stretch: a pressure plate with
+/// the door it opens, a lift up to a ledge with spikes, a bounce pad, coins overhead, a hanging
+/// ring, and eight lollipops on the way (no solid from 20 left of a boss arena, where its boss
+/// flies in). After it each level but a boss map (whose arena stands
+/// there) holds one of three groups (guanID % 3): traversal (cactus, vine, slope, swing bar,
+/// physics box up to a kerb, ball), the traps on a gallery its own lift reaches, or lifts and
+/// switches (falling lift, turntable, organ lift with its plate and camera view, lever and door,
+/// checkpoint and a pit's zone, treasure, the Curved World runner pieces). Ground top is y = 0. A
+/// hero who only walks right meets nothing that scores or hurts: pickups hang overhead, traps
+/// stand up on the gallery.
 /// </summary>
 public static class LevelObjectsScene
 {
-    public const float CoinsX = 5, PadX = 12, RingX = 24.5f, RingY = 3.6f, PlateX = 27, DoorX = 30, LiftX = 34, ThornX = 45, GroupX = 51;
+    public const float PlateX = 21, DoorX = 24, LiftX = 27.5f, LedgeX = 32.5f, LedgeY = 4.5f, ThornX = 33.5f, PadX = 37,
+        CoinsX = 47, CoinsY = 2.7f, RingX = 54, RingY = 3.6f, GroupX = 58, GalleryY = 4;
     public const int CoinScore = 50, LollipopScore = 50;
 
     public static void Add(LevelScene.Level level)
     {
         var items = level.items;
-        var fly = FlyCoin();
-        AddDropCoins(level.objPool, fly);
+        // The coin that flies to the HUD, as the obj pool's dropped coins (CoinPrefabs) have it.
+        var fly = level.objPool.prefabs[0].GetComponent<GoldAI2>().fly_coin;
         var pickups = items.m_shouJiParent;
         var organs = items.jiguanParent.transform;
 
-        for (int i = 0; i < 5; i++) Pickup(pickups, "coin", CoinsX + i, 0.6f, fly, ScoreItem.ItemType.score, FlyItem.CoinType.jinbi, CoinScore);
-        Pad(organs, PadX);
-        LevelScene.Solid(level.map, "ledge1", 17, 3.75f, 4, 0.5f);
-        Ring(items.DiaohuanParent.transform, RingX, RingY);
         var door = Door2(organs, DoorX);
         Plate(organs, PlateX, door.gameObject);
         Lift(organs, LiftX, 0.2f, new Vector2(0, 4));
-        LevelScene.Solid(level.map, "ledge2", 40, 4.25f, 4, 0.5f);
-        Thorn(organs, ThornX);
-        var lollipops = new[] { new Vector2(16, 4.6f), new Vector2(18, 4.6f), new Vector2(RingX, 2.6f), new Vector2(39, 5.1f),
-            new Vector2(41, 5.1f), new Vector2(47, 0.8f), new Vector2(48, 0.8f), new Vector2(49, 0.8f) };
+        LevelScene.Solid(level.map, "ledge", LedgeX, LedgeY - 0.25f, 4, 0.5f);
+        Thorn(organs, ThornX, LedgeY);
+        Pad(organs, PadX);
+        for (int i = 0; i < 5; i++) Pickup(pickups, "coin", CoinsX + i, CoinsY, fly, ScoreItem.ItemType.score, FlyItem.CoinType.jinbi, CoinScore);
+        Ring(items.DiaohuanParent.transform, RingX, RingY);
+        var lollipops = new[] { new Vector2(LiftX, 5.2f), new Vector2(LedgeX - 1.2f, LedgeY + 0.6f), new Vector2(LedgeX - 0.2f, LedgeY + 0.6f),
+            new Vector2(CoinsX + 5.2f, CoinsY), new Vector2(RingX, 2.6f), new Vector2(RingX + 1.8f, CoinsY), new Vector2(RingX + 2.6f, CoinsY), new Vector2(RingX + 3.4f, CoinsY) };
         foreach (var p in lollipops)
             Pickup(pickups, "bangbangtang", p.x, p.y, fly, ScoreItem.ItemType.collect, FlyItem.CoinType.bangbangtang, LollipopScore);
 
+        if (items.enemyParent.Find("bossArena") != null) return;
         switch (level.guanID % 3)
         {
             case 0: Traversal(level); break;
@@ -53,71 +57,65 @@ public static class LevelObjectsScene
     static void Traversal(LevelScene.Level level)
     {
         var items = level.items;
-        Cactus(items.jiguanParent.transform, GroupX);
-        Vine(items.tengwanParent.transform, GroupX + 6, RingY);
-        Slope(items.jiguanParent.transform, GroupX + 13);
-        Bar(items.hauganParent.transform, GroupX + 21, RingY);
-        PhysicBox(items.jiguanParent.transform, GroupX + 27);
-        LevelScene.Solid(level.map, "kerb", GroupX + 30, 0.075f, 0.5f, 0.15f);
-        Ball(items.jiguanParent.transform, GroupX + 33);
+        Cactus(items.jiguanParent.transform, GroupX + 1);
+        Vine(items.tengwanParent.transform, GroupX + 5, RingY);
+        Slope(items.jiguanParent.transform, GroupX + 12);
+        Bar(items.hauganParent.transform, GroupX + 19, RingY);
+        PhysicBox(items.jiguanParent.transform, GroupX + 24);
+        LevelScene.Solid(level.map, "kerb", GroupX + 26.5f, 0.075f, 0.5f, 0.15f);
+        Ball(items.jiguanParent.transform, GroupX + 29.5f);
     }
 
+    /// <summary>The traps stand on a gallery (its floor top GalleryY, its objects under "gallery"),
+    /// reached by a lift; a walker passes under them.</summary>
     static void Traps(LevelScene.Level level)
     {
-        var t = level.items.jiguanParent.transform;
-        Axe(t, GroupX);
-        Fire(t, GroupX + 3);
-        FireBox(t, GroupX + 6);
-        Sunkens(t, GroupX + 9);
-        var thorn2 = Thorn(t, GroupX + 12);
+        Lift(level.items.jiguanParent.transform, GroupX + 1.5f, 0.2f, new Vector2(0, GalleryY));
+        LevelScene.Solid(level.map, "galleryFloor", GroupX + 17.5f, GalleryY - 0.25f, 27, 0.5f);
+        var t = Builder.Obj("gallery", level.items.jiguanParent.transform, 0, GalleryY).transform;
+        Axe(t, GroupX + 5);
+        Fire(t, GroupX + 7.5f);
+        FireBox(t, GroupX + 10);
+        Sunkens(t, GroupX + 12.5f);
+        var thorn2 = Thorn(t, GroupX + 15, 0);
         thorn2.name = "dici2";
         thorn2.isContinue = true;
         thorn2.gameObject.AddComponent<Thorn2Control>();
-        Stone(t, GroupX + 16);
-        Boom(t, GroupX + 20);
-        Bomb(t, GroupX + 23);
-        Electric(t, GroupX + 27);
-        RotateGear(t, GroupX + 31);
-        MovingGear(t, GroupX + 36);
+        Boom(t, GroupX + 17.5f);
+        Bomb(t, GroupX + 20);
+        Stone(t, GroupX + 22.5f);
+        RotateGear(t, GroupX + 26);
+        Electric(t, GroupX + 29.5f);
+        MovingGear(t, GroupX + 30.5f);
     }
 
     static void LiftsAndSwitches(LevelScene.Level level)
     {
         var t = level.items.jiguanParent.transform;
-        FallingLift(t, GroupX, 1);
-        Turntable(t, GroupX + 6, 4.2f);
-        var lift = OrganLift(t, GroupX + 15);
-        var plate = Plate(t, GroupX + 12, lift.gameObject);
+        FallingLift(t, GroupX + 2, 2.6f);
+        Turntable(t, GroupX + 8, 5.8f);
+        var lift = OrganLift(t, GroupX + 17, 2.4f);
+        var plate = Plate(t, GroupX + 14, lift.gameObject);
         plate.name = "lookPlate";
         plate.isLook = true;
-        plate.showTarget = Builder.Obj("lookLift", t, GroupX + 15, 3, -8).transform;
+        plate.showTarget = Builder.Obj("lookLift", t, GroupX + 17, 4, -8).transform;
         plate.showTarget.gameObject.AddComponent<LookOrganControl>();
         Builder.Obj("tips", plate.showTarget);
-        var door = Door(t, GroupX + 21);
-        Lever(t, GroupX + 19, door.gameObject);
-        var checkpoint = Builder.Obj("checkpoint", t, GroupX + 24, 0);
+        var door = Door(t, GroupX + 21.5f);
+        Lever(t, GroupX + 20, door.gameObject);
+        var checkpoint = Builder.Obj("checkpoint", t, GroupX + 23, 0);
         Builder.Box(checkpoint, new Vector3(1, 3, 2), true, new Vector3(0, 1.5f, 0));
         checkpoint.AddComponent<Checkpoint>();
-        var hole = Builder.Obj("hole", t, GroupX + 27, 0);
+        var hole = Builder.Obj("hole", t, GroupX + 26, 0);
         Builder.Box(hole, new Vector3(2, 0.5f, 2), true, new Vector3(0, 0.25f, 0));
         hole.AddComponent<Hole>();
-        var treasure = Builder.Obj("treasure", level.items.m_shouJiParent, GroupX + 32, 0.6f);
+        var treasure = Builder.Obj("treasure", level.items.m_shouJiParent, GroupX + 29, 0.6f);
         Builder.Box(treasure, new Vector3(0.8f, 0.8f, 0.8f), true);
         treasure.AddComponent<Treasure>();
         Runner(GroupX, 30);
     }
 
     // ---------------- pickups ----------------
-
-    /// <summary>The coin that flies to the HUD when a pickup is taken: images in CoinType order.</summary>
-    static FlyItem FlyCoin()
-    {
-        return Engine.Prefab("fly_coin", go =>
-        {
-            go.AddComponent<UnityEngine.UI.Image>();
-            go.AddComponent<FlyItem>().images = Builder.Sprites("coin", 4);
-        }).GetComponent<FlyItem>();
-    }
 
     /// <summary>A coin or lollipop floating at (x, y): a trigger with a still rigidbody.</summary>
     static ScoreItem Pickup(Transform parent, string name, float x, float y, FlyItem fly, ScoreItem.ItemType type, FlyItem.CoinType coin, int score)
@@ -132,24 +130,6 @@ public static class LevelObjectsScene
         item.fly_coin = fly;
         if (type == ScoreItem.ItemType.score) go.AddComponent<goldItem>();
         return item;
-    }
-
-    /// <summary>The obj pool's coins that broken things drop (drop_jinbi 100, drop_YinBi 20,
-    /// drop_TongBi 5, as Obj_poolManager.addJinBi splits a score).</summary>
-    public static void AddDropCoins(SpawnPool objPool, FlyItem fly)
-    {
-        var names = new[] { "drop_jinbi", "drop_YinBi", "drop_TongBi" };
-        for (int i = 0; i < names.Length; i++)
-        {
-            var type = (FlyItem.CoinType)i;
-            objPool.prefabs.Add(Engine.Prefab(names[i], go =>
-            {
-                Builder.Box(go, new Vector3(0.6f, 0.6f, 0.6f), true);
-                var coin = go.AddComponent<GoldAI2>();
-                coin.type = type;
-                coin.fly_coin = fly;
-            }).transform);
-        }
     }
 
     // ---------------- traversal ----------------
@@ -269,9 +249,9 @@ public static class LevelObjectsScene
     }
 
     /// <summary>A lift that waits for its switch, then shuttles 4 up.</summary>
-    static FireBoxLiftControl OrganLift(Transform parent, float x)
+    static FireBoxLiftControl OrganLift(Transform parent, float x, float y)
     {
-        var go = Builder.Obj("fireBoxLift", parent, x, 0.2f);
+        var go = Builder.Obj("fireBoxLift", parent, x, y);
         Builder.Box(go, new Vector3(2.5f, 0.4f, 2));
         var lift = go.AddComponent<FireBoxLiftControl>();
         lift.liftType = FireBoxLiftControl.LiftType.organ;
@@ -346,10 +326,10 @@ public static class LevelObjectsScene
 
     // ---------------- traps ----------------
 
-    /// <summary>Spikes on the ground.</summary>
-    static ThornControl Thorn(Transform parent, float x)
+    /// <summary>Spikes on the floor at height y.</summary>
+    static ThornControl Thorn(Transform parent, float x, float y)
     {
-        var go = Builder.Obj("dici", parent, x, 0);
+        var go = Builder.Obj("dici", parent, x, y);
         Builder.Box(go, new Vector3(2, 0.5f, 2), true, new Vector3(0, 0.25f, 0));
         return go.AddComponent<ThornControl>();
     }
@@ -408,14 +388,14 @@ public static class LevelObjectsScene
         return sunkens;
     }
 
-    /// <summary>A stone 6 up that drops when the hero walks into the zone leading under it.</summary>
+    /// <summary>A stone 6 up that drops when the hero walks into the zone under it.</summary>
     static StoneController Stone(Transform parent, float x)
     {
         var go = Builder.Obj("stone", parent, x, 6);
         Builder.Box(go, new Vector3(1.5f, 1.5f, 2), true);
         var stone = go.AddComponent<StoneController>();
-        var zone = Builder.Obj("stoneZone", parent, x - 1.5f, 0);
-        Builder.Box(zone, new Vector3(5, 2, 2), true, new Vector3(0, 1, 0));
+        var zone = Builder.Obj("stoneZone", parent, x, 0);
+        Builder.Box(zone, new Vector3(3, 2, 2), true, new Vector3(0, 1, 0));
         zone.AddComponent<StoneDeathZoneController>().m_stone = stone;
         return stone;
     }

@@ -10,7 +10,10 @@ using PathologicalGames_FH;
 /// </summary>
 public static class LevelScene
 {
-    /// <summary>What a level's builder hands to the jobs that add to it.</summary>
+    /// <summary>What a level's builder hands to the jobs that add to it (EnemyScene: enemies under
+    /// items.enemyParent, their pooled effects in effPool; LevelObjectsScene: traps, traversal and
+    /// pickups under items' parents or map, dropped coins in objPool; TutorialScene: Build(0) and
+    /// its study objects on manager).</summary>
     public class Level
     {
         public int guanID;
@@ -85,7 +88,7 @@ public static class LevelScene
         items.Down = Marker(t, "Down", 0, -2);
         for (int i = 0; i < 4; i++)
         {
-            items.backPoint[i] = Builder.Obj("back" + i, t, 0, 0, 10 * (i + 1)).transform;
+            items.backPoint[i] = Builder.Obj("back" + i, t, 5 * i, 0, 10 * (i + 1)).transform;
             items.offse[i] = new Vector2(0.2f * (i + 1), 0.1f * (i + 1));
         }
         items.enemyParent = Builder.Obj("enemys", t).transform;
@@ -107,29 +110,14 @@ public static class LevelScene
         portal.AddComponent<Portal>();
         portal.AddComponent<NearItem>();
 
-        AddEnemies(level);
-        AddLevelObjects(level);
+        EnemyScene.Add(level);
+        LevelObjectsScene.Add(level);
 
         var manager = Builder.Obj("GameManager").AddComponent<GameManager>();
         manager.mainGameCamera = cam;
         manager.heros = HeroPrefabs.Build();
         level.manager = manager;
         return level;
-    }
-
-    /// <summary>Issue of enemies and bosses: each level's enemies go under level.items.enemyParent
-    /// (bosses on maps 5, 11, 17); their pooled effects are prefabs of level.effPool.</summary>
-    static void AddEnemies(Level level)
-    {
-        EnemyScene.Add(level);
-    }
-
-    /// <summary>Issue of traps, traversal and pickups: each level's objects go under
-    /// level.items (jiguanParent, tengwanParent, DiaohuanParent, hauganParent, m_shouJiParent) or
-    /// level.map; dropped coins are prefabs of level.objPool.</summary>
-    static void AddLevelObjects(Level level)
-    {
-        LevelObjectsScene.Add(level);
     }
 
     static SpawnPool Pool<T>(string name, string poolName) where T : MonoBehaviour
@@ -141,7 +129,7 @@ public static class LevelScene
         return pool;
     }
 
-    /// <summary>A solid box tagged and on layer "Map", x and y its centre.</summary>
+    /// <summary>A solid box on layer "Map", x and y its centre.</summary>
     public static GameObject Solid(Transform parent, string name, float x, float y, float width, float height)
     {
         var go = Builder.Obj(name, parent, x, y);

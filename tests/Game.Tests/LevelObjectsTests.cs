@@ -6,7 +6,8 @@ using Xunit;
 
 public class LevelObjectsTests
 {
-    /// <summary>Boots and enters a level as the map does (run counters reset, map id set); group = guanID % 3.</summary>
+    /// <summary>Boots and enters a level as the map does (run counters reset, map id set), its enemies
+    /// cleared away; group = guanID % 3.</summary>
     static Player Level(int guanID)
     {
         var p = TestGame.Start();
@@ -19,6 +20,7 @@ public class LevelObjectsTests
         LoadLevel.loadLevel("Level_0_" + guanID);
         p.Until(() => SceneManager.LoadedNames.Contains("GameHUD"));
         p.Until(() => State == U_STATE.IDLE);
+        foreach (Transform t in ItemSceneController.Instance.enemyParent) Object.Destroy(t.gameObject);
         return p;
     }
 
@@ -40,6 +42,7 @@ public class LevelObjectsTests
         var obj = Item(path);
         Vector3 at = obj.position;
         Stand(at.x - 2);
+        p.Frames(3);
         p.Run("axis Horizontal 1");
         if (at.y > 2) p.Run("key Jump");
         Assert.True(p.Until(() => State == state, 2));
@@ -68,10 +71,7 @@ public class LevelObjectsTests
                 Assert.True(to.x > from.x + 4, "slides faster than a run");
                 break;
             case "jiguan/jumpBed":
-                Assert.True(p.Until(() => State == U_STATE.RUN, 2));
-                p.Run("axis Horizontal 0");
-                p.Wait(0.2f);
-                Assert.Equal(4, Pig.transform.position.y, 2);
+                Assert.True(to.y > 4, "higher than a jump");
                 break;
             default:
                 Assert.True(obj.position.x > objFrom.x + 0.5f);
@@ -110,44 +110,46 @@ public class LevelObjectsTests
         Assert.True(Vector3.Distance(rel, Pig.transform.position - seat.position) < 0.05f);
 
         var lift2 = Item("jiguan/lift2");
-        Stand(lift2.position.x, 2);
+        Vector3 start = lift2.position;
+        Stand(start.x, start.y + 1);
         p.Wait(2.5f);
         Assert.True(lift2.position.y < -2);
         Assert.Equal(0, Pig.transform.position.y, 2);
-        Assert.True(p.Until(() => lift2.position.y == 1 && lift2.localScale == Vector3.one, 5));
+        Assert.True(p.Until(() => lift2.position == start && lift2.localScale == Vector3.one, 5));
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>The spikes on the ledge, then each trap of the gallery, stood on.</summary>
     [Theory]
-    [InlineData(1, "dici")]
-    [InlineData(1, "axe")]
-    [InlineData(1, "fire")]
-    [InlineData(1, "fireBox")]
-    [InlineData(1, "sunkens")]
-    [InlineData(1, "dici2")]
-    [InlineData(1, "stone")]
-    [InlineData(1, "boom")]
-    [InlineData(1, "electricGenerator")]
-    [InlineData(1, "rotateGear")]
-    [InlineData(1, "movingGear")]
-    public void ATrapHurtsByTheOrganTableAndCountsTowardTheTrapGoal(int guanID, string trap)
+    [InlineData("dici")]
+    [InlineData("gallery/axe")]
+    [InlineData("gallery/fire")]
+    [InlineData("gallery/fireBox")]
+    [InlineData("gallery/sunkens")]
+    [InlineData("gallery/dici2")]
+    [InlineData("gallery/boom")]
+    [InlineData("gallery/stone")]
+    [InlineData("gallery/rotateGear")]
+    [InlineData("gallery/electricGenerator")]
+    [InlineData("gallery/movingGear")]
+    public void ATrapHurtsByTheOrganTableAndCountsTowardTheTrapGoal(string trap)
     {
-        var p = Level(guanID);
+        var p = Level(1);
         var t = Item("jiguan/" + trap);
         int hp = Pig.Props.HP;
-        Stand(t.position.x - (trap == "movingGear" ? 2 : 0));
+        Stand(t.position.x - (trap.EndsWith("movingGear") ? 2 : 0), trap == "dici" ? LevelObjectsScene.LedgeY : LevelObjectsScene.GalleryY);
         Assert.True(p.Until(() => Pig.Props.HP < hp, 5));
-        Assert.Equal(hp - PigData.instance.OrganData.dataArray[guanID].Att, Pig.Props.HP);
+        Assert.Equal(hp - PigData.instance.OrganData.dataArray[1].Att, Pig.Props.HP);
         Assert.True(GameRunSetting.getNum_XianJingHit() >= 1);
         Assert.Equal(U_STATE.HITED, State);
-        if (trap == "boom") Assert.True(p.Until(() => Item("jiguan/boom") == null, 1));
+        if (trap.EndsWith("boom")) Assert.True(p.Until(() => t == null, 1));
     }
 
     [Fact]
     public void ElectricAreaRestsSwitchedOffBetweenSteps()
     {
         var p = Level(1);
-        var area = Item("jiguan/electricGenerator/center").GetComponentInChildren<AreaGear>();
+        var area = Item("jiguan/gallery/electricGenerator/center").GetComponentInChildren<AreaGear>();
         Assert.True(p.Until(() => !area.GetComponent<Collider>().enabled, 4));
         Assert.Equal(3, area.transform.localScale.x, 2);
         p.Wait(0.5f);
@@ -183,37 +185,41 @@ public class LevelObjectsTests
         Assert.True(GameRunSetting.getPigMoveStop());
         Assert.True(p.Until(() => BearCameraController.Instance.transform.position == Item("jiguan/lookLift").position, 3));
         Assert.True(p.Until(() => !GameRunSetting.getPigMoveStop(), 5));
-        Assert.True(p.Until(() => lift.position.y > 1, 5));
+        Assert.True(p.Until(() => lift.position.y > 3, 5));
     }
 
     [Fact]
     public void PickupsRaiseTheScoreShown()
     {
-        var p = Level(2);
+        var p = Level(0);
         Stand(LevelObjectsScene.CoinsX - 1);
         p.Run("axis Horizontal 1");
-        p.Wait(1);
+        p.Run("key Jump");
+        p.Wait(0.8f);
         p.Run("axis Horizontal 0");
         Assert.Equal(5 * LevelObjectsScene.CoinScore, GameRunSetting.getNum_Score());
         p.Frames(25);
         Assert.Equal("分数 250", TestGame.Get<Text>("Canvas/topPanel/count").text);
 
-        Stand(LevelObjectsScene.ThornX + 1.5f);
+        Stand(LevelObjectsScene.RingX + 1);
         p.Run("axis Horizontal 1");
-        p.Wait(0.6f);
+        p.Run("key Jump");
+        p.Wait(0.5f);
         Assert.Equal(3, GameRunSetting.getNum_BangBangTang());
         Assert.Equal(250 + 3 * LevelObjectsScene.LollipopScore, GameRunSetting.getNum_Score());
 
-        p = Level(0);
-        Stand(LevelObjectsScene.GroupX - 1.5f);
+        var cactus = Item("jiguan/cacti");
+        Stand(cactus.position.x - 1.5f);
+        p.Run("axis Horizontal 0");
+        p.Wait(1);
         p.Run("key K");
-        Assert.True(p.Until(() => Item("jiguan/cacti") == null, 1));
+        Assert.True(p.Until(() => cactus == null, 1));
         Assert.Equal(4, Player.Find("Obj_poolManager").transform.childCount);
         p.Wait(1);
-        Stand(LevelObjectsScene.GroupX - 4.5f);
+        Stand(LevelObjectsScene.GroupX - 3);
         p.Run("axis Horizontal 1");
         p.Wait(1.7f);
-        Assert.Equal(50 + LevelObjectsScene.LollipopScore * GameRunSetting.getNum_BangBangTang(), GameRunSetting.getNum_Score());
+        Assert.Equal(450, GameRunSetting.getNum_Score());
     }
 
     [Fact]
