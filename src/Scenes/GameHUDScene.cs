@@ -63,6 +63,7 @@ public static class GameHUDScene
             ui.heroIcon[i] = icon.transform;
             ui.zhenwang[i] = Builder.Image(icon.transform, "zhenwang").gameObject;
             ui.xuanwo[i] = Builder.Image(icon.transform, "xuanwo").gameObject;
+            ui.xuanwo[i].AddComponent<xuanwoScript>();
         }
 
         pause.pausePanel = Builder.UI("pausePanel", canvas, false);

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The guide's canvas on the root: child 0 the shade, child 1 the two dialog panels, child 2
-/// the forced-tap frame.
+/// The guide's canvas on the root: child 0 the shade, child 1 the dialog panel (the speaker's
+/// portrait and name, the line, the "next" mark), child 2 the forced-tap frame.
 /// </summary>
 public static class ScenarioScene
 {
@@ -15,18 +15,16 @@ public static class ScenarioScene
         Builder.Image(canvas.transform, "bg");
         var dialog = Builder.UI("dialog", canvas.transform);
         Builder.UI("click", canvas.transform);
-        manager.dialogModule = new DialogModule[2];
-        for (int i = 0; i < 2; i++)
+        manager.dialogModule = new[]
         {
-            var panel = Builder.UI("panel" + i, dialog.transform);
-            manager.dialogModule[i] = new DialogModule
+            new DialogModule
             {
-                head = Builder.Image(panel.transform, "head"),
-                personName = Builder.Text(panel.transform, "name"),
-                dialogBox = Builder.Text(panel.transform, "dialogBox"),
-                next = Builder.UI("next", panel.transform),
-            };
-        }
+                head = Builder.Image(dialog.transform, "head"),
+                personName = Builder.Text(dialog.transform, "name"),
+                dialogBox = Builder.Text(dialog.transform, "dialogBox"),
+                next = Builder.UI("next", dialog.transform),
+            },
+        };
         manager.clickParent = Builder.UI("clickParent", canvas.transform.GetChild(2)).transform;
         manager.scenarioCamera = Builder.Obj("ScenarioCamera", go.transform).AddComponent<Camera>();
     }
