@@ -253,6 +253,7 @@ public class heroxiangqing : MonoBehaviour {
         {
             GameData.guideProgress = 200;
             ScenarioManager._Instance.ShowDialogScenario(6, null);
+            SaveData.save();
         }
     }
     #endregion

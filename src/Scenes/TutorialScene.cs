@@ -5,7 +5,8 @@ using UnityEngine.UI;
 /// The tutorial level Level_0_00: the first level's layout with 卡伦怪 (StudyObj) ahead of the
 /// start, the attack and jump prompts (Tips, guide steps 1 and 2) on the way right, and hero
 /// hints at the net and the wall behind the start. Level 3 (Level_0_3), where the guide ends,
-/// holds the two prompts that lend a hero (steps 200 and 210).
+/// holds on the way right the two prompts that lend a hero while the player is inside them
+/// (steps 200 and 210).
 /// </summary>
 public static class TutorialScene
 {
@@ -23,15 +24,15 @@ public static class TutorialScene
         level.manager.study_Kalun = Kalun(t, 5, 0);
         Tip(t, "tips_attack", 10, 6, -1, 1, -1, "点攻击键，打倒怪物");
         Tip(t, "tips_jump", 20, 6, -1, 2, -1, "点跳跃键，跳过去");
-        Tip(t, "tips_bobi", -10, 7, 2, -1, -1, "波比能爬网子");
-        Tip(t, "tips_chaorenqiang", -15.5f, 3.5f, 4, -1, -1, "超人强能砸碎有裂纹的墙");
+        Tip(t, "tips_bobi", -9.65f, 5.3f, 2, -1, -1, "波比能爬网子");
+        Tip(t, "tips_chaorenqiang", -14.8f, 4.4f, 4, -1, -1, "超人强能砸碎有裂纹的墙");
     }
 
     static void LendHeroes(LevelScene.Level level)
     {
         var t = level.items.transform;
-        Tip(t, "tips_bobi", -10, 7, -1, 200, 2, "波比能爬网子");
-        Tip(t, "tips_chaorenqiang", -15.5f, 3.5f, -1, 210, 4, "超人强能砸碎有裂纹的墙");
+        Tip(t, "tips_lend_bobi", 12, 8, -1, 200, 2, "试试波比");
+        Tip(t, "tips_lend_chaorenqiang", 26, 8, -1, 210, 4, "试试超人强");
     }
 
     /// <summary>卡伦怪 of the opening: its three clips and the attack effect.</summary>
