@@ -58,7 +58,7 @@ public static class ShopPanels
         Builder.Button(shop.tiliObj, "close", () => shop.closeShop(2));
     }
 
-    static void BuildLibao(Transform canvas)
+    public static void BuildLibao(Transform canvas)
     {
         var libao = Builder.Obj("Libao", canvas).AddComponent<Libao>();
         libao.parent = canvas;
