@@ -26,6 +26,5 @@ public static class ScenarioScene
             },
         };
         manager.clickParent = Builder.UI("clickParent", canvas.transform.GetChild(2)).transform;
-        manager.scenarioCamera = Builder.Obj("ScenarioCamera", go.transform).AddComponent<Camera>();
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// The tutorial level Level_0_00: the first level's layout with 卡伦怪 (StudyObj) ahead of the

@@ -33,19 +33,28 @@ public class TutorialTests
         return shown;
     }
 
-    static Player Tutorial()
+    /// <summary>From the title into the tutorial level; past its two opening dialogs if asked.</summary>
+    static Player Tutorial(bool pastOpening = false)
     {
         var p = TestGame.Title();
+        // the server's gold grab and lottery, which come before the win panel, switched off
+        Assert.True(p.UntilServer(() => GameData.kaiguan_11 == 1));
+        GameData.kaiguan_qiangjinbi_20 = GameData.kaiguan_11 = 0;
         p.Run("click Canvas/bottomPanel/yiyueduBox");
         p.Run("click Canvas/bottomPanel/enter");
         Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("GameHUD")));
+        if (pastOpening)
+        {
+            TapThrough(p);
+            TapThrough(p);
+        }
         return p;
     }
 
-    static void WalkUntil(Player p, float dir, System.Func<bool> done)
+    static void WalkUntil(Player p, float dir, System.Func<bool> done, float seconds = 8)
     {
         p.Run("axis Horizontal " + dir);
-        Assert.True(p.Until(done, 8));
+        Assert.True(p.Until(done, seconds));
         p.Run("axis Horizontal 0");
     }
 
@@ -75,9 +84,7 @@ public class TutorialTests
     [Fact]
     public void TutorialTipsWaitForTheAttackAndJumpButtonsAndTheWinTakesBackTheLentHeroes()
     {
-        var p = Tutorial();
-        TapThrough(p);
-        TapThrough(p);
+        var p = Tutorial(true);
         Assert.True(GameBean.heroBean.All(h => h.yongyou == 1));
 
         WalkUntil(p, 1, () => Open);
@@ -96,10 +103,29 @@ public class TutorialTests
         Assert.Equal(3, GameData.guideProgress);
         Assert.Equal(U_STATE.JUMP, GameManager.CurPigController.FSM.CurrentStateName);
 
-        winScript.Instance.openWin();
+        WalkUntil(p, 1, () => GameManager.CurPigController.FSM.CurrentStateName == U_STATE.WIN, 30);
+        p.Wait(2.1f);
+        Assert.True(Player.Find("Canvas/winPanel").activeInHierarchy);
+        Assert.False(Player.Find("Canvas/winPanel/chongxinkaishi").activeSelf);
         Assert.Equal(100, GameData.guideProgress);
         Assert.Equal(new[] { 1, 0, 0, 0, 0 }, GameBean.heroBean.Select(h => h.yongyou));
+        p.Run("click Canvas/winPanel/jixuyouxi");
+        Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("LobbyHUD")));
         Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void HintAtTheNetPulsesBobisIconWhileTheHeroIsInside()
+    {
+        var p = Tutorial(true);
+        var mark = Player.Find("Canvas/tabHero/hero2/xuanwo");
+        WalkUntil(p, -1, () => mark.activeSelf);
+        Assert.Equal("波比能爬网子", TestGame.Get<Text>("ItemSceneController/tips_bobi/tips/plane").text);
+        float scale = mark.transform.localScale.x;
+        p.Wait(0.2f);
+        Assert.NotEqual(scale, mark.transform.localScale.x);
+        WalkUntil(p, 1, () => !mark.activeSelf);
+        Assert.Equal(1, GameData.guideProgress);
     }
 
     [Fact]
