@@ -7,14 +7,14 @@ using VacuumShaders.CurvedWorld;
 /// The traversal objects, traps, switches, doors and pickups each level holds, past the enemies'
 /// first stand (EnemyScene.FirstX). Every level has the same first stretch: a pressure plate with
 /// the door it opens, a lift up to a ledge with spikes, a bounce pad, coins overhead, a hanging
-/// ring, and eight lollipops on the way (no solid from 20 left of a boss arena, where its boss
-/// flies in). After it each level but a boss map (whose arena stands
-/// there) holds one of three groups (guanID % 3): traversal (cactus, vine, slope, swing bar,
-/// physics box up to a kerb, ball), the traps on a gallery its own lift reaches, or lifts and
-/// switches (falling lift, turntable, organ lift with its plate and camera view, lever and door,
-/// checkpoint and a pit's zone, treasure, the Curved World runner pieces). Ground top is y = 0. A
-/// hero who only walks right meets nothing that scores or hurts: pickups hang overhead, traps
-/// stand up on the gallery.
+/// ring, and eight lollipops on the way; nothing solid stands within 20 left of a boss arena, where
+/// its boss flies in. After it each level but a boss map (whose arena stands there) holds one of
+/// three groups (guanID % 3): traversal (cactus, vine, slope, swing bar, a lift up to a physics box
+/// and its kerb, ball), the traps on a gallery its own lift reaches, or lifts and switches (falling
+/// lift, turntable, organ lift with its plate and camera view, lever and door, checkpoint and a
+/// pit's zone to jump, treasure, the Curved World runner pieces). Ground top is y = 0. Up to the
+/// pit, a hero who only walks right meets nothing that scores, hurts or bars the way for good:
+/// pickups hang overhead, traps and the box stand up high.
 /// </summary>
 public static class LevelObjectsScene
 {
@@ -61,8 +61,10 @@ public static class LevelObjectsScene
         Vine(items.tengwanParent.transform, GroupX + 5, RingY);
         Slope(items.jiguanParent.transform, GroupX + 12);
         Bar(items.hauganParent.transform, GroupX + 19, RingY);
-        PhysicBox(items.jiguanParent.transform, GroupX + 24);
-        LevelScene.Solid(level.map, "kerb", GroupX + 26.5f, 0.075f, 0.5f, 0.15f);
+        Lift(items.jiguanParent.transform, GroupX + 23, 0.2f, new Vector2(0, 4)).name = "boxLift";
+        LevelScene.Solid(level.map, "boxLedge", GroupX + 28, LedgeY - 0.25f, 5, 0.5f);
+        LevelScene.Solid(level.map, "kerb", GroupX + 30.25f, LedgeY + 0.075f, 0.5f, 0.15f);
+        PhysicBox(items.jiguanParent.transform, GroupX + 26.5f, LedgeY);
         Ball(items.jiguanParent.transform, GroupX + 29.5f);
     }
 
@@ -70,7 +72,7 @@ public static class LevelObjectsScene
     /// reached by a lift; a walker passes under them.</summary>
     static void Traps(LevelScene.Level level)
     {
-        Lift(level.items.jiguanParent.transform, GroupX + 1.5f, 0.2f, new Vector2(0, GalleryY));
+        Lift(level.items.jiguanParent.transform, GroupX + 1.5f, 0.2f, new Vector2(0, GalleryY)).name = "galleryLift";
         LevelScene.Solid(level.map, "galleryFloor", GroupX + 17.5f, GalleryY - 0.25f, 27, 0.5f);
         var t = Builder.Obj("gallery", level.items.jiguanParent.transform, 0, GalleryY).transform;
         Axe(t, GroupX + 5);
@@ -196,11 +198,11 @@ public static class LevelObjectsScene
     }
 
     /// <summary>A box with a rigidbody that moves away from a hero leaning on it. Its trigger, wider than
-    /// the box, starts above the ground, so a low kerb stops the box without touching the trigger
+    /// the box, starts above the floor, so a low kerb stops the box without touching the trigger
     /// (the script takes whatever is in its trigger for a hero).</summary>
-    static Physic_box PhysicBox(Transform parent, float x)
+    static Physic_box PhysicBox(Transform parent, float x, float y)
     {
-        var go = Builder.Obj("physicBox", parent, x, 0.5f);
+        var go = Builder.Obj("physicBox", parent, x, y + 0.5f);
         Builder.Box(go, Vector3.one);
         Builder.Box(go, new Vector3(2, 0.8f, 1), true, new Vector3(0, 0.1f, 0));
         var rb = go.AddComponent<Rigidbody>();
@@ -353,7 +355,7 @@ public static class LevelObjectsScene
         return axe;
     }
 
-    /// <summary>A fire on the ground with its animation and flames; its trigger burns while lit.</summary>
+    /// <summary>A fire on the floor with its animation and flames; its trigger burns while lit.</summary>
     static FireControl Fire(Transform parent, float x)
     {
         var go = Builder.Obj("fire", parent, x, 0);
@@ -377,7 +379,7 @@ public static class LevelObjectsScene
         return fire;
     }
 
-    /// <summary>A spike base with its spike sunk below the ground, rising and sinking in turn.</summary>
+    /// <summary>A spike base with its spike sunk below the floor, rising and sinking in turn.</summary>
     static Sunkens Sunkens(Transform parent, float x)
     {
         var go = Builder.Obj("sunkens", parent, x, 0);
@@ -400,36 +402,42 @@ public static class LevelObjectsScene
         return stone;
     }
 
+    /// <summary>A fused trap on the floor: its trigger, the fuse clip m4_boom1 and the blast's centre.</summary>
+    static GameObject Fused(Transform parent, string name, float x, out Animation fuse, out Transform center)
+    {
+        var go = Builder.Obj(name, parent, x, 0);
+        Builder.Box(go, new Vector3(1.5f, 1, 2), true, new Vector3(0, 0.5f, 0));
+        fuse = go.AddComponent<Animation>();
+        Builder.Clip(fuse, "m4_boom1", 1);
+        center = Builder.Obj("center", go.transform, 0, 0.5f).transform;
+        return go;
+    }
+
     static GameObject Blast() => Engine.Prefab("boomEffect", go => go.AddComponent<ParticleSystem>());
 
-    /// <summary>A self-destructing trap: the hero's touch lights its fuse (m4_boom1), then it blows up around its centre.</summary>
+    /// <summary>A self-destructing trap: the hero's touch lights its fuse, then it blows up around its centre.</summary>
     static BoomControl Boom(Transform parent, float x)
     {
-        var go = Builder.Obj("boom", parent, x, 0);
-        Builder.Box(go, new Vector3(1.5f, 1, 2), true, new Vector3(0, 0.5f, 0));
-        var boom = go.AddComponent<BoomControl>();
-        boom.animation = go.AddComponent<Animation>();
-        Builder.Clip(boom.animation, "m4_boom1", 1);
-        boom.centerPosition = Builder.Obj("center", go.transform, 0, 0.5f).transform;
+        var boom = Fused(parent, "boom", x, out var fuse, out var center).AddComponent<BoomControl>();
+        boom.animation = fuse;
+        boom.centerPosition = center;
         boom.effectBoom = Blast();
         return boom;
     }
 
-    /// <summary>The bomb: the same fuse and blast around its centre (its script deals no damage).</summary>
+    /// <summary>The bomb: the same fuse and blast (its script deals no damage).</summary>
     static BombController Bomb(Transform parent, float x)
     {
-        var go = Builder.Obj("bomb", parent, x, 0);
-        Builder.Box(go, new Vector3(1.5f, 1, 2), true, new Vector3(0, 0.5f, 0));
-        var bomb = go.AddComponent<BombController>();
-        bomb.animation = go.AddComponent<Animation>();
-        Builder.Clip(bomb.animation, "m4_boom1", 1);
-        bomb.centerPosition = Builder.Obj("center", go.transform, 0, 0.5f).transform;
+        var bomb = Fused(parent, "bomb", x, out var fuse, out var center).AddComponent<BombController>();
+        bomb.animation = fuse;
+        bomb.centerPosition = center;
         bomb.effectBoom = Blast();
         return bomb;
     }
 
-    /// <summary>A generator whose electric area (the ElectricGear prefab: gear/area with AreaGear and
-    /// the spikes' touch) grows and shrinks around its first child, resting a second between.</summary>
+    /// <summary>A generator whose electric area (the ElectricGear prefab: gear/area with AreaGear, and
+    /// ThornControl for the touch that hurts) grows and shrinks around its first child, resting a
+    /// second between.</summary>
     static ElectricGenerator Electric(Transform parent, float x)
     {
         var go = Builder.Obj("electricGenerator", parent, x, 1.5f);
@@ -447,7 +455,8 @@ public static class LevelObjectsScene
         return generator;
     }
 
-    /// <summary>An arm turning half a circle and back about a point 3 up, a toothed gear at its end.</summary>
+    /// <summary>An arm turning half a circle and back about a point 3 up, a toothed gear (ThornControl)
+    /// at its end.</summary>
     static RotateGear RotateGear(Transform parent, float x)
     {
         var go = Builder.Obj("rotateGear", parent, x, 3);
@@ -457,8 +466,8 @@ public static class LevelObjectsScene
         return go.AddComponent<RotateGear>();
     }
 
-    /// <summary>A gear bobbing on its path (the "Path" child, local and relative) while the whole thing
-    /// scrolls left with the background.</summary>
+    /// <summary>A gear (ThornControl) bobbing on its path (the "Path" child, local and relative) while
+    /// the whole thing scrolls left with the background.</summary>
     static MovingGear MovingGear(Transform parent, float x)
     {
         var go = Builder.Obj("movingGear", parent, x, 0);

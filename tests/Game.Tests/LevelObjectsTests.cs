@@ -36,15 +36,17 @@ public class LevelObjectsTests
     [InlineData("jiguan/huapo", U_STATE.HUAPO)]
     [InlineData("jiguan/jumpBed", U_STATE.JUMP)]
     [InlineData("jiguan/ball", U_STATE.PUSH)]
+    [InlineData("jiguan/physicBox", U_STATE.RUN)]
     public void EachTraversalObjectTakesTheHeroAsItsScriptSays(string path, U_STATE state)
     {
         var p = Level(0);
         var obj = Item(path);
         Vector3 at = obj.position;
-        Stand(at.x - 2);
+        bool onLedge = state == U_STATE.RUN;
+        Stand(at.x - (onLedge ? 1 : 2), onLedge ? LevelObjectsScene.LedgeY : 0);
         p.Frames(3);
         p.Run("axis Horizontal 1");
-        if (at.y > 2) p.Run("key Jump");
+        if (at.y > 2 && !onLedge) p.Run("key Jump");
         Assert.True(p.Until(() => State == state, 2));
         Vector3 from = Pig.transform.position, objFrom = obj.position;
         p.Wait(0.5f);
@@ -74,7 +76,8 @@ public class LevelObjectsTests
                 Assert.True(to.y > 4, "higher than a jump");
                 break;
             default:
-                Assert.True(obj.position.x > objFrom.x + 0.5f);
+                Assert.Equal(state == U_STATE.RUN, Pig.IsPushing);
+                Assert.True(p.Until(() => obj.position.x > objFrom.x + 0.5f, 2));
                 break;
         }
         Assert.Empty(Engine.Errors);
