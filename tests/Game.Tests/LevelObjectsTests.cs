@@ -241,4 +241,17 @@ public class LevelObjectsTests
         Assert.Equal(checkpoint.position.x, Pig.transform.position.x, 1);
         Assert.False(BearCameraController.Instance.isPigDropInHole);
     }
+
+    [Fact]
+    public void RunnerPiecesMoveAndAreHandedBackToBeDestroyed()
+    {
+        var p = Level(2);
+        var chunk = Player.Find("Runner/chunk").transform;
+        float z = chunk.position.z;
+        p.Wait(0.5f);
+        Assert.True(chunk.position.z < z);
+        Assert.True(p.Until(() => Player.Find("Runner/car") == null, 3));
+        chunk.position = new Vector3(0, 0, -99.99f);
+        Assert.True(p.Until(() => chunk == null, 1));
+    }
 }
