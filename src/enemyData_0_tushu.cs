@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class enemyData_0_tushu : ScriptableObject {    
-	public enemyData_0_tushuData[] dataArray;
+	public enemyDataData[] dataArray;
 
 
 	[SerializeField, HideInInspector]
@@ -11,7 +11,7 @@ public class enemyData_0_tushu : ScriptableObject {
 
 	private void OnEnable() {
 		if (dataArray == null) {
-			dataArray = new enemyData_0_tushuData[0];
+			dataArray = new enemyDataData[0];
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class enemyData_1_jieke : ScriptableObject {    
-	public enemyData_1_jiekeData[] dataArray;
+	public enemyDataData[] dataArray;
 
 
 	[SerializeField, HideInInspector]
@@ -11,7 +11,7 @@ public class enemyData_1_jieke : ScriptableObject {
 
 	private void OnEnable() {
 		if (dataArray == null) {
-			dataArray = new enemyData_1_jiekeData[0];
+			dataArray = new enemyDataData[0];
 		}
 	}
 }

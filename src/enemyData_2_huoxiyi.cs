@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class enemyData_2_huoxiyi : ScriptableObject {    
-	public enemyData_2_huoxiyiData[] dataArray;
+	public enemyDataData[] dataArray;
 
 
 	[SerializeField, HideInInspector]
@@ -11,7 +11,7 @@ public class enemyData_2_huoxiyi : ScriptableObject {
 
 	private void OnEnable() {
 		if (dataArray == null) {
-			dataArray = new enemyData_2_huoxiyiData[0];
+			dataArray = new enemyDataData[0];
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class enemyData_3_tielongguai : ScriptableObject {    
-	public enemyData_3_tielongguaiData[] dataArray;
+	public enemyDataData[] dataArray;
 
 
 	[SerializeField, HideInInspector]
@@ -11,7 +11,7 @@ public class enemyData_3_tielongguai : ScriptableObject {
 
 	private void OnEnable() {
 		if (dataArray == null) {
-			dataArray = new enemyData_3_tielongguaiData[0];
+			dataArray = new enemyDataData[0];
 		}
 	}
 }

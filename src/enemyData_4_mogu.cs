@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class enemyData_4_mogu : ScriptableObject {    
-	public enemyData_4_moguData[] dataArray;
+	public enemyDataData[] dataArray;
 
 
 	[SerializeField, HideInInspector]
@@ -11,7 +11,7 @@ public class enemyData_4_mogu : ScriptableObject {
 
 	private void OnEnable() {
 		if (dataArray == null) {
-			dataArray = new enemyData_4_moguData[0];
+			dataArray = new enemyDataData[0];
 		}
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 [System.Serializable]
 public class enemyData_5_bianfu : ScriptableObject {    
-	public enemyData_5_bianfuData[] dataArray;
+	public enemyDataData[] dataArray;
 
 
 	[SerializeField, HideInInspector]
@@ -11,7 +11,7 @@ public class enemyData_5_bianfu : ScriptableObject {
 
 	private void OnEnable() {
 		if (dataArray == null) {
-			dataArray = new enemyData_5_bianfuData[0];
+			dataArray = new enemyDataData[0];
 		}
 	}
 }

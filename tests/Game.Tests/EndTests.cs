@@ -16,13 +16,8 @@ public class EndTests
         GameData.kaiguan_qiangjinbi_20 = grab ? 1 : 0;
         GameData.kaiguan_11 = lottery ? 1 : 0;
         GameData.guideProgress = 1000;
-        GameData.guanID = guanID;
-        GameData.heroID = 0;
         for (int i = 1; i < 5; i++) GameBean.heroBean[i].yongyou = owned.Contains(i) ? 1 : 0;
-        LoadLevel.loadLevel("Level_0_" + guanID);
-        Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("GameHUD")));
-        Assert.True(p.Until(() => Pig.FSM.CurrentStateName == U_STATE.IDLE));
-        return p;
+        return p.EnterLevel(guanID);
     }
 
     static Bear0Controller Pig => GameManager.CurPigController;

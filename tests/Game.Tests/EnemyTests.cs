@@ -11,14 +11,7 @@ public class EnemyTests
     {
         var p = TestGame.Title();
         GameData.guideProgress = 100;
-        GameData.heroID = 0;
-        GameData.guanID = map;
-        GameRunSetting.reset();
-        GameRunSetting.setMapID(map);
-        LoadLevel.loadLevel("Level_0_" + map);
-        p.Until(() => SceneManager.LoadedNames.Contains("GameHUD"));
-        p.Until(() => Pig.FSM.CurrentStateName == U_STATE.IDLE);
-        return p;
+        return p.EnterLevel(map);
     }
 
     static Bear0Controller Pig => GameManager.CurPigController;

@@ -13,13 +13,7 @@ public class LevelObjectsTests
         var p = TestGame.Start();
         p.Until(() => SceneManager.LoadedNames.Contains("StartHUD"));
         GameData.guideProgress = 100;
-        GameData.heroID = 0;
-        GameData.guanID = guanID;
-        GameRunSetting.reset();
-        GameRunSetting.setMapID(guanID);
-        LoadLevel.loadLevel("Level_0_" + guanID);
-        p.Until(() => SceneManager.LoadedNames.Contains("GameHUD"));
-        p.Until(() => State == U_STATE.IDLE);
+        p.EnterLevel(guanID);
         foreach (Transform t in ItemSceneController.Instance.enemyParent) Object.Destroy(t.gameObject);
         return p;
     }

@@ -11,13 +11,8 @@ public class LevelTests
     {
         var p = TestGame.Title();
         GameData.guideProgress = 100;
-        GameData.heroID = heroID;
-        GameData.guanID = guanID;
         for (int i = 1; i < 5; i++) GameBean.heroBean[i].yongyou = ownAll || i == heroID ? 1 : 0;
-        LoadLevel.loadLevel("Level_0_" + guanID);
-        p.Until(() => SceneManager.LoadedNames.Contains("GameHUD"));
-        p.Until(() => Pig.FSM.CurrentStateName == U_STATE.IDLE);
-        return p;
+        return p.EnterLevel(guanID, heroID);
     }
 
     static Bear0Controller Pig => GameManager.CurPigController;

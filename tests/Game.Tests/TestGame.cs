@@ -42,6 +42,20 @@ public static class TestGame
         return p;
     }
 
+    /// <summary>Enters level guanID with hero heroID as the map does (run settings reset, map id
+    /// set), once the hero's entrance is over.</summary>
+    public static Player EnterLevel(this Player p, int guanID, int heroID = 0)
+    {
+        GameData.heroID = heroID;
+        GameData.guanID = guanID;
+        GameRunSetting.reset();
+        GameRunSetting.setMapID(guanID);
+        LoadLevel.loadLevel("Level_0_" + guanID);
+        Assert.True(p.Until(() => UnityEngine.SceneManagement.SceneManager.LoadedNames.Contains("GameHUD")));
+        Assert.True(p.Until(() => GameManager.CurPigController.FSM.CurrentStateName == U_STATE.IDLE));
+        return p;
+    }
+
     /// <summary>The text of the last tip shown.</summary>
     public static string Tip() => Get<UnityEngine.UI.Text>("FrameworkInit/TipsCanvas/tips/Text").text;
 

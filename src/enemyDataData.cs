@@ -1,7 +1,7 @@
 using UnityEngine;
 
 [System.Serializable]
-public class enemyData_4_moguData {
+public class enemyDataData {
 	
 	
 	[SerializeField]
