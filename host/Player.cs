@@ -14,6 +14,7 @@ using UnityEngine.UI;
 public class Player
 {
     public const float FrameTime = 0.02f;
+    const int DragFrames = 5;
 
     public Player(string dataDir)
     {
@@ -74,6 +75,25 @@ public class Player
                     result = null;
                     break;
                 }
+            case "drag":
+                {
+                    int sp = arg.LastIndexOf(' ');
+                    if (sp < 0 || !float.TryParse(arg.Substring(sp + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)) { result = "usage: drag PATH DX"; break; }
+                    string path = arg.Substring(0, sp);
+                    var go = Find(path);
+                    if (go == null || !go.activeInHierarchy) { result = go == null ? "no object " + path : path + " is not active"; break; }
+                    var mbs = go.GetComponents<MonoBehaviour>();
+                    foreach (var mb in mbs) Engine.Call(mb, "OnMouseDown");
+                    for (int i = 0; i < DragFrames; i++)
+                    {
+                        Input.mousePosition.x += dx / DragFrames;
+                        foreach (var mb in mbs) Engine.Call(mb, "OnMouseDrag");
+                        Frames(1);
+                    }
+                    foreach (var mb in mbs) Engine.Call(mb, "OnMouseUp");
+                    result = "rotation y=" + go.transform.eulerAngles.y.ToString("0.##", CultureInfo.InvariantCulture);
+                    break;
+                }
             case "key": Input.Tap(arg); result = null; break;
             case "hold": Input.Press(arg); result = null; break;
             case "release": Input.Release(arg); result = null; break;
@@ -91,7 +111,7 @@ public class Player
                 return "";
             case "show": return Show();
             case "scene": return string.Join(", ", SceneManager.LoadedNames);
-            default: return "unknown command: " + line.Trim() + " (click, toggle, type, tap, key, hold, release, axis, wait, show, scene, quit)";
+            default: return "unknown command: " + line.Trim() + " (click, toggle, type, tap, drag, key, hold, release, axis, wait, show, scene, quit)";
         }
         Frames(1);
         return result ?? "";

@@ -25,6 +25,7 @@ public class MyHttp {
 	}
 	public static string baseUrl = JsonMapper.ToObject(MyTools.loadTxt("Settings"))["server"].ToString();
 	private static readonly HttpClient client = new HttpClient();
+	private const int timeout = 3000;
 
 	static MyHttp()
 	{
@@ -36,11 +37,11 @@ public class MyHttp {
 	private IEnumerator get(string path, System.Action<JsonData> done)
 	{
 		Task<string> task = client.GetStringAsync(baseUrl + path);
-		while (!task.IsCompleted)
-		{
-			yield return null;
-		}
-		if (task.IsFaulted || task.IsCanceled)
+		yield return null;
+		// The answer comes in the frame after the request, whatever the frame rate; a server
+		// that does not answer within the timeout ends in the failure branch.
+		try { task.Wait(timeout); } catch (System.AggregateException) { }
+		if (task.Status != TaskStatus.RanToCompletion)
 		{
 			Debug.Log("MyHttp " + path + " failed");
 			yield break;

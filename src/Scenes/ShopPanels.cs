@@ -40,6 +40,8 @@ public static class ShopPanels
             Builder.Toggle(tabs, "gold", shop.goldPlane.SetActive),
             Builder.Toggle(tabs, "diamond", shop.diamondPlane.SetActive),
         };
+        var group = tabs.gameObject.AddComponent<ToggleGroup>();
+        foreach (var tab in shop.button) tab.group = group;
         Builder.Button(shop.shopPlane.transform, "close", () => shop.closeShop(0));
         for (int i = 0; i < 4; i++)
         {

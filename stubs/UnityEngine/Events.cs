@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Events: UnityAction and UnityEvent (listeners added in code or by a scene builder).
+// Stand-in for UnityEngine.Events: UnityAction and UnityEvent (listeners added in code or by a scene builder);
+// a listener that throws is logged and the others still run.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,7 +27,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction a) => calls.Add(a);
         public void RemoveListener(UnityAction a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
-        public void Invoke() { foreach (var c in calls.ToList()) c(); }
+        public void Invoke() { foreach (var c in calls.ToList()) try { c(); } catch (Exception ex) { Engine.LogException(ex); } }
         internal override UnityEventBase Remapped(Func<object, object> map)
         {
             var e = (UnityEvent)MemberwiseClone();
@@ -41,7 +42,7 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> a) => calls.Add(a);
         public void RemoveListener(UnityAction<T0> a) => calls.Remove(a);
         public void RemoveAllListeners() => calls.Clear();
-        public void Invoke(T0 v) { foreach (var c in calls.ToList()) c(v); }
+        public void Invoke(T0 v) { foreach (var c in calls.ToList()) try { c(v); } catch (Exception ex) { Engine.LogException(ex); } }
         internal override UnityEventBase Remapped(Func<object, object> map)
         {
             var e = (UnityEvent<T0>)MemberwiseClone();

@@ -67,13 +67,22 @@ namespace UnityEngine.UI
             {
                 if (_isOn == value) return;
                 _isOn = value;
+                if (value && group != null) group.NotifyToggleOn(this);
                 if (graphic != null) graphic.enabled = value;
                 onValueChanged.Invoke(value);
             }
         }
     }
 
-    public class ToggleGroup : UIBehaviour { public bool allowSwitchOff; }
+    public class ToggleGroup : UIBehaviour
+    {
+        public bool allowSwitchOff;
+        /// <summary>A toggle of the group turned on: the group's other active toggles turn off.</summary>
+        public void NotifyToggleOn(Toggle on)
+        {
+            foreach (var t in FindObjectsOfType<Toggle>()) if (t != on && t.group == this) t.isOn = false;
+        }
+    }
 
     public class Slider : Selectable
     {

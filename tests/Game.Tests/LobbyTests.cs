@@ -70,11 +70,7 @@ public class LobbyTests
         Assert.False(LobbyHUDControl.Instance.heroMoxing[1].activeSelf);
 
         var model = LobbyHUDControl.Instance.heroMoxing[2].GetComponent<ClickMe>();
-        Input.mousePosition = new Vector3(100, 0);
-        model.OnMouseDown();
-        Input.mousePosition = new Vector3(130, 0);
-        model.OnMouseDrag();
-        Assert.Equal(330, model.transform.eulerAngles.y, 1);
+        Assert.Equal("rotation y=330", p.Run("drag UIHero(Clone)/hero2 30"));
         p.Run("tap UIHero(Clone)/hero2");
         p.Run("tap UIHero(Clone)/hero2");
         Assert.Equal("zhaopai", model.GetComponent<Animation>().Playing);
@@ -156,6 +152,9 @@ public class LobbyTests
         var p = Enter();
         p.Run("click " + C + "tobPanel/diamond/add");
         Assert.True(Active("shopPlane/diamondPlane"));
+        p.Run("toggle " + C + "shopPlane/tabs/gold");
+        Assert.False(Active("shopPlane/diamondPlane"));
+        p.Run("toggle " + C + "shopPlane/tabs/diamond");
         p.Run("click " + C + "shopPlane/diamondPlane/diamond2");
         Assert.Equal("doBilling_YD 6", PublicSDKAndroid.Instance.Calls.Last());
         Assert.Equal(0, GameData.diamond);

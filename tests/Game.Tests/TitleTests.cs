@@ -7,18 +7,17 @@ using Xunit;
 public class TitleTests
 {
     [Fact]
-    public void BootReadsSavedProgressBack()
+    public void AClaimMadeAtOnceIsReadBackAfterARestart()
     {
         string save = TestGame.NewSave();
-        var p = TestGame.Title(save);
-        p.Run("click Canvas/bottomPanel/qiandao");
-        p.Run("click Canvas/qiandaoPanel/qiandaoObj/day0/lingqu");
+        var p = TestGame.Start(save);
+        qiandao.Instance.lingqu();
         int gold = GameData.gold;
         p.Run("wait 1");
 
         TestGame.Title(save);
         Assert.Equal(gold, GameData.gold);
-        Assert.Equal(1, GameData.qiandaoNum);
+        Assert.Equal((1, 1), (GameData.qiandaoNum, GameData.jinriqiandao));
         Assert.False(Player.Find("Canvas/qiandaoPanel/qiandaoObj/day0/lingqu").activeSelf);
     }
 
