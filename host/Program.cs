@@ -16,7 +16,7 @@ public static class Program
             if (args[i] == "--data") data = args[i + 1];
         Directory.CreateDirectory(data);
         AndroidBridge.Uid = LitJson.JsonMapper.ToObject(MyTools.loadTxt("Settings"))["phone"].ToString();
-        using var server = new GameServer(MyHttp.baseUrl, GameServer.DefaultData);
+        using var server = new GameServer(MyHttp.baseUrl, GameServer.DefaultData, Path.Combine(data, "UsedCodes.txt"));
         var player = new Player(data);
         Console.WriteLine(player.Run("scene"));
         string line;

@@ -75,6 +75,10 @@ public class MyHttp {
 			if (GameData.isNewDay)
 			{
 				GameData.jinriqiandao = 0;
+				if (qiandao.Instance != null)
+				{
+					qiandao.Instance.Start();
+				}
 				GameData.buyTiliCishu = 0;
 				GameData.huoyuedu = 0;
 				GameData.huoyueLingqu = new int[GameData.huoyueLingqu.Length];

@@ -40,6 +40,10 @@ public class SaveData
 		PlayerPrefs.SetInt("Tili", GameData.tili);
 		PlayerPrefs.SetInt("Tilicishu", GameData.buyTiliCishu);
 		PlayerPrefs.SetInt("Huoyuedu", GameData.huoyuedu);
+		for (int i=0;i<GameData.huoyueLingqu.Length;i++)
+		{
+			PlayerPrefs.SetInt("HuoyueLingqu"+i, GameData.huoyueLingqu[i]);
+		}
 		PlayerPrefs.SetInt("heroID", GameData.heroID);
 
 		for (int i=0;i<GameData.itemNum.Length;i++)
@@ -114,6 +118,10 @@ public class SaveData
 		GameData.tili = PlayerPrefs.GetInt("Tili", 30);
 		GameData.buyTiliCishu= PlayerPrefs.GetInt("Tilicishu");
 		GameData.huoyuedu= PlayerPrefs.GetInt("Huoyuedu");
+		for (int i=0;i<GameData.huoyueLingqu.Length;i++)
+		{
+			GameData.huoyueLingqu[i]=PlayerPrefs.GetInt("HuoyueLingqu"+i);
+		}
 		GameData.heroID=PlayerPrefs.GetInt("heroID");
 		
 		for (int i=0;i<GameData.itemNum.Length;i++)

@@ -440,6 +440,7 @@ public class chengjiu : MonoBehaviour
 
                     }
                 }
+                SaveData.save();
             }
             else
             {

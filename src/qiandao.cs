@@ -38,8 +38,8 @@ public class qiandao : MonoBehaviour
         _instance = this;
     }
 
-    // Use this for initialization
-    void Start()
+    // Use this for initialization; MyHttp.GetCS draws the slots again when a new day renews the claim.
+    public void Start()
     {
         // A finished cycle resets the count and clears oneTime before the slots are drawn, so the
         // cycle starts again from day one.

@@ -332,6 +332,8 @@ public class winScript : MonoBehaviour {
 
 	public void chongxinkaishi()
 	{
+		GameRunSetting.reset();
+		GameRunSetting.setMapID(GameData.guanID);
 		LoadLevel.loadLevel("Level_0_" +GameData.guanID);
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in for the game's server, on this machine only: answers MyHttp's calls (cs, mails,
-// notice, ad, cdk) from a JSON file; a redeem code is granted once per player.
+// notice, ad, cdk) from a JSON file; a redeem code is granted once per player, across restarts
+// (the used pairs are kept in a file).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,11 +14,15 @@ public class GameServer : IDisposable
     readonly HttpListener listener = new HttpListener();
     readonly JsonData data;
     readonly HashSet<string> used = new HashSet<string>();
+    readonly string usedFile;
 
-    /// <summary>Serves the file's data at the address (e.g. http://127.0.0.1:18086/).</summary>
-    public GameServer(string address, string dataFile)
+    /// <summary>Serves the file's data at the address (e.g. http://127.0.0.1:18086/); the
+    /// player-and-code pairs already granted are read from and added to usedFile.</summary>
+    public GameServer(string address, string dataFile, string usedFile)
     {
         data = JsonMapper.ToObject(File.ReadAllText(dataFile));
+        this.usedFile = usedFile;
+        if (File.Exists(usedFile)) used.UnionWith(File.ReadAllLines(usedFile));
         listener.Prefixes.Add(address);
         listener.Start();
         Task.Run(Serve);
@@ -56,7 +61,9 @@ public class GameServer : IDisposable
             case "cdk":
                 var codes = data["cdk"];
                 if (!codes.ContainsKey(code)) return "{\"ok\":false,\"msg\":\"兑换码无效\"}";
-                if (!used.Add(uid + "\n" + code)) return "{\"ok\":false,\"msg\":\"兑换码已使用\"}";
+                string pair = uid + "\t" + code;
+                if (!used.Add(pair)) return "{\"ok\":false,\"msg\":\"兑换码已使用\"}";
+                File.AppendAllLines(usedFile, new[] { pair });
                 var r = codes[code];
                 return "{\"ok\":true,\"type\":" + r["type"].ToJson() + ",\"num\":" + r["num"].ToJson() + "}";
         }

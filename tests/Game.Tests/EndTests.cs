@@ -82,11 +82,13 @@ public class EndTests
     }
 
     [Fact]
-    public void ReplayingAClearedLevelKeepsItsBestStars()
+    public void ReplayingAClearedLevelKeepsItsBestStarsAndStartsTheRunAfresh()
     {
         var p = Level(1, false, false);
         GameBean.levelBean[1].star = 4;
         GameBean.levelBean[2].star = 3;
+        GameRunSetting.setNum_Score(500);
+        GameRunSetting.setBossDead(true);
         WalkIntoPortal(p);
         p.Wait(2.1f);
         Assert.True(Active("winPanel"));
@@ -95,6 +97,8 @@ public class EndTests
         Click(p, "winPanel/chongxinkaishi");
         Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("GameHUD") && Pig.FSM.CurrentStateName == U_STATE.IDLE));
         Assert.False(Active("winPanel"));
+        Assert.Equal((0, 1), (GameRunSetting.getNum_Score(), GameRunSetting.getMapId()));
+        Die(p);
     }
 
     [Theory]

@@ -60,9 +60,10 @@ public class LobbyPanelsTests
     }
 
     [Fact]
-    public void ChestsOpenAtTheirPointsOnceAndAnAchievementPaysOnce()
+    public void ChestsOpenAtTheirPointsOnceAcrossARestartAndAnAchievementPaysOnce()
     {
-        var p = EnterLobby();
+        string save = TestGame.NewSave();
+        var p = EnterLobby(save);
         GameData.huoyuedu = 39;
         int gold = GameData.gold;
         Click(p, "chengjiuPanel/huoyue1");
@@ -82,6 +83,14 @@ public class LobbyPanelsTests
         Assert.True(Active("chengjiuPanel/chengjiu/list/2/yilingqu"));
         Assert.EndsWith("is not active", p.Run("click " + C + "chengjiuPanel/chengjiu/list/2/lingqu"));
         Assert.Equal(gold + 1000, GameData.gold);
+
+        GameData.huoyuedu = 40;
+        Click(p, "chengjiuPanel/huoyue1");
+        (gold, int item) = (GameData.gold, GameData.itemNum[0]);
+        p = EnterLobby(save);
+        Click(p, "chengjiuPanel/huoyue0");
+        Click(p, "chengjiuPanel/huoyue1");
+        Assert.Equal((gold, item), (GameData.gold, GameData.itemNum[0]));
     }
 
     [Fact]

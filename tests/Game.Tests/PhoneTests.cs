@@ -46,12 +46,15 @@ public class PhoneTests
     }
 
     [Fact]
-    public void ARedeemCodeIsGrantedOnceThenRefused()
+    public void ARedeemCodeIsGrantedOnceThenRefusedAfterARestart()
     {
-        var p = TestGame.Title();
+        string save = TestGame.NewSave();
+        var p = TestGame.Title(save);
         int gold = GameData.gold;
         SdkControl._Instance.StartCoroutine(MyHttp.Instance.GetCdkKey("PIG2026"));
         Assert.True(p.UntilServer(() => GameData.gold == gold + 1000));
+        TestGame.RestartServer();
+        p = TestGame.Title(save);
         SdkControl._Instance.StartCoroutine(MyHttp.Instance.GetCdkKey("PIG2026"));
         Assert.True(p.UntilServer(() => TestGame.Tip() == "兑换码已使用"));
         Assert.Equal(gold + 1000, GameData.gold);

@@ -15,6 +15,7 @@ using Xunit;
 public static class TestGame
 {
     static GameServer server;
+    static string usedCodes;
 
     public static string NewSave() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"))).FullName;
 
@@ -27,10 +28,18 @@ public static class TestGame
             int port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
             MyHttp.baseUrl = "http://127.0.0.1:" + port + "/";
-            server = new GameServer(MyHttp.baseUrl, GameServer.DefaultData);
+            usedCodes = Path.Combine(NewSave(), "UsedCodes.txt");
+            RestartServer();
             AndroidBridge.Uid = LitJson.JsonMapper.ToObject(MyTools.loadTxt("Settings"))["phone"].ToString();
         }
         return new Player(save ?? NewSave());
+    }
+
+    /// <summary>Starts the server stand-in anew, with the redeem codes used so far in the test run.</summary>
+    public static void RestartServer()
+    {
+        server?.Dispose();
+        server = new GameServer(MyHttp.baseUrl, GameServer.DefaultData, usedCodes);
     }
 
     /// <summary>The title screen, with the server's first answers in.</summary>

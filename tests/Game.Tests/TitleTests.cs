@@ -76,7 +76,7 @@ public class TitleTests
         GameData.severTime = "01/01/2016";
         SdkControl._Instance.StartCoroutine(MyHttp.Instance.GetCS());
         Assert.True(p.UntilServer(() => GameData.jinriqiandao == 0));
-        qiandao.Instance.lingqu();
+        Assert.Equal("", p.Run("click Canvas/qiandaoPanel/qiandaoObj/day1/lingqu"));
         Assert.Equal(2, GameData.qiandaoNum);
     }
 }
