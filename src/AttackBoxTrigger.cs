@@ -32,14 +32,19 @@ public class AttackBoxTrigger : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
+        Enemy_13 enemy13 = other.gameObject.GetComponent<Enemy_13>();
+        if (enemy13)
+        {
+            enemy13.GoUnderAttacK();
+        }
         MyEnemy enemy = other.gameObject.GetComponent<MyEnemy>();
         if (!enemy)
         {
             return;
         }
 
-        // Damage is always the current hero's ATK, whatever the owner. Only colliders with MyEnemy
-        // are hit.
+        // Damage is always the current hero's ATK, whatever the owner. Colliders with MyEnemy are
+        // hit by it; Enemy_13 takes its own fixed hit above.
         int damage = GameManager.CurPigController.Props.ATK;
         enemy.UnderAttack(damage,5,new Vector2(0,0),false);
     }

@@ -32,10 +32,15 @@ public class PlayerBullet : MonoBehaviour {
 	void OnTriggerEnter(Collider other)
 	{
 		MyEnemy enemy = other.gameObject.GetComponent<MyEnemy>();
-		if (!enemy) {
+		Enemy_13 enemy13 = other.gameObject.GetComponent<Enemy_13>();
+		if (enemy13) {
+			enemy13.GoUnderAttacK();
+		} else if (!enemy) {
 			return;
+		} else {
+			// The enemy measures the reach from the hero: a shot reaches as far as it flies.
+			enemy.UnderAttack(damage, speed * lifeTime, new Vector2(0, 0), false);
 		}
-		enemy.UnderAttack(damage, 5, new Vector2(0, 0), false);
 		Destroy(gameObject);
 	}
 }

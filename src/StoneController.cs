@@ -158,6 +158,7 @@ public class StoneController : MonoBehaviour
 
     private void camShake()
     {
+        BearCameraController.Instance.shakeCam();
     }
 
     private void att()

@@ -24,6 +24,8 @@ public static class GameHUDScene
         ui.heroHpBg = Builder.Image(top.transform, "heroHpBg");
         ui.heroHp = Builder.Image(top.transform, "heroHp");
         ui.countText = Builder.Text(top.transform, "count");
+        var tili = Builder.Text(top.transform, "tili");
+        tili.gameObject.AddComponent<Tili>().text = tili;
         var pause = Builder.Obj("pauseControl", canvas).AddComponent<PauseScript>();
         Builder.Button(top.transform, "pause", pause.OpenPause);
 

@@ -82,7 +82,10 @@ public static class HeroPrefabs
             {
                 var (length, mode) = ClipOf(s);
                 var e = Array.FindAll(events, x => x.clip == heroName + s);
-                Builder.Clip(anim, heroName + s, length, mode, Array.ConvertAll(e, x => (length / 2, x.function)));
+                var clip = Builder.Clip(anim, heroName + s, length, mode, Array.ConvertAll(e, x => (length / 2, x.function)));
+                // A melee swing hides the weapon for its last quarter, so each hit of the chain strikes once.
+                if (melee && s >= ActionState.attack1 && s <= ActionState.attack4)
+                    clip.SetCurve("weapon", typeof(GameObject), "m_IsActive", new AnimationCurve(new Keyframe(0, 1), new Keyframe(length * 3 / 4, 0)));
             }
             var pig = go.AddComponent<T>();
             pig.m_animation = anim;

@@ -127,6 +127,29 @@ public class EndTests
         Assert.True(Active("winPanel"));
     }
 
+    /// <summary>Draws the third of a range (or its top), so the first lottery card is stamina.</summary>
+    class Third : System.Random
+    {
+        public override int Next(int minValue, int maxValue) => System.Math.Min(minValue + 2, maxValue - 1);
+    }
+
+    [Fact]
+    public void TheLotterysStaminaCardRaisesStaminaAndTheWinFollows()
+    {
+        var p = Level(1, false, true);
+        GameData.tili = 20;
+        WalkIntoPortal(p);
+        p.Wait(4.1f);
+        GameHUDControl.Instance.rand = new Third();
+        Click(p, "choujiangPanel/xipai/0");
+        Assert.Equal("体力2", TestGame.Tip());
+        Assert.Equal((22, "22/30"), (GameData.tili, Text("topPanel/tili")));
+        p.Wait(2.1f);
+        Click(p, "choujiangPanel/close");
+        Assert.True(Active("winPanel"));
+        Assert.Empty(Engine.Errors);
+    }
+
     [Fact]
     public void TheLotteryPaysThePickedCardAndBuyAllAnswersUnpaid()
     {

@@ -7,11 +7,11 @@ using Xunit;
 public class EnemyTests
 {
     /// <summary>Boots, picks the map as the map screen does (run reset, map id) and enters its level.</summary>
-    static Player Level(int map)
+    static Player Level(int map, int hero = 0)
     {
         var p = TestGame.Title();
         GameData.guideProgress = 100;
-        return p.EnterLevel(map);
+        return p.EnterLevel(map, hero);
     }
 
     static Bear0Controller Pig => GameManager.CurPigController;
@@ -94,12 +94,29 @@ public class EnemyTests
         WalkTo(p, EnemyScene.FirstX - 7);
         Assert.True(p.Until(() => e.playerAnimation.Playing == "En13_Run" && e.transform.position.x < EnemyScene.FirstX - 1, 5));
         Assert.True(p.Until(() => Pig.Props.HP < Pig.Props.MaxHP, 5));
-        for (int i = 0; i < 4; i++) e.GoUnderAttacK();
-        Assert.Equal("En13_UnderAttack", e.playerAnimation.Playing);
-        e.GoUnderAttacK();
+        for (int i = 0; i < 5; i++)
+        {
+            if (i > 0) Assert.Equal("En13_UnderAttack", e.playerAnimation.Playing);
+            p.Until(() => Pig.FSM.CurrentStateName == U_STATE.IDLE, 3);
+            p.Run("key K");
+            p.Wait(0.3f);
+        }
         Assert.Equal("En13_Die", e.playerAnimation.Playing);
         Assert.True(p.Until(() => holder == null, 5));
         Assert.Equal(0, GameRunSetting.getNum_killEnemy());
+    }
+
+    [Fact]
+    public void DaidaisShellHurtsATuShuGuaiEightAway()
+    {
+        var p = Level(0, 3);
+        var holder = Enemies.GetChild(0);
+        var e = holder.GetComponentInChildren<Enemy_0_tuShuGuai>();
+        ClearAllBut(holder.name);
+        WalkTo(p, EnemyScene.FirstX - 8);
+        int hp = e.hp;
+        p.Run("key K");
+        Assert.True(p.Until(() => e.hp < hp, 1));
     }
 
     [Fact]

@@ -105,9 +105,13 @@ public class LevelTests
     public void FourHitCombo(int hero)
     {
         var p = Level(hero);
+        var target = EnemyAt(1.2f);
         for (int i = 0; i < 12 && Pig.m_animation.Playing != Pig.heroName + "attack4"; i++) { p.Run("key K"); p.Wait(0.1f); }
         Assert.Equal(Pig.heroName + "attack4", Pig.m_animation.Playing);
         Assert.True(Playing("attack4"));
+        // Each of the four swings strikes once.
+        Assert.True(p.Until(() => State == U_STATE.IDLE, 1));
+        Assert.Equal(4 * Pig.Props.ATK, target.taken);
     }
 
     [Fact]
@@ -358,5 +362,16 @@ public class LevelTests
         Assert.True(p.Until(() => Pig.transform.position.x > 60, 6));
         p.Wait(1);
         Assert.True(Active("ItemSceneController/Portal"));
+    }
+
+    [Fact]
+    public void TheFallingStoneShakesTheCameraAsItLands()
+    {
+        var p = Level(0, 1);
+        var stone = Player.Find("ItemSceneController/jiguan/gallery/stone").transform;
+        var cam = BearCameraController.Instance.gameCam.transform;
+        Pig.transform.position = new Vector3(stone.position.x, LevelObjectsScene.GalleryY, 0);
+        Assert.True(p.Until(() => cam.localPosition != Vector3.zero, 3));
+        Assert.True(stone.position.y < LevelObjectsScene.GalleryY + 1);
     }
 }
