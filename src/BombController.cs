@@ -76,6 +76,8 @@ public class BombController : MonoBehaviour {
 	}
 
 	void attPlayer(){
+		player.UnderAttack(att);
+		GameRunSetting.setNum_XianJingHit();
 	}
 
 	public void setPause(){

@@ -200,14 +200,14 @@ public static class EnemyScene
     // ---------------- the bosses ----------------
 
     /// <summary>The arena near the end of a boss map: the trigger box at its entrance, the camera
-    /// point, the gate behind (DoorControl, open until the fight) and the gate ahead (Door2Control,
-    /// closed until the boss dies), the coin shower, and the boss of that map.</summary>
+    /// point, the gate behind (DoorControl, open until the fight, left of where its boss flies in) and
+    /// the gate ahead (Door2Control, closed until the boss dies), the coin shower, and the boss of that map.</summary>
     static void Arena(LevelScene.Level level, int boss)
     {
         var parent = level.items.enemyParent;
         var arena = Builder.Obj("bossArena", parent, ArenaX, 0).transform;
         var cam = Builder.Obj("camPoint", arena, 0, 4, -25);
-        var gates = new OrganBase[] { GateBehind(arena, -12), GateAhead(arena, 12) };
+        var gates = new OrganBase[] { GateBehind(arena, -30), GateAhead(arena, 12) };
         var money = Builder.Obj("BossMoney", arena).AddComponent<BossMoney>();
         money.moneyPoint = new Transform[4];
         for (int i = 0; i < 4; i++) money.moneyPoint[i] = Builder.Obj("moneyPoint" + i, money.transform, 4 * i - 6, 3).transform;
@@ -238,9 +238,8 @@ public static class EnemyScene
 
     static OrganBase GateBehind(Transform arena, float x)
     {
-        var go = Builder.Obj("gateBehind", arena, x, 0);
-        var door = go.AddComponent<DoorControl>();
-        door.anim = go.AddComponent<Animator>();
+        var door = LevelObjectsScene.Door(arena, x);
+        door.name = "gateBehind";
         door.state = DoorControl.State.open;
         return door;
     }

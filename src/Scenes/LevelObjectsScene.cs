@@ -305,13 +305,14 @@ public static class LevelObjectsScene
         return door;
     }
 
-    /// <summary>A door its animator opens (isOpen). Nothing here moves with the animator, so it has no
-    /// solid part to bar the way.</summary>
-    static DoorControl Door(Transform parent, float x)
+    /// <summary>A door its animator opens (isOpen): its solid leaf bars the way until isOpen hides it.</summary>
+    public static DoorControl Door(Transform parent, float x)
     {
         var go = Builder.Obj("door", parent, x, 0);
+        Builder.Box(Builder.Obj("leaf", go.transform), new Vector3(0.5f, 6, 4), false, new Vector3(0, 3, 0));
         var door = go.AddComponent<DoorControl>();
         door.anim = go.AddComponent<Animator>();
+        door.anim.hides["isOpen"] = "leaf";
         return door;
     }
 
@@ -425,7 +426,7 @@ public static class LevelObjectsScene
         return boom;
     }
 
-    /// <summary>The bomb: the same fuse and blast (its script deals no damage).</summary>
+    /// <summary>The bomb: the same fuse and blast.</summary>
     static BombController Bomb(Transform parent, float x)
     {
         var bomb = Fused(parent, "bomb", x, out var fuse, out var center).AddComponent<BombController>();

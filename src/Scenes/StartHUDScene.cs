@@ -13,7 +13,7 @@ public static class StartHUDScene
         cam.AddComponent<Camera>();
 
         var ground = Builder.Obj("ground", null, 0, -0.5f);
-        Builder.Box(ground, new Vector3(100, 1, 10));
+        Builder.Box(ground, new Vector3(1000, 1, 1000));
         var hero = Builder.Obj("coverHero", null, -3, 1);
         var cc = hero.AddComponent<CharacterController>();
         var anim = hero.AddComponent<Animation>();
@@ -22,7 +22,8 @@ public static class StartHUDScene
             Builder.Clip(anim, clip, length, mode);
         var cover = hero.AddComponent<PlayerCover>();
         cover.idleTimer = 2;
-        Builder.Box(Builder.Obj("jumpTrigger", null, 4, 1), new Vector3(1, 2, 2), true);
+        // On its walking line: heading 120 degrees from (-3, 0), it reaches x = 4 at z = -4.
+        Builder.Box(Builder.Obj("jumpTrigger", null, 4, 1, -4), new Vector3(1, 2, 2), true);
 
         var canvas = Builder.Canvas("Canvas").transform;
         var title = canvas.gameObject.AddComponent<StartHUDControl>();

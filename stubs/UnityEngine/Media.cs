@@ -293,7 +293,9 @@ namespace UnityEngine
         public void CrossFade(string state, float t) { State = state; }
         public void SetTrigger(string n) => parameters[n] = true;
         public void ResetTrigger(string n) => parameters.Remove(n);
-        public void SetBool(string n, bool v) => parameters[n] = v;
+        /// <summary>The child a bool parameter hides while true, as its states' clips would (set by the scene builders).</summary>
+        public readonly Dictionary<string, string> hides = new Dictionary<string, string>();
+        public void SetBool(string n, bool v) { parameters[n] = v; if (hides.TryGetValue(n, out var p)) transform.Find(p).gameObject.SetActive(!v); }
         public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && (bool)v;
         public void SetFloat(string n, float v) => parameters[n] = v;
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) ? (float)v : 0;

@@ -82,6 +82,9 @@ namespace UnityEngine
             var flags = CollisionFlags.None;
             Vector3 start = transform.position;
             var solids = Physics.Solids(this).ToList();
+            // An overlap the step didn't cause (a platform risen into the controller) is left upward, as a platform carries it.
+            foreach (var c in solids)
+                if (Physics.Overlap(bounds, c.bounds)) transform.position += Vector3.up * (c.bounds.max.y - bounds.min.y);
             for (int axis = 0; axis < 3; axis++)
             {
                 float d = motion[axis];

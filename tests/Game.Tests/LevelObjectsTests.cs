@@ -125,6 +125,7 @@ public class LevelObjectsTests
     [InlineData("gallery/sunkens")]
     [InlineData("gallery/dici2")]
     [InlineData("gallery/boom")]
+    [InlineData("gallery/bomb")]
     [InlineData("gallery/stone")]
     [InlineData("gallery/rotateGear")]
     [InlineData("gallery/electricGenerator")]
@@ -133,13 +134,13 @@ public class LevelObjectsTests
     {
         var p = Level(1);
         var t = Item("jiguan/" + trap);
-        int hp = Pig.Props.HP;
+        int hp = Pig.Props.HP, att = trap.EndsWith("bomb") ? t.GetComponent<BombController>().att : PigData.instance.OrganData.dataArray[1].Att;
         Stand(t.position.x - (trap.EndsWith("movingGear") ? 2 : 0), trap == "dici" ? LevelObjectsScene.LedgeY : LevelObjectsScene.GalleryY);
         Assert.True(p.Until(() => Pig.Props.HP < hp, 5));
-        Assert.Equal(hp - PigData.instance.OrganData.dataArray[1].Att, Pig.Props.HP);
+        Assert.Equal(hp - att, Pig.Props.HP);
         Assert.True(GameRunSetting.getNum_XianJingHit() >= 1);
         Assert.Equal(U_STATE.HITED, State);
-        if (trap.EndsWith("boom")) Assert.True(p.Until(() => t == null, 1));
+        if (trap.EndsWith("boom") || trap.EndsWith("bomb")) Assert.True(p.Until(() => t == null, 1));
     }
 
     [Fact]
@@ -171,10 +172,14 @@ public class LevelObjectsTests
         Assert.True(p.Until(() => Pig.transform.position.x > LevelObjectsScene.DoorX + 1, 2));
 
         p = Level(2);
-        var door = Item("jiguan/door").GetComponent<Animator>();
+        float doorX = Item("jiguan/door").position.x;
+        Stand(doorX + 1.5f);
+        p.Run("axis Horizontal -1");
+        p.Wait(0.5f);
+        Assert.Equal(doorX + 0.75f, Pig.transform.position.x, 2);
         Stand(Item("jiguan/lock3").position.x - 1.5f);
         p.Run("axis Horizontal 1");
-        Assert.True(p.Until(() => door.GetBool("isOpen"), 1));
+        Assert.True(p.Until(() => Pig.transform.position.x > doorX + 1, 2));
 
         var lift = Item("jiguan/fireBoxLift");
         Stand(Item("jiguan/lookPlate").position.x);
@@ -183,6 +188,20 @@ public class LevelObjectsTests
         Assert.True(p.Until(() => BearCameraController.Instance.transform.position == Item("jiguan/lookLift").position, 3));
         Assert.True(p.Until(() => !GameRunSetting.getPigMoveStop(), 5));
         Assert.True(p.Until(() => lift.position.y > 3, 5));
+    }
+
+    [Fact]
+    public void WalkingOnARisingLiftKeepsTheHeroOnIt()
+    {
+        var p = Level(2);
+        var lift = Item("jiguan/fireBoxLift");
+        lift.GetComponent<FireBoxLiftControl>().setActivation();
+        Stand(lift.position.x, lift.position.y + 0.2f);
+        Assert.True(p.Until(() => lift.position.y > 3, 5));
+        p.Run("axis Horizontal -1");
+        p.Frames(5);
+        Assert.True(Pig.transform.position.x > lift.position.x - 1);
+        Assert.Equal(lift.position.y + 0.2f, Pig.transform.position.y, 1);
     }
 
     [Fact]

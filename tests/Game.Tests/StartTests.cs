@@ -18,6 +18,18 @@ public class StartTests
     }
 
     [Fact]
+    public void TheCoverHeroRunsJumpsAndLandsOnTheTitle()
+    {
+        var p = TestGame.Start();
+        Assert.True(p.Until(() => SceneManager.LoadedNames.Contains("StartHUD")));
+        var hero = TestGame.Get<Animation>("coverHero");
+        Assert.True(p.Until(() => hero.Playing == "run", 5));
+        Assert.True(p.Until(() => hero.Playing == "jump", 3));
+        Assert.True(p.Until(() => hero.Playing == "Win", 3));
+        Assert.Equal(1, hero.transform.position.y, 2);
+    }
+
+    [Fact]
     public void LoadingScreenShowsATipAndFillsUntilTheTargetIsIn()
     {
         var p = TestGame.Start();
