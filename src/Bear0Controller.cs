@@ -604,7 +604,10 @@ public class Bear0Controller : MonoBehaviour
 
     public void OnExitTengWan(TengWanController tengwan)
     {
-        this.FSM.ChangeState(U_STATE.JUMP);
+        if (this.FSM.CurrentStateName == U_STATE.TENGWAN)
+        {
+            this.FSM.ChangeState(U_STATE.JUMP);
+        }
     }
 
     /// <summary>
@@ -663,7 +666,10 @@ public class Bear0Controller : MonoBehaviour
 
     public void OnExitPushBox(BoxController box)
     {
-        this.FSM.ChangeState(U_STATE.IDLE);
+        if (this.FSM.CurrentStateName == U_STATE.PUSH)
+        {
+            this.FSM.ChangeState(U_STATE.IDLE);
+        }
     }
 
     /// <summary>
@@ -753,9 +759,12 @@ public class Bear0Controller : MonoBehaviour
     /// </summary>
     internal void OnExitHuagan(HuagansController huagan)
     {
-        this.FSM.ChangeState(U_STATE.JUMP);
-        StateJump stateJump = (StateJump) this.FSM.GetState(U_STATE.JUMP);
-        stateJump.LockTurnning = true;
+        if (this.FSM.CurrentStateName == U_STATE.HUAPO)
+        {
+            this.FSM.ChangeState(U_STATE.JUMP);
+            StateJump stateJump = (StateJump) this.FSM.GetState(U_STATE.JUMP);
+            stateJump.LockTurnning = true;
+        }
     }
 
     public bool isJuXiangZi()

@@ -109,6 +109,7 @@ public class BearCameraController : MonoBehaviour {
         if (!start)
         {
             Debug.LogError("You didn't add startPoint prefab to scene!");
+            return;
         }
         // The second assignment overwrites this one, so the start framing is always 2.5 up and 6
         // back; CameraOffset only applies once LateUpdate starts following.
@@ -393,9 +394,13 @@ public class BearCameraController : MonoBehaviour {
         this.target = target;
         try
         {
-            // GetComponent returns null rather than throwing when the component is absent, so this
-            // catch does not handle a missing LookOrganControl.
+            // GetComponent returns null rather than throwing when the component is absent, so a
+            // missing LookOrganControl is thrown here for the catch to handle.
             ctrl = target.GetComponent<LookOrganControl>();
+            if (ctrl == null)
+            {
+                throw new System.Exception("no LookOrganControl");
+            }
         }
         catch (System.Exception)
         {

@@ -139,14 +139,18 @@ public class BoxController : MonoBehaviour {
         float dis = 1f;
         RaycastHit hit;
         Vector3 dir = Vector3.right;
-        // A velocity.x of exactly zero probes to the left.
+        // A velocity.x of exactly zero, as on a drop or a respawn, probes no wall.
         if (velocity.x > 0f)
         {
              dir = Vector3.right;
         }
-        else
+        else if (velocity.x < 0f)
         {
             dir = Vector3.left;
+        }
+        else
+        {
+            return false;
         }
         if ( Physics.Raycast(transform.position, dir, out hit, dis) )
         {

@@ -46,7 +46,7 @@ public class ItemSceneController : MonoBehaviour
 
     void OnEnable()
     {
-        // The last enabled instance becomes Instance; OnDestroy clears it even if another instance
+        // The last enabled instance becomes Instance; OnDestroy clears it only if no other instance
         // took over.
         Instance = this;
         Debug.Log("ItemSceneController  注册");
@@ -148,10 +148,13 @@ public class ItemSceneController : MonoBehaviour
         }
 
         m_farItemListCount = m_sceneFarItemList.Count;
-        // Far items are measured from the world origin, not the camera, with a 70 unit radius, and
-        // null entries are not skipped.
+        // Far items are measured from the world origin, not the camera, with a 70 unit radius.
         for (int i = 0; i < m_farItemListCount; i++)
         {
+            if (m_sceneFarItemList[i] == null)
+            {
+                continue;
+            }
             point1 = new Vector2(0, 0);
             point2 = new Vector2(m_sceneFarItemList[i].transform.position.x, m_sceneFarItemList[i].transform.position.y);
             diantce = Vector2.Distance(point1, point2);
@@ -210,7 +213,10 @@ public class ItemSceneController : MonoBehaviour
 
     void OnDestroy()
     {
-        Instance = null;
+        if (Instance == this)
+        {
+            Instance = null;
+        }
     }
 
     void OnDisble()
@@ -257,9 +263,7 @@ public class ItemSceneController : MonoBehaviour
         if (backPoint[0])
         {
 
-            // Up and Down are not checked here, but their renderers and Down's position are used
-            // below.
-            if (Left == null || Right == null)
+            if (Left == null || Right == null || Up == null || Down == null)
             {
                 Debug.LogError("场景中的背景功能的 区域点没挂");
                 return;
@@ -335,7 +339,7 @@ public class ItemSceneController : MonoBehaviour
             Gizmos.DrawWireSphere(Left.position, starTransSize);
         if (Right)
             Gizmos.DrawWireSphere(Right.position, starTransSize);
-        if (Up == null || Down == null)
+        if (Left == null || Right == null || Up == null || Down == null)
         {
             return;
         }
@@ -378,6 +382,10 @@ public class ItemSceneController : MonoBehaviour
     public Vector3 endRotation = new Vector3(0,-20,0);
     void SetBox(int index)
     {
+        if (backPoint[index] == null)
+        {
+            return;
+        }
         SetAngle = 32f;
         SetAngle2 = 17.5f;
 

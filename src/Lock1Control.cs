@@ -26,6 +26,8 @@ public class Lock1Control : OrganBase {
 
     List<GameObject> temp = new List<GameObject>();
     public void Update() {
+        // An object destroyed on the plate never sends its exit, so it is dropped here.
+        temp.RemoveAll(o => o == null);
         switch (myType) {
             case Type.Normal:
 

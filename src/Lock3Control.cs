@@ -98,6 +98,7 @@ isDir 玩家的默认朝向 true 为右 false 为左
             if (showCount == 1 && showTarget != null) {
                 showCount++;
                 BearCameraController.Instance.isOpenOrgan = false;
+                BearCameraController.Instance.lookOrganTargetAction(showTarget, this);
             } else {
                 deactivation();
             }

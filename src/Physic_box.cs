@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Pushes the box 14 units of force away from a collider that is inside the trigger and has a
+/// Pushes the box 14 units of force away from a hero that is inside the trigger and has a
 /// raycast hit within 10 units in the push direction.
 /// </summary>
 public class Physic_box : MonoBehaviour
@@ -24,7 +24,7 @@ public class Physic_box : MonoBehaviour
 
 	private void OnTriggerStay(Collider collider)
 	{
-		if (rigidbody != null)
+		if (rigidbody != null && collider.gameObject.GetComponent<Bear0Controller>() != null)
 		{
 			// When the collider is exactly level on X, nothing is pushed.
 			if (collider.transform.position.x < transform.position.x)
@@ -54,8 +54,12 @@ public class Physic_box : MonoBehaviour
 	private void OnTriggerExit(Collider collider)
 	{
 		
-		// Clears IsPushing on whatever collider leaves the trigger.
-		collider.gameObject.GetComponent<Bear0Controller>().IsPushing = false;
+		// Clears IsPushing on a hero that leaves the trigger.
+		Bear0Controller bear = collider.gameObject.GetComponent<Bear0Controller>();
+		if (bear != null)
+		{
+			bear.IsPushing = false;
+		}
 	}
 
 	/// <summary>

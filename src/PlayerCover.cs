@@ -135,6 +135,7 @@ public class PlayerCover : MonoBehaviour
             index = 3;
             isPlay = false;
             isInTrigger = true;
+            timer = 0f;
         }
     }
 }

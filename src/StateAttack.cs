@@ -33,6 +33,7 @@ public class StateAttack : IState
 		ownerCtrl.EffectPlayer.PlayAttackEffect (0);
 		// Set before playSound, which picks the sound by this number.
 		currentAttackSequence=1;
+		nextAttackSequence=0;
 		ownerCtrl.SetWeaponVisibility (true);
 
         playSound();

@@ -113,6 +113,7 @@ public class SunkensThorn : OrganBase
     public override void setPlay()
     {
         // Resumes the cycle from the sinking half, whether the spike is static or not.
+        unActivation = false;
         down();
     }
 

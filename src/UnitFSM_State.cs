@@ -317,6 +317,13 @@ public class StateWin : IState
                 ownerCtrl.setPlayerAnimation(ActionState.zhaopai);
                 isPlayingAnim = true;
             }
+            else
+            {
+                // Falls straight down until grounded.
+                ownerCtrl.moveDirection.x = 0;
+                ownerCtrl.moveDirection.y -= ownerCtrl.gravity * Time.deltaTime;
+                ownerCtrl.characterController.Move(ownerCtrl.moveDirection * Time.deltaTime);
+            }
         }
 
         // Restarts the current clip whenever it stops, so it loops for as long as the state lasts.

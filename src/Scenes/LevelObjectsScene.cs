@@ -198,8 +198,7 @@ public static class LevelObjectsScene
     }
 
     /// <summary>A box with a rigidbody that moves away from a hero leaning on it. Its trigger, wider than
-    /// the box, starts above the floor, so a low kerb stops the box without touching the trigger
-    /// (the script takes whatever is in its trigger for a hero).</summary>
+    /// the box, starts above the floor, so a low kerb stops the box without touching the trigger.</summary>
     static Physic_box PhysicBox(Transform parent, float x, float y)
     {
         var go = Builder.Obj("physicBox", parent, x, y + 0.5f);

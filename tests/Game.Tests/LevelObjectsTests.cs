@@ -77,6 +77,77 @@ public class LevelObjectsTests
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>Leaving a ball, vine or bar ends only the state it gave: a jump off the pushed ball
+    /// goes on, and a hero who dies hanging stays dead.</summary>
+    [Theory]
+    [InlineData("jiguan/ball")]
+    [InlineData("tengwan/tengwan")]
+    [InlineData("huagan/huagan")]
+    public void LeavingAnObjectEndsOnlyTheStateItGave(string path)
+    {
+        var p = Level(0);
+        var obj = Item(path);
+        Stand(obj.position.x - 2);
+        p.Frames(3);
+        p.Run("axis Horizontal 1");
+        if (obj.position.y > 2) p.Run("key Jump");
+        Assert.True(p.Until(() => State == U_STATE.PUSH || State == U_STATE.TENGWAN || State == U_STATE.HUAPO, 2));
+        if (path == "jiguan/ball")
+        {
+            p.Run("key Jump");
+            p.Wait(0.3f);
+            Assert.Equal(U_STATE.JUMP, State);
+            Assert.True(Pig.transform.position.y > 1);
+        }
+        else
+        {
+            Pig.UnderAttack(1000);
+            p.Wait(0.6f);
+            Assert.Equal(U_STATE.DIE, State);
+        }
+    }
+
+    [Fact]
+    public void ASwingOrAShotAtThePhysicsBoxIsNoHeroLeaningOnIt()
+    {
+        var p = Level(0);
+        var box = Item("jiguan/physicBox");
+        Stand(box.position.x - 1.6f, LevelObjectsScene.LedgeY);
+        p.Frames(3);
+        p.Run("key K");
+        p.Wait(0.6f);
+        Assert.False(Pig.IsPushing);
+        var shot = new GameObject("shot");
+        shot.transform.position = box.position;
+        Builder.Box(shot, new Vector3(0.3f, 0.3f, 0.3f), true);
+        shot.AddComponent<Rigidbody>().isKinematic = true;
+        p.Frames(2);
+        shot.transform.position += new Vector3(0, 3, 0);
+        p.Frames(2);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A crate that breaks beside a wall comes back and lands whole.</summary>
+    [Fact]
+    public void ACrateRespawningBesideAWallLands()
+    {
+        var p = Level(0);
+        var crate = Item("box");
+        var wall = new GameObject("wall");
+        wall.transform.position = crate.position + new Vector3(-1, 0, 0);
+        Builder.Box(wall, new Vector3(0.5f, 6, 2), false, new Vector3(0, 3, 0));
+        Stand(crate.position.x + 2);
+        p.Run("axis Horizontal -1");
+        p.Frames(2);
+        p.Run("axis Horizontal 0");
+        p.Run("key K");
+        Assert.True(p.Until(() => !crate.GetComponent<BoxController>().BoxMesh.activeSelf, 1));
+        Assert.True(p.Until(() => crate.GetComponent<BoxController>().BoxMesh.activeSelf, 2));
+        p.Wait(1.5f);
+        Assert.True(crate.GetComponent<BoxController>().BoxMesh.activeSelf);
+        Assert.Equal(0, crate.position.y, 1);
+    }
+
     [Fact]
     public void LiftsCarryTheirRiders()
     {
@@ -188,6 +259,86 @@ public class LevelObjectsTests
         Assert.True(p.Until(() => BearCameraController.Instance.transform.position == Item("jiguan/lookLift").position, 3));
         Assert.True(p.Until(() => !GameRunSetting.getPigMoveStop(), 5));
         Assert.True(p.Until(() => lift.position.y > 3, 5));
+    }
+
+    /// <summary>A plate that lets go when empty does so when what pressed it is destroyed; a lever on
+    /// a timer that showed its door switches it off again, shown the same way.</summary>
+    [Fact]
+    public void TimedSwitchesLetGoOfTheirTargets()
+    {
+        var p = Level(0);
+        var plate = Item("jiguan/lock1").GetComponent<Lock1Control>();
+        plate.myType = Lock1Control.Type.Out;
+        var snowball = new GameObject("snowball");
+        snowball.tag = "SnowBall";
+        snowball.transform.position = plate.transform.position + new Vector3(0, 0.5f, 0);
+        Builder.Box(snowball, new Vector3(0.8f, 0.8f, 0.8f));
+        snowball.AddComponent<Rigidbody>().isKinematic = true;
+        Assert.True(p.Until(() => plate.isActivation, 1));
+        Object.Destroy(snowball);
+        Assert.True(p.Until(() => !plate.isActivation, 1));
+        p.Wait(0.5f);
+        Assert.Equal(0.17f, plate.item.localPosition.y, 2);
+        Assert.Empty(Engine.Errors);
+
+        p = Level(2);
+        var lever = Item("jiguan/lock3").GetComponent<Lock3Control>();
+        var door = Item("jiguan/door").GetComponent<DoorControl>();
+        lever.myType = Lock3Control.Type.Countdown;
+        lever.isLook = true;
+        lever.showTarget = Item("jiguan/lookLift");
+        Stand(lever.transform.position.x - 1.5f);
+        p.Run("axis Horizontal 1");
+        p.Frames(10);
+        p.Run("axis Horizontal 0");
+        Assert.True(p.Until(() => door.isActivation, 5));
+        Assert.True(p.Until(() => !door.isActivation, 15));
+        Assert.True(p.Until(() => !GameRunSetting.getPigMoveStop(), 5));
+    }
+
+    [Fact]
+    public void ALookingPlateWhoseViewCannotBeShownLeavesTheHeroFree()
+    {
+        var p = Level(2);
+        var plate = Item("jiguan/lookPlate").GetComponent<Lock1Control>();
+        plate.showTarget = Item("jiguan/checkpoint");
+        Stand(plate.transform.position.x);
+        p.Wait(0.5f);
+        Assert.False(GameRunSetting.getPigMoveStop());
+        p.Run("axis Horizontal 1");
+        Assert.True(p.Until(() => Pig.transform.position.x > plate.transform.position.x + 1, 1));
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A spike paused and played again sinks with its tween alone and waits there.</summary>
+    [Fact]
+    public void ASpikePlayedAgainSinksSteadily()
+    {
+        var p = Level(1);
+        var thorn = Item("jiguan/gallery/sunkens/thorn").GetComponent<SunkensThorn>();
+        float baseY = Item("jiguan/gallery/sunkens").position.y;
+        thorn.setPause();
+        p.Wait(0.2f);
+        thorn.setPlay();
+        p.Wait(1.2f);
+        Assert.Equal(baseY - 1.5f, thorn.transform.position.y, 2);
+    }
+
+    /// <summary>A hero who reaches the portal in the air falls to the ground and poses.</summary>
+    [Fact]
+    public void AHeroWinningInTheAirLandsAndPoses()
+    {
+        var p = Level(1);
+        Stand(LevelScene.PortalX - 4);
+        p.Wait(1.5f);
+        p.Run("axis Horizontal 1");
+        Assert.True(p.Until(() => State == U_STATE.RUN, 1));
+        Stand(LevelScene.PortalX - 1.2f, 1.5f);
+        Assert.True(p.Until(() => State == U_STATE.WIN, 1));
+        Assert.True(Pig.transform.position.y > 1);
+        p.Wait(1);
+        Assert.InRange(Pig.transform.position.y, 0, 0.2f);
+        Assert.Equal(Pig.heroName + "zhaopai", Pig.m_animation.Playing);
     }
 
     [Fact]

@@ -109,9 +109,12 @@ public class LevelTests
         for (int i = 0; i < 12 && Pig.m_animation.Playing != Pig.heroName + "attack4"; i++) { p.Run("key K"); p.Wait(0.1f); }
         Assert.Equal(Pig.heroName + "attack4", Pig.m_animation.Playing);
         Assert.True(Playing("attack4"));
-        // Each of the four swings strikes once.
+        // Each of the four swings strikes once, and a single press after the combo swings once.
         Assert.True(p.Until(() => State == U_STATE.IDLE, 1));
         Assert.Equal(4 * Pig.Props.ATK, target.taken);
+        p.Run("key K");
+        Assert.True(p.Until(() => State == U_STATE.IDLE, 2));
+        Assert.Equal(5 * Pig.Props.ATK, target.taken);
     }
 
     [Fact]
