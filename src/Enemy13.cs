@@ -276,9 +276,7 @@ public class Enemy13 : MyEnemy
                     else
                         randomDir();
                     resetIdleTime();
-                    // m_playerController is used without a null check here, and in attLogic, which
-                    // runs every frame.
-                    if (MyTools.collisions(centerPosition.position, attBox, m_playerController.transform.position))
+                    if (m_playerController != null && MyTools.collisions(centerPosition.position, attBox, m_playerController.transform.position))
                     {
                         isGoAttack = true;
                         setAnimationSpeed(StateName.Run, aSpeed_RunAttack);
@@ -338,7 +336,7 @@ public class Enemy13 : MyEnemy
                     timeCount++;
                     // Re-aims at the player every 60 frames rather than every frame, so an
                     // overshoot can carry it past the player for up to 60 frames.
-                    if (timeCount % 60 == 0)
+                    if (timeCount % 60 == 0 && m_playerController != null)
                     {
 
                         if (centerPosition.position.x < m_playerController.transform.position.x)
@@ -404,7 +402,7 @@ public class Enemy13 : MyEnemy
 
     private void attLogic()
     {
-        if (hp > 0 && Vector3.Distance(m_playerController.transform.position, centerPosition.position) <= attRadius)
+        if (hp > 0 && m_playerController != null && Vector3.Distance(m_playerController.transform.position, centerPosition.position) <= attRadius)
         {
             attPlayerb();
         }
@@ -528,10 +526,11 @@ public class Enemy13 : MyEnemy
         {
             return;
         }
-        int type = 1;
+        int type = m_playerController.IsAtLeftOf(transform.position);
+        bearDir = m_playerController.getDir();
 
-        // type is always 1, so with isDir set the hit lands only when bearDir is -1. bearDir stays
-        // 1 here, so a directional hit always returns.
+        // type is the side the player stands on and bearDir the way the player faces, so with
+        // isDir set the hit lands only when the player faces this enemy.
         if (isDir)
         {
             if (type == -1)
@@ -609,6 +608,8 @@ public class Enemy13 : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
 
@@ -625,6 +626,8 @@ public class Enemy13 : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
 
@@ -755,7 +758,7 @@ public class Enemy13 : MyEnemy
     }
      
     /// <summary>
-    /// Unlike UnderAttack, a fire kill gives no kill count and no drop.
+    /// Like UnderAttack, a fire kill gives the kill count and the drop.
     /// </summary>
     public override void fireAtt(int att)
     {
@@ -768,6 +771,8 @@ public class Enemy13 : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
         else if (state != StateName.Attack)
         {

@@ -112,6 +112,7 @@ public class Enemy14 : MyEnemy
     public void Start()
     {
         InitFunc();
+        GameManager.Instance.myEnemyList.Add(this);
     }
 
     private void initAnimationSpeed()
@@ -149,9 +150,6 @@ public class Enemy14 : MyEnemy
             return;
         }
         m_playerController = GameManager.CurPigController;
-        // This adds the enemy to the list on every unpaused frame the enemy runs, not once, so the
-        // list can hold repeated entries.
-        GameManager.Instance.myEnemyList.Add(this);
         if (m_playerController == null)
             return;
         act();
@@ -472,8 +470,6 @@ public class Enemy14 : MyEnemy
         if (m_playerController == null)
             return;
 
-        // Only this damage path counts the kill and calls DropItem. Skill and fire kills skip
-        // both.
         hp -= bearAtk;
         sliderHp.value = hp / hpMax;
         if (hp <= 0)
@@ -527,6 +523,9 @@ public class Enemy14 : MyEnemy
         {
             Debug.Log("dead");
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            transform.DOKill();
+            DropItem();
         }
     }
 
@@ -542,6 +541,9 @@ public class Enemy14 : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            transform.DOKill();
+            DropItem();
         }
     }
 
@@ -628,6 +630,9 @@ public class Enemy14 : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            transform.DOKill();
+            DropItem();
         }
         else
         {

@@ -372,9 +372,10 @@ public class Enemy_0_tuShuGuai : MyEnemy
         {
             return;
         }
-        // dirs is fixed at 1, so with isDir set, the hit lands only while bearDir is -1. bearDir
-        // starts at 1 and this file never changes it.
-        int dirs = 1;
+        // dirs is the side the player stands on and bearDir the way the player faces, so with
+        // isDir set the hit lands only when the player faces this enemy.
+        int dirs = m_playerController.IsAtLeftOf(transform.position);
+        bearDir = m_playerController.getDir();
         if (isDir)
         {
             if (dirs == -1)
@@ -468,9 +469,11 @@ public class Enemy_0_tuShuGuai : MyEnemy
         if (hp <= 0)
         {
 
-            // Deaths from skills skip the kill counters and DropItem, which the normal-hit path
-            // runs.
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     public override void UnderAttackBySkill(int damage)
@@ -496,6 +499,10 @@ public class Enemy_0_tuShuGuai : MyEnemy
         {
 
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     #region 受击
@@ -640,6 +647,10 @@ public class Enemy_0_tuShuGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
         else if (state != StateName.Attack1 && state != StateName.Drilling0 && state != StateName.Unthread1)
         {

@@ -332,9 +332,10 @@ public class Enemy_1_JieKeGuai : MyEnemy
             return;
         }
 
-        int curDir = 1;
-        // curDir is always 1 here. With isDir set, the hit therefore lands only when bearDir is
-        // -1.
+        int curDir = m_playerController.IsAtLeftOf(transform.position);
+        bearDir = m_playerController.getDir();
+        // curDir is the side the player stands on and bearDir the way the player faces. With isDir
+        // set, the hit therefore lands only when the player faces this enemy.
         if (isDir)
         {
             if (curDir == -1)
@@ -412,6 +413,10 @@ public class Enemy_1_JieKeGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     public override void UnderAttackBySkill(int damage)
@@ -420,7 +425,8 @@ public class Enemy_1_JieKeGuai : MyEnemy
         {
             return;
         }
-        // This overload always plays the hurt state, even during an attack.
+        // This overload always plays the hurt state, even during an attack, whose effect it ends.
+        attackEffect[0].SetActive(false);
         setState(StateName.UnderAttack);
         hp -= damage;
         showAttNum(damage);
@@ -428,6 +434,10 @@ public class Enemy_1_JieKeGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     void unAttChangedColor()
@@ -541,6 +551,10 @@ public class Enemy_1_JieKeGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
         else if (state != StateName.Attack)
         {

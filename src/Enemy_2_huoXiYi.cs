@@ -611,9 +611,10 @@ public class Enemy_2_huoXiYi : MyEnemy
             return;
         }
 
-        // a is fixed at 1, so a directional hit lands only when bearDir is -1. bearDir starts at 1
-        // and is never changed here, so isDir hits return early.
-        int a = 1;
+        // a is the side the player stands on and bearDir the way the player faces, so a
+        // directional hit lands only when the player faces this enemy.
+        int a = m_playerController.IsAtLeftOf(transform.position);
+        bearDir = m_playerController.getDir();
         if (isDir)
         {
             if (a == -1)
@@ -644,8 +645,7 @@ public class Enemy_2_huoXiYi : MyEnemy
 
         if (hp <= 0)
         {
-            // Die is set before hp is clamped to 0. The task, achievement, kill count and drop run
-            // only on this path, not for skill or fire kills.
+            // Die is set before hp is clamped to 0.
             setState(StateName.Die);
             hp = 0;
             GameData.Instance.setRenwu(2, 1); //击杀1个火西猪  
@@ -700,6 +700,10 @@ public class Enemy_2_huoXiYi : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
 
@@ -718,6 +722,10 @@ public class Enemy_2_huoXiYi : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
 
@@ -853,6 +861,10 @@ public class Enemy_2_huoXiYi : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
         else
         {

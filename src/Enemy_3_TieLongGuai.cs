@@ -346,7 +346,8 @@ public class Enemy_3_TieLongGuai : MyEnemy
         {
             return;
         }
-        int idir = 1;
+        int idir = m_playerController.IsAtLeftOf(transform.position);
+        bearDir = m_playerController.getDir();
         if (isDir)
         {
             if (idir == -1)
@@ -364,8 +365,8 @@ public class Enemy_3_TieLongGuai : MyEnemy
                 }
             }
         }
-        // Kill credit, the kill counter and the coin drop come only through this path and only on
-        // the hit that brings hp to zero or below, because later hits return early.
+        // Kill credit, the kill counter and the coin drop come only on the hit that brings hp to
+        // zero or below, because later hits return early.
         this.hp -= bearAtk;
         this.sliderHp.value = (float)this.hp / hpMax;
         if (this.hp <= 0)
@@ -395,7 +396,7 @@ public class Enemy_3_TieLongGuai : MyEnemy
         Debug.Log(base.name + " is underattack by skill");
         this.velocity.y = 3f;
         // Skill damage scales with the enemy type: Ordinary loses full hpMax (an outright kill),
-        // Elite half and Boss a quarter. Kills from this path do not drop coins or count kills.
+        // Elite half and Boss a quarter.
         int num = 0;
         switch (this.CurEnemyType)
         {
@@ -415,6 +416,10 @@ public class Enemy_3_TieLongGuai : MyEnemy
         if (this.hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     public override void UnderAttackBySkill(int damage)
@@ -431,6 +436,10 @@ public class Enemy_3_TieLongGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     void unAttChangedColor()
@@ -540,6 +549,10 @@ public class Enemy_3_TieLongGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameData.Instance.setRenwu(2, 1);
+            GameData.Instance.setChengjiu(0, 1);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
         else if (state != StateName.Attack)
         {

@@ -80,6 +80,7 @@ public class Enemy_6_snake : MyEnemy
         setState(state);
         m_material = transform.GetChild(1).GetComponent<Renderer>().material;
         m_mesh = transform.GetChild(1).gameObject;
+        GameManager.Instance.myEnemyList.Add(this);
     }
     /// <summary>
     /// Every clip named enemyname plus the state name must exist, or the indexer fails at start.
@@ -121,10 +122,8 @@ public class Enemy_6_snake : MyEnemy
         {
             return;
         }
-        // The player and the list entry are fetched again every frame; Add runs each frame, so the
-        // enemy list gains duplicates unless it filters them.
+        // The player is fetched again every frame.
         m_playerController = GameManager.CurPigController;
-        GameManager.Instance.myEnemyList.Add(this);
 
         if (m_playerController == null)
         {
@@ -442,6 +441,8 @@ public class Enemy_6_snake : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
     }
     public override void UnderAtcByPetSkill()
@@ -553,6 +554,8 @@ public class Enemy_6_snake : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
+            GameRunSetting.setAddNum_killEnemy();
+            DropItem();
         }
         else if (state != StateName.Attack)
         {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -130,6 +131,67 @@ public class EnemyTests
         p.Frames(1);
         Assert.Equal("击杀怪物数量8/8个", TestGame.Get<Text>("Canvas/leftPanel/mubiao1/text").text);
         Assert.True(Player.Find("Canvas/leftPanel/mubiao1/xx").activeSelf);
+    }
+
+    [Fact]
+    public void ADirectionalHitLandsOnlyFromAHeroFacingTheEnemy()
+    {
+        Level(24);
+        // The bat and the snake take any blow; the others ask the hero to face them.
+        var enemies = Enemies.GetComponentsInChildren<MyEnemy>(true).Where(e => !(e is Enemy14 || e is Enemy_6_snake)).ToArray();
+        Assert.Equal(6, enemies.Length);
+        foreach (var e in enemies)
+        {
+            int hp = e.hp;
+            Pig.setDir(-1);
+            e.UnderAttack(1, 999, Vector2.zero, true);
+            Assert.Equal(hp, e.hp);
+            Pig.setDir(1);
+            e.UnderAttack(1, 999, Vector2.zero, true);
+            Assert.Equal(hp - 1, e.hp);
+        }
+    }
+
+    [Theory]
+    [InlineData(5)]
+    [InlineData(6)]
+    public void TheBatAndTheSnakeAreListedOnceForTheHeroSwitch(int kind)
+    {
+        var p = Level(kind);
+        var e = Enemies.GetChild(0).GetComponentInChildren<MyEnemy>();
+        p.Wait(1);
+        Assert.Single(GameManager.Instance.myEnemyList, x => x == e);
+    }
+
+    public static IEnumerable<object[]> FireAndSkillKills() =>
+        from kind in new[] { 0, 2, 3, 4, 5, 6 }
+        from way in new[] { "fire", "skill", "skillDamage" }
+        // The snake's skill only knocks it up.
+        where !(kind == 6 && way == "skill")
+        select new object[] { kind, way };
+
+    [Theory]
+    [MemberData(nameof(FireAndSkillKills))]
+    public void AKillByFireOrSkillCountsAndDropsAsABlowDoes(int kind, string way)
+    {
+        var p = Level(kind);
+        var holder = Enemies.GetChild(0);
+        var e = holder.GetComponentInChildren<MyEnemy>();
+        ClearAllBut(holder.name);
+        e.score_JiLv = 100;
+        // The bat is struck on its patrol.
+        if (e is Enemy14 bat) Assert.True(p.Until(() => bat.state == Enemy14.StateName.Run, 8));
+        p.Wait(0.5f);
+        if (way == "fire") e.fireAtt(e.hp);
+        else if (way == "skill") e.UnderAttackBySkill();
+        else e.UnderAttackBySkill(e.hp);
+        Assert.Equal(1, GameRunSetting.getNum_killEnemy());
+        Assert.Equal(1, GameHUDControl.Instance.jishaNum);
+        float x = e.transform.position.x;
+        p.Wait(0.5f);
+        // The bat's corpse falls where it was hit and drops no coins.
+        if (e is Enemy14) Assert.Equal(x, e.transform.position.x);
+        else Assert.NotEmpty(Coins);
     }
 
     [Theory]
