@@ -115,7 +115,7 @@ public class GameHUDControl : MonoBehaviour {
         }
         else
         {
-            skill[1].SetActive(true);
+            skill[id].SetActive(true);
         }
     }
 

@@ -86,8 +86,9 @@ public class LevelScript : MonoBehaviour
         open = true;
         GameData.guanID = id;
         levelInfoPanel.SetActive(true);
-        // Starting from zero scale makes each opening pop in, even if the last close tween was
-        // interrupted.
+        // A close tween still running is killed, so it cannot hide the panel just opened; starting
+        // from zero scale makes each opening pop in.
+        levelInfoObj.DOKill();
         levelInfoObj.localScale = Vector3.zero;
         levelInfoObj.DOScale(1, 0.3f).SetEase(Ease.InOutSine);
         initLevelInfo();

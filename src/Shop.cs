@@ -102,8 +102,9 @@ public class Shop : MonoBehaviour
             buyTiliCishuText.text = "（" + GameData.buyTiliCishu + "/" + buyTiliCishuMax + "）";
 
             tiliPlane.SetActive(true);
-            // Starts from scale zero so the bounce tween always plays from nothing, even after a
-            // close was cut short.
+            // A close tween still running is killed, so it cannot hide the popup just opened; the
+            // bounce tween always plays from scale zero.
+            tiliObj.DOKill();
             tiliObj.localScale = Vector3.zero;
             tiliObj.DOScale(1, 0.3f).SetEase(Ease.OutBounce);
         }

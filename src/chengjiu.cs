@@ -17,7 +17,7 @@ public class chengjiu : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new chengjiu();
+                _instance = FindObjectOfType<chengjiu>();
             }
             return _instance;
         }

@@ -23,9 +23,9 @@ public class LoadScenarioContent {
         var res = MyTools.loadTxt("Scenario");
 
         string ch = "----------------------------------------------";
-        // The dashed string is split as a set of characters, so any single '-' in the text also
-        // splits a block. Empty pieces are dropped.
-        string[] content_explain = res.Split(ch.ToCharArray(), System.StringSplitOptions.RemoveEmptyEntries);
+        // Blocks are split on the whole dashed line, so a single '-' in the text stays. Empty pieces
+        // are dropped.
+        string[] content_explain = res.Split(new string[] { ch }, System.StringSplitOptions.RemoveEmptyEntries);
         for (int ii = 0; ii < content_explain.Length; ++ii)
         {
             ScenarioContentInfo info = new ScenarioContentInfo();
@@ -35,7 +35,7 @@ public class LoadScenarioContent {
             {
                 // Rows are tab-separated: 2 fields are "id, explain"; 3 fields start a speaker
                 // "name, portrait, audio". Any other row is a line of text for the latest speaker.
-                string[] str = perScenarioContent[j].Split('\t');
+                string[] str = perScenarioContent[j].TrimEnd('\r').Split('\t');
                 if (str.Length == 2)
                 {
                     info.id = int.Parse(str[0]);
@@ -53,7 +53,7 @@ public class LoadScenarioContent {
                     continue;
                 }
                 // Text that comes before the first speaker row is skipped, since index is still
-                // -1. Lines are split on '\n' only, so the Trim removes a trailing '\r'.
+                // -1. Lines are split on '\n' only, so each row's trailing '\r' is cut above.
                 if (index < info.contentList.Count && index >= 0 && !string.IsNullOrEmpty(str[0]))
                 {
                     info.contentList[index].contentTextList.Add(str[0].Trim());

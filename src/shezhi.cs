@@ -123,6 +123,8 @@ public class shezhi : MonoBehaviour
                 wozhidaole.SetActive(false);
             }
             // Attachment count is limited by child 3's children; each entry is [type, amount].
+            openmailObj.GetChild(3).GetChild(0).gameObject.SetActive(false);
+            openmailObj.GetChild(3).GetChild(1).gameObject.SetActive(false);
             for (int a = 0; a < mail.getFujian().Count; a++)
             {
                 openmailObj.GetChild(3).GetChild(a).gameObject.SetActive(true);

@@ -51,7 +51,7 @@ public class zhujiemian : MonoBehaviour {
 		tobPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, 42);
 		bottomPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -68);
 		leftPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(-50, 0);
-		rightPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(-427, 0);
+		rightPanel.GetComponent<RectTransform>().anchoredPosition = new Vector2(427, 0);
 
 		// Adding 0 refreshes the currency displays without changing the amounts.
 		Gold.Instance.setGold(0);

@@ -66,6 +66,19 @@ public class LevelTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void EachSkillIdOpensItsOwnPanel()
+    {
+        Level(0);
+        var hud = GameHUDControl.Instance;
+        hud.skill = new[] { new GameObject("zhadan"), new GameObject("gedang"), new GameObject("jisika") };
+        foreach (var s in hud.skill) s.SetActive(false);
+        hud.openSkill(2);
+        Assert.Equal(new[] { false, false, true }, hud.skill.Select(s => s.activeSelf));
+        hud.openSkill(1);
+        Assert.Equal(new[] { false, true, true }, hud.skill.Select(s => s.activeSelf));
+    }
+
     [Theory]
     [InlineData(0, "attack1")]
     [InlineData(1, "ChongjiBo(Clone)")]

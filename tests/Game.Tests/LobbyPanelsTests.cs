@@ -109,9 +109,10 @@ public class LobbyPanelsTests
     }
 
     [Fact]
-    public void AMailsAttachmentIsPaidOnceWhenItCloses()
+    public void AMailsAttachmentIsPaidOnceWhenItClosesAndShowsNoSlotOfTheMailBefore()
     {
         var p = EnterLobby();
+        GameData.mails.Add(new MailData { id = 3, type = 1, title = "奖励", fromName = "管理员", context = "奖励", createDate = 1765670400000, fujian = "4,2" });
         Click(p, "bottomPanel/shezhi");
         Assert.Equal("标题：补偿", Text("shezhiPanel/shezhiObj/youjian/1/title"));
         Click(p, "shezhiPanel/shezhiObj/youjian/1/open");
@@ -128,6 +129,11 @@ public class LobbyPanelsTests
         Click(p, "openmailPanel/openmailObj/lingqu");
         Assert.Equal(gold + 500, GameData.gold);
         Assert.True(Active("shezhiPanel/shezhiObj/youjian/1/yidu"));
+
+        p.Wait(0.5f);
+        Click(p, "shezhiPanel/shezhiObj/youjian/2/open");
+        Assert.Equal("x2", Text("openmailPanel/openmailObj/fujian/fujian0/num"));
+        Assert.False(Active("openmailPanel/openmailObj/fujian/fujian1"));
     }
 
     [Fact]

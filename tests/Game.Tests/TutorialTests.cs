@@ -82,6 +82,25 @@ public class TutorialTests
     }
 
     [Fact]
+    public void AScenarioSavedWithWindowsLineEndsKeepsItsHyphensBlocksAndFields()
+    {
+        string text = File.ReadAllText(Path.Combine(Resources.Root, "Scenario.txt"));
+        Resources.Registered["Scenario"] = new TextAsset(text.Replace("宝贝归我啦", "宝贝-归我啦").Replace("\n", "\r\n"));
+        try
+        {
+            var list = new LoadScenarioContent().SciList();
+            Assert.Equal(Enumerable.Range(0, list.Count), list.Select(s => s.id));
+            Assert.Equal("开场", list[0].explain);
+            Assert.Equal("kalunguai", list[0].contentList[0].audioClip);
+            Assert.Equal("卡伦怪|kalunguai|哈哈哈！猪猪城的宝贝-归我啦！", TapThrough(Tutorial())[0]);
+        }
+        finally
+        {
+            Resources.Registered.Remove("Scenario");
+        }
+    }
+
+    [Fact]
     public void TutorialTipsWaitForTheAttackAndJumpButtonsAndTheWinTakesBackTheLentHeroes()
     {
         var p = Tutorial(true);
