@@ -28,12 +28,11 @@ public class Boss2Ball : MonoBehaviour {
     {
         // The long linear spin toward a far negative Z angle keeps the ball rolling visually for
         // its whole lifetime; it does not affect movement.
-        this.transform.DORotate(new Vector3(0, 0, -9999), 20, RotateMode.Fast).SetEase(Ease.Linear);
+        this.transform.DORotate(new Vector3(0, 0, -9999), 20, RotateMode.FastBeyond360).SetEase(Ease.Linear);
         float a = MyFUNC.getAngle(transform.position.x, transform.position.y, vec.x, vec.y+1);
-        // The per-frame step is fixed here from this call's deltaTime, so later frame rate changes
-        // alter the ball's actual speed.
-        vec2.x = MyFUNC.getX_(a, speed * Time.deltaTime);
-        vec2.y = MyFUNC.getY_(a, speed * Time.deltaTime);
+        // The velocity per second; Update scales it by each frame's deltaTime.
+        vec2.x = MyFUNC.getX_(a, speed);
+        vec2.y = MyFUNC.getY_(a, speed);
 
 
         // Self-destruct after destroyTime seconds if the ball never touches the player or map.
@@ -41,7 +40,7 @@ public class Boss2Ball : MonoBehaviour {
     }
 	// Update is called once per frame
 	public void Update () {
-        transform.position = new Vector3((transform.position.x + vec2.x), (transform.position.y + vec2.y), 0);
+        transform.position = new Vector3((transform.position.x + vec2.x * Time.deltaTime), (transform.position.y + vec2.y * Time.deltaTime), 0);
     }
     private void finish()
     {

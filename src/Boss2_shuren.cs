@@ -249,8 +249,9 @@ public class Boss2_shuren : MyEnemy {
                 m_mesh.SetActive(false);
             else
                 m_mesh.SetActive(true);
-            // Exactly at the 100th dead frame the coin shower and the exit opening fire once.
-            if (flashCount == 100)
+            // On the first dead frame, before the parent is destroyed, the coin shower and the exit
+            // opening fire once.
+            if (flashCount == 1)
             {
                BossMoney.instance.play();
                
@@ -598,12 +599,10 @@ public class Boss2_shuren : MyEnemy {
         else
         {
             lianXuAiDaCount++;
-            // The counterattack returns early, so the hp bar and enrage check are skipped for this
-            // hit.
+            // The counterattack still refreshes the hp bar and checks enrage below.
             if (lianXuAiDaCount > lianXuAiDaFanji){
                 lianXuAiDaCount = 0;
                 setState(StateName.Skill1);
-                return;
             }
             if (state != StateName.Skill1 && state != StateName.Skill2 && state != StateName.Skill3)
             {
@@ -627,10 +626,9 @@ public class Boss2_shuren : MyEnemy {
                 hp -= damage;
                 if (hp <= 0)
                 {
-                    // This path does not set the boss-dead flag or update the hp bar, unlike the
-                    // bear attack path.
+                    hp = 0;
                     setState(StateName.Die);
-
+                    GameRunSetting.setBossDead(true);
                 }
                 else
                 {
@@ -641,6 +639,7 @@ public class Boss2_shuren : MyEnemy {
                     }
                 }
                 showAttNum(damage);
+                gameUiScript.Instance.setBossHp(hp,(int)hpMax);
                 break;
             case MyActor.AttackType.Ememy:
                 break;
@@ -665,7 +664,9 @@ public class Boss2_shuren : MyEnemy {
         showAttNum(damage);
         if (hp <= 0)
         {
+            hp = 0;
 			setState(StateName.Die);
+            GameRunSetting.setBossDead(true);
         }
         else
         {
@@ -673,7 +674,6 @@ public class Boss2_shuren : MyEnemy {
             if (lianXuAiDaCount > lianXuAiDaFanji){
                 lianXuAiDaCount = 0;
                 setState(StateName.Skill1);
-                return;
             }
             if (state != StateName.Skill1 && state != StateName.Skill2 && state != StateName.Skill3)
             {
@@ -681,6 +681,8 @@ public class Boss2_shuren : MyEnemy {
             }
             unAttChangedColor();
         }
+        gameUiScript.Instance.setBossHp(hp,(int)hpMax);
+        updateBaozouState();
     }
     public override void UnderAtcByPetSkill()
     {   

@@ -762,7 +762,10 @@ public class Boss_0_KaLunGuai : MyEnemy
             return;
         }
 
-        int tempBearDir = 1;
+        // A directional hit lands only when the hero faces the boss: the hero's side of the boss
+        // and its facing must be opposite.
+        int tempBearDir = m_playerController.transform.position.x > centerPosition.position.x ? 1 : -1;
+        bearDir = m_playerController.getDir();
 
         if (isDir)
         {
@@ -855,9 +858,13 @@ public class Boss_0_KaLunGuai : MyEnemy
         float temp = hp / hpMax;
         if (hp <= 0)       //如果被击死
         {
+            hp = 0;
             setState(StateName.kalunguai_Die);
+            GameData.Instance.setRenwu(4, 1);
+            GameData.Instance.setChengjiu(4, 1);
+            GameRunSetting.setBossDead(true);
         }
-       
+        gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
     public override void UnderAttackBySkill(int damage)
     {
@@ -871,8 +878,13 @@ public class Boss_0_KaLunGuai : MyEnemy
         float temp = hp / hpMax;
         if (hp <= 0)       //如果被击死
         {
+            hp = 0;
             setState(StateName.kalunguai_Die);
+            GameData.Instance.setRenwu(4, 1);
+            GameData.Instance.setChengjiu(4, 1);
+            GameRunSetting.setBossDead(true);
         }
+        gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
 
     //被攻击效果
@@ -995,7 +1007,11 @@ public class Boss_0_KaLunGuai : MyEnemy
  
         if (hp <= 0)       //如果被击死
         {
+            hp = 0;
             setState(StateName.kalunguai_Die);
+            GameData.Instance.setRenwu(4, 1);
+            GameData.Instance.setChengjiu(4, 1);
+            GameRunSetting.setBossDead(true);
         }
         else
         {
@@ -1008,6 +1024,7 @@ public class Boss_0_KaLunGuai : MyEnemy
                 unAttChangedColor();
             }
         }
+        gameUiScript.Instance.setBossHp(hp, (int)hpMax);
         showAttNum(att);
     }
 
@@ -1169,14 +1186,14 @@ public class Boss_0_KaLunGuai : MyEnemy
 
         bossAI = BossAI_Attack;
         velocity.x = 0;
-        eff_Attack_1.SetActive(true);
+        eff_Attack_3.SetActive(true);
         setState(StateName.kalunguai_Attack3);
         while (state == StateName.kalunguai_Attack3)
         {
             yield return null;
         }
 
-        eff_Attack_1.SetActive(false);
+        eff_Attack_3.SetActive(false);
         setState(StateName.kalunguai_Idle);
         setActionFinish();
     }
@@ -1459,6 +1476,8 @@ public class Boss_0_KaLunGuai : MyEnemy
             yield return null;
         }
         Debug.Log("移动到位发射导弹------------");
+        eff_Attack_1.SetActive(false);
+        time_daodan = time_daodanMax;
         //------
         isUseGravity = true;
         while (!controller.isGrounded)

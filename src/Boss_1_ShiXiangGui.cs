@@ -250,9 +250,8 @@ public class Boss_1_ShiXiangGui : MyEnemy
             if (collisionsTime < 0)
             {
                 collisionsTime = collisionsTimeMax;
-                setDoSkill();
-                // The boss turns to face the player after the skill coroutine has started, and
-                // each skill then sets its own direction again.
+                // The boss turns to face the player before the skill coroutine starts, and each
+                // skill then sets its own direction again.
                 if (centerPosition.position.x < m_playerController.transform.position.x)
                 {
                     setDir(1);
@@ -261,6 +260,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 {
                     setDir(-1);
                 }
+                setDoSkill();
             }
 
         }
@@ -564,9 +564,10 @@ public class Boss_1_ShiXiangGui : MyEnemy
         if (m_playerController == null) { return; }
 
        
-            // tempdir is always 1, so only the else branch can run: a directional hit counts only
-            // when bearDir is -1.
-            int tempdir = 1;
+            // A directional hit counts only when the hero faces the boss: the hero's side of the
+            // boss and its facing must be opposite.
+            int tempdir = m_playerController.transform.position.x > centerPosition.position.x ? 1 : -1;
+            bearDir = m_playerController.getDir();
             if (isDir)
             {
                 if (tempdir == -1)
@@ -603,8 +604,6 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 hp = 0;
                 setState(StateName.shixiangguai_Die);
 
-                // Quest and achievement counters and the boss-dead flag are updated only on this
-                // path. Skill and fire kills skip them.
                 GameData.Instance.setRenwu(4, 1);
                 GameData.Instance.setChengjiu(4, 1);
                 GameRunSetting.setBossDead(true);
@@ -615,7 +614,6 @@ public class Boss_1_ShiXiangGui : MyEnemy
             }
        
 
-        // The health bar is refreshed only by this overload of UnderAttack.
         gameUiScript.Instance.setBossHp(hp, (int)hpMax);
 
         showAttNum(bearAtk);
@@ -647,8 +645,13 @@ public class Boss_1_ShiXiangGui : MyEnemy
         float hpP = hp / hpMax;
         if (hp <= 0)
         {
+            hp = 0;
             setState(StateName.shixiangguai_Die);
+            GameData.Instance.setRenwu(4, 1);
+            GameData.Instance.setChengjiu(4, 1);
+            GameRunSetting.setBossDead(true);
         }
+        gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
 
     public override void UnderAttackBySkill(int damage)
@@ -659,9 +662,13 @@ public class Boss_1_ShiXiangGui : MyEnemy
         float hpP = hp / hpMax;
         if (hp <= 0)
         {
+            hp = 0;
             setState(StateName.shixiangguai_Die);
+            GameData.Instance.setRenwu(4, 1);
+            GameData.Instance.setChengjiu(4, 1);
+            GameRunSetting.setBossDead(true);
         }
-
+        gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
 
     private void unAttChangedColor()
@@ -830,12 +837,17 @@ public class Boss_1_ShiXiangGui : MyEnemy
         float hpP = hp / hpMax;
         if (hp <= 0)
         {
+            hp = 0;
             setState(StateName.shixiangguai_Die);
+            GameData.Instance.setRenwu(4, 1);
+            GameData.Instance.setChengjiu(4, 1);
+            GameRunSetting.setBossDead(true);
         }
         else
         {
             unAttChangedColor();
         }
+        gameUiScript.Instance.setBossHp(hp, (int)hpMax);
         showAttNum(att);
     }
 
@@ -991,6 +1003,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
             }
             yield return null;
         }
+        velocity.x = 0;
 
         if (transform.position.x > m_playerController.transform.position.x)
         {

@@ -288,6 +288,7 @@ public static class EnemyScene
             e.eff_Attack_0 = Effect(e.transform, "eff_Attack_0", false);
             e.eff_Attack_1 = Effect(e.transform, "eff_Attack_1", false);
             e.eff_Attack_2 = Effect(e.transform, "eff_Attack_2", false);
+            e.eff_Attack_3 = Effect(e.transform, "eff_Attack_3", false);
             e.eff_Attack_4_run = Effect(e.transform, "eff_Attack_4_run", false);
             e.eff_Attack_4_end = Effect(e.transform, "eff_Attack_4_end", false);
             e.bullet = Missile();

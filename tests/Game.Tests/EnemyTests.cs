@@ -165,6 +165,107 @@ public class EnemyTests
         Assert.True(p.Until(() => !cam.isBossWar && Time.timeScale == 1, 20));
     }
 
+    /// <summary>Walks into the level's boss arena and waits until the boss's bar shows.</summary>
+    static MyEnemy Boss(Player p, System.Type bossType)
+    {
+        ClearAllBut("bossArena");
+        WalkTo(p, EnemyScene.ArenaX, 15);
+        Assert.True(p.Until(() => gameUiScript.Instance.bossHpObj.activeSelf, 12));
+        return (MyEnemy)Object.FindObjectOfType(bossType);
+    }
+
+    [Theory]
+    [InlineData(5, typeof(Boss_0_KaLunGuai), "skill")]
+    [InlineData(5, typeof(Boss_0_KaLunGuai), "fire")]
+    [InlineData(5, typeof(Boss_0_KaLunGuai), "skillShare")]
+    [InlineData(11, typeof(Boss_1_ShiXiangGui), "skill")]
+    [InlineData(11, typeof(Boss_1_ShiXiangGui), "fire")]
+    [InlineData(17, typeof(Boss2_shuren), "skill")]
+    [InlineData(17, typeof(Boss2_shuren), "box")]
+    public void ABossHurtBySkillFireOrBoxShowsItOnTheBarAndItsDeathCounts(int map, System.Type bossType, string how)
+    {
+        var p = Level(map);
+        var boss = Boss(p, bossType);
+        var ui = gameUiScript.Instance;
+        System.Action<int> hit = how switch
+        {
+            "skill" => boss.UnderAttackBySkill,
+            "fire" => boss.fireAtt,
+            "box" => d => boss.UnderAttack(d, MyActor.AttackType.Box),
+            _ => d => boss.UnderAttackBySkill(),
+        };
+        if (how != "skillShare")
+        {
+            hit(100);
+            Assert.Equal("900/1000", ui.bossHpText.text);
+        }
+        hit(1000);
+        Assert.Equal(0, boss.hp);
+        Assert.Equal("0/1000", ui.bossHpText.text);
+        Assert.True(GameRunSetting.getBossDead());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Theory]
+    [InlineData(5, typeof(Boss_0_KaLunGuai))]
+    [InlineData(11, typeof(Boss_1_ShiXiangGui))]
+    public void ADirectionalHitLandsWhenTheHeroFacesTheBoss(int map, System.Type bossType)
+    {
+        var p = Level(map);
+        var boss = Boss(p, bossType);
+        float side = Mathf.Sign(boss.transform.position.x - Pig.transform.position.x);
+        p.Run("axis Horizontal " + side);
+        p.Wait(0.2f);
+        p.Run("axis Horizontal 0");
+        boss.UnderAttack(100, 99, Vector2.zero, true);
+        Assert.Equal(900, boss.hp);
+        p.Run("axis Horizontal " + -side);
+        p.Wait(0.2f);
+        p.Run("axis Horizontal 0");
+        boss.UnderAttack(100, 99, Vector2.zero, true);
+        Assert.Equal(900, boss.hp);
+    }
+
+    [Fact]
+    public void ShuRenDyingAtTenFramesASecondStillShowersCoinsAndOpensTheGates()
+    {
+        var p = Level(17);
+        var boss = (Boss2_shuren)Boss(p, typeof(Boss2_shuren));
+        var ahead = Player.Find("ItemSceneController/enemys/bossArena/gateAhead/left").GetComponent<BoxCollider>();
+        Assert.True(p.Until(() => boss.state != Boss2_shuren.StateName.Wait, 5));
+        boss.UnderAttack(boss.hp, 999, Vector2.zero, false);
+        bool coins = false;
+        for (int i = 0; i < 300 && !(boss == null && coins && !ahead.enabled); i++)
+        {
+            Engine.Step(0.1f);
+            coins |= Coins.Length > 0;
+        }
+        Assert.True(boss == null && coins && !ahead.enabled);
+    }
+
+    [Fact]
+    public void ShiXiangGuiDashesAllTheWayToAMarkAwayFromTheHero()
+    {
+        var p = Level(11);
+        var boss = (Boss_1_ShiXiangGui)Boss(p, typeof(Boss_1_ShiXiangGui));
+        float cam = BearCameraController.Instance.gameCam.transform.position.x;
+        // The hero stands well left of the left mark, so every dash from there leads away from him.
+        WalkTo(p, cam - 16);
+        for (int dash = 0; dash < 2; dash++)
+        {
+            Assert.True(p.Until(() => boss.state == Boss_1_ShiXiangGui.StateName.shixiangguai_idle, 10));
+            // With this seed the next skill picked is a dash.
+            Random.InitState(1);
+            Assert.True(p.Until(() => boss.state == Boss_1_ShiXiangGui.StateName.shixiangguai_chongci, 10));
+            float from = boss.transform.position.x;
+            Assert.True(p.Until(() => boss.state != Boss_1_ShiXiangGui.StateName.shixiangguai_chongci, 5));
+            // The first dash goes to the left mark, the second back to the middle or right one.
+            float to = boss.transform.position.x;
+            if (dash == 0) Assert.True(Mathf.Abs(to - (cam - 9)) < 0.5f);
+            else Assert.True(to - from > 8);
+        }
+    }
+
     /// <summary>Each skill, fired as its clip's event fires it, with the boss itself held still.</summary>
     [Theory]
     [InlineData(5, typeof(Boss_0_KaLunGuai), "doEvent_DaoDan")]
