@@ -599,10 +599,12 @@ public class Boss2_shuren : MyEnemy {
         else
         {
             lianXuAiDaCount++;
-            // The counterattack still refreshes the hp bar and checks enrage below.
+            // The counterattack returns early, so the hp bar and enrage check are skipped for this
+            // hit.
             if (lianXuAiDaCount > lianXuAiDaFanji){
                 lianXuAiDaCount = 0;
                 setState(StateName.Skill1);
+                return;
             }
             if (state != StateName.Skill1 && state != StateName.Skill2 && state != StateName.Skill3)
             {
@@ -674,6 +676,7 @@ public class Boss2_shuren : MyEnemy {
             if (lianXuAiDaCount > lianXuAiDaFanji){
                 lianXuAiDaCount = 0;
                 setState(StateName.Skill1);
+                return;
             }
             if (state != StateName.Skill1 && state != StateName.Skill2 && state != StateName.Skill3)
             {
