@@ -249,8 +249,9 @@ public class Boss2_shuren : MyEnemy {
                 m_mesh.SetActive(false);
             else
                 m_mesh.SetActive(true);
-            // Exactly at the 100th dead frame the coin shower and the exit opening fire once.
-            if (flashCount == 100)
+            // On the first dead frame, before the parent is destroyed, the coin shower and the exit
+            // opening fire once.
+            if (flashCount == 1)
             {
                BossMoney.instance.play();
                
@@ -627,10 +628,9 @@ public class Boss2_shuren : MyEnemy {
                 hp -= damage;
                 if (hp <= 0)
                 {
-                    // This path does not set the boss-dead flag or update the hp bar, unlike the
-                    // bear attack path.
+                    hp = 0;
                     setState(StateName.Die);
-
+                    GameRunSetting.setBossDead(true);
                 }
                 else
                 {
@@ -641,6 +641,7 @@ public class Boss2_shuren : MyEnemy {
                     }
                 }
                 showAttNum(damage);
+                gameUiScript.Instance.setBossHp(hp,(int)hpMax);
                 break;
             case MyActor.AttackType.Ememy:
                 break;
@@ -665,7 +666,9 @@ public class Boss2_shuren : MyEnemy {
         showAttNum(damage);
         if (hp <= 0)
         {
+            hp = 0;
 			setState(StateName.Die);
+            GameRunSetting.setBossDead(true);
         }
         else
         {
@@ -681,6 +684,8 @@ public class Boss2_shuren : MyEnemy {
             }
             unAttChangedColor();
         }
+        gameUiScript.Instance.setBossHp(hp,(int)hpMax);
+        updateBaozouState();
     }
     public override void UnderAtcByPetSkill()
     {   
