@@ -764,7 +764,7 @@ public class Boss_0_KaLunGuai : MyEnemy
 
         // A directional hit lands only when the hero faces the boss: the hero's side of the boss
         // and its facing must be opposite.
-        int tempBearDir = m_playerController.transform.position.x > centerPosition.position.x ? 1 : -1;
+        int tempBearDir = m_playerController.IsAtLeftOf(centerPosition.position);
         bearDir = m_playerController.getDir();
 
         if (isDir)

@@ -566,7 +566,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
        
             // A directional hit counts only when the hero faces the boss: the hero's side of the
             // boss and its facing must be opposite.
-            int tempdir = m_playerController.transform.position.x > centerPosition.position.x ? 1 : -1;
+            int tempdir = m_playerController.IsAtLeftOf(centerPosition.position);
             bearDir = m_playerController.getDir();
             if (isDir)
             {
