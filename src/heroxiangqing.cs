@@ -195,13 +195,13 @@ public class heroxiangqing : MonoBehaviour {
 	/// </summary>
 	public void heroUp (int id) {
 		if (GameBean.heroBean[id].lv < GameData.Instance.heroObj.dataArray[id].Att.Length - 1) {
-			bool bul = false;
+			bool paid = false;
             
 			if (GameBean.heroBean[id].lv < 9) {
 				if (GameData.gold >= GameData.Instance.heroObj.dataArray[id].Upprice[GameBean.heroBean[id].lv]) {
                     
 					Gold.Instance.setGold(-GameData.Instance.heroObj.dataArray[id].Upprice[GameBean.heroBean[id].lv]);
-					bul = true;
+					paid = true;
 				}
 				else {
 					GameData.openGold();
@@ -210,7 +210,7 @@ public class heroxiangqing : MonoBehaviour {
 			else {
 				if (GameData.diamond >= GameData.Instance.heroObj.dataArray[id].Upprice[GameBean.heroBean[id].lv]) {
 					Diamond.Instance.setDiamond(-GameData.Instance.heroObj.dataArray[id].Upprice[GameBean.heroBean[id].lv]);
-					bul = true;
+					paid = true;
 				}
 				else {
 					GameData.openDiamond();
@@ -219,7 +219,7 @@ public class heroxiangqing : MonoBehaviour {
 
 			// The level is raised before showHeroInfo so the panel shows the new stats and next
 			// price.
-			if (bul) {
+			if (paid) {
 				if (LobbyHUDControl.Instance.moxingOK) {
 					shengji.Play();
 				}
