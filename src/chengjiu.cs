@@ -444,34 +444,34 @@ public class chengjiu : MonoBehaviour
             }
             else
             {
-                string img = string.Empty;
+                string jiangliTips = string.Empty;
                 for (int i = 0; i < GameData.Instance.huoyueObj.dataArray[id].Jianglitype.Length; i++)
                 {
                     switch (GameData.Instance.huoyueObj.dataArray[id].Jianglitype[i])
                     {
                         case 0:
 
-                            img += "金币+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
+                            jiangliTips += "金币+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
                             break;
 
                         case 1:
 
-                            img += "钻石+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
+                            jiangliTips += "钻石+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
 
                             break;
                         case 2:
 
-                            img += "体力+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
+                            jiangliTips += "体力+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
 
                             break;
                         case 3:
 
-                            img += "超级护盾+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
+                            jiangliTips += "超级护盾+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
 
                             break;
                         case 4:
 
-                            img += "生命守护+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
+                            jiangliTips += "生命守护+" + GameData.Instance.huoyueObj.dataArray[id].Jianglinum[i] + "\n";
 
                             break;
 
@@ -480,7 +480,7 @@ public class chengjiu : MonoBehaviour
 
                 // Builds one line per reward for the hint popup under the chest; huoyueLingquUp
                 // closes it.
-                MyTips.Instance.openDownTips(renwuIcon[id].transform, img, 0, 70);
+                MyTips.Instance.openDownTips(renwuIcon[id].transform, jiangliTips, 0, 70);
             }
         }
     }
