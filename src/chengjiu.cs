@@ -254,26 +254,26 @@ public class chengjiu : MonoBehaviour
     {
         for (int i = 0; i < GameData.Instance.renwuObj.dataArray.Length; i++)
         {
-            GameObject chengjiu = Instantiate(renwuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            GameObject renwu = Instantiate(renwuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
             // Names rows 0, 1, 2... by child count. That matches the table index only while the
             // parent starts empty; lookups depend on this by parsing names.
-            chengjiu.name = renwuPrefabParent.transform.childCount + string.Empty;
-            chengjiu.transform.parent = renwuPrefabParent.transform;
-            chengjiu.transform.localScale = new Vector3(1, 1, 1);
-            chengjiu.GetComponent<RectTransform>().localPosition = Vector3.zero;
+            renwu.name = renwuPrefabParent.transform.childCount + string.Empty;
+            renwu.transform.parent = renwuPrefabParent.transform;
+            renwu.transform.localScale = new Vector3(1, 1, 1);
+            renwu.GetComponent<RectTransform>().localPosition = Vector3.zero;
 
             // Child order in the prefab is fixed: 1 text, 2 reward group, 3 progress, 4 go, 5
             // claim, 6 claimed.
-            renwuInfo[i] = chengjiu.transform.GetChild(1).GetComponent<Text>();
-            renwuJiangliType[i] = chengjiu.transform.GetChild(2).GetChild(0).GetComponent<Image>();
-            renwuJiangliNum1[i] = chengjiu.transform.GetChild(2).GetChild(1).GetComponent<Text>();
+            renwuInfo[i] = renwu.transform.GetChild(1).GetComponent<Text>();
+            renwuJiangliType[i] = renwu.transform.GetChild(2).GetChild(0).GetComponent<Image>();
+            renwuJiangliNum1[i] = renwu.transform.GetChild(2).GetChild(1).GetComponent<Text>();
 
-            renwuJiangliNum2[i] = chengjiu.transform.GetChild(2).GetChild(3).GetComponent<Text>();
-            renwuMubiao[i] = chengjiu.transform.GetChild(3).GetComponent<Text>();
-            renwuQianwang[i] = chengjiu.transform.GetChild(4).gameObject;
+            renwuJiangliNum2[i] = renwu.transform.GetChild(2).GetChild(3).GetComponent<Text>();
+            renwuMubiao[i] = renwu.transform.GetChild(3).GetComponent<Text>();
+            renwuQianwang[i] = renwu.transform.GetChild(4).gameObject;
 
-            renwuLingqu[i] = chengjiu.transform.GetChild(5).gameObject;
-            renwuYilingqu[i] = chengjiu.transform.GetChild(6).gameObject;
+            renwuLingqu[i] = renwu.transform.GetChild(5).gameObject;
+            renwuYilingqu[i] = renwu.transform.GetChild(6).gameObject;
 
             renwuInfo[i].text = GameData.Instance.renwuObj.dataArray[i].Info;
 
@@ -308,7 +308,7 @@ public class chengjiu : MonoBehaviour
             }
 
             // All rows start hidden; the loop below shows only those whose xianshi is above 0.
-            chengjiu.SetActive(false);
+            renwu.SetActive(false);
         }
 
         for (int i = 0; i < renwuPrefabParent.transform.childCount; i++)
