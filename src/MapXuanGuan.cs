@@ -76,8 +76,7 @@ public class MapXuanGuan : MonoBehaviour {
         }
 
         // The scroll offset for the current stage comes straight from mapInX.
-        float a = mapInX[GameData.guanID];
-        mapScrollView.anchoredPosition = new Vector2(a, 0);
+        mapScrollView.anchoredPosition = new Vector2(mapInX[GameData.guanID], 0);
 
     }
 
