@@ -151,9 +151,9 @@ public class StartHUDControl : MonoBehaviour
         LoadLevel.loadNewLevel(LoadLevel.SceneName.LobbyHUD.ToString());
     }
 
-    public void openXieyi(bool boo)
+    public void openXieyi(bool show)
     {
-        xieyi.SetActive(boo);
+        xieyi.SetActive(show);
     }
 
     public void setYiyuedu()
