@@ -87,11 +87,11 @@ public class GameHUDControl : MonoBehaviour {
             });
             // The dialog runs first; when it closes, the click prompt points at the jump button,
             // and closing that prompt runs closeClickDele.
-            ScenarioDele op=new ScenarioDele(()=>
+            ScenarioDele closeDialogDele=new ScenarioDele(()=>
             {
                 ScenarioManager._Instance.ShowClickScenario(button_Jump.transform,closeClickDele);
             });
-            ScenarioManager._Instance.ShowDialogScenario(0,op);//y用场景1显示对话框
+            ScenarioManager._Instance.ShowDialogScenario(0,closeDialogDele);//y用场景1显示对话框
         }
 		if (Input.GetKeyDown(KeyCode.Keypad1))
 		{

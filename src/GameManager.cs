@@ -268,7 +268,7 @@ public class GameManager : MonoBehaviour
 
 		// Closing dialog 0 sets guideProgress to 1, so the tutorial won't restart. It then
 		// resumes, sends the Kalun away and queues dialog 8.
-		ScenarioDele closeClickDele = new ScenarioDele(() =>
+		ScenarioDele closeDialogDele = new ScenarioDele(() =>
 			{	
 				GameData.guideProgress = 1;
 				LevelControl._Instance.isPause = false;
@@ -279,19 +279,19 @@ public class GameManager : MonoBehaviour
 		);
 		// The level stays paused while a dialog is open.
 		LevelControl._Instance.isPause = true;
-		ScenarioManager._Instance.ShowDialogScenario(0, closeClickDele);
+		ScenarioManager._Instance.ShowDialogScenario(0, closeDialogDele);
 	}
 	private IEnumerator startStudyFrist2(){
 		yield return new WaitForSeconds (1f);
 
-		ScenarioDele closeClickDele = new ScenarioDele(() =>
+		ScenarioDele closeDialogDele = new ScenarioDele(() =>
 			{
 				LevelControl._Instance.isPause = false;
 				return ;
 			}
 		);
 		LevelControl._Instance.isPause = true;
-		ScenarioManager._Instance.ShowDialogScenario(8, closeClickDele);
+		ScenarioManager._Instance.ShowDialogScenario(8, closeDialogDele);
 	}
 
     private int savePigID;

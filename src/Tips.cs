@@ -72,35 +72,35 @@ public class Tips : MonoBehaviour
                 {
                     // Guide steps 1 and 2 show dialog, then a click prompt on a button; progress
                     // advances and play resumes only after that click.
-                    ScenarioDele func1 = () =>
+                    ScenarioDele closeClickDele = () =>
                     {
                         GameData.guideProgress = 2;
                         LevelControl._Instance.isPause = false;
                     };
-                    ScenarioDele func2 = () =>
+                    ScenarioDele closeDialogDele = () =>
                     {
-                        ScenarioManager._Instance.ShowClickScenario(GameHUDControl.Instance.button_att.transform, func1);
+                        ScenarioManager._Instance.ShowClickScenario(GameHUDControl.Instance.button_att.transform, closeClickDele);
                     };
                     LevelControl._Instance.isPause = true;
-                    ScenarioManager._Instance.ShowDialogScenario(1, func2);
+                    ScenarioManager._Instance.ShowDialogScenario(1, closeDialogDele);
                 }
                 else if (Guide == 2)
                 {
-                    ScenarioDele func1 = () =>
+                    ScenarioDele closeClickDele = () =>
                     {
                         GameData.guideProgress = 3;
                         LevelControl._Instance.isPause = false;
                     };
-                    ScenarioDele func2 = () =>
+                    ScenarioDele closeDialogDele = () =>
                     {
-                        ScenarioManager._Instance.ShowClickScenario(GameHUDControl.Instance.button_Jump.transform, func1);
+                        ScenarioManager._Instance.ShowClickScenario(GameHUDControl.Instance.button_Jump.transform, closeClickDele);
                     };
                     LevelControl._Instance.isPause = true;
-                    ScenarioManager._Instance.ShowDialogScenario(2, func2);
+                    ScenarioManager._Instance.ShowDialogScenario(2, closeDialogDele);
                 }
                 else if (Guide == 200 && StudyChangePig != -1)
                 {
-                    ScenarioDele func1 = () =>
+                    ScenarioDele closeDialogDele = () =>
                     {
                         GameData.guideProgress = 210;
                         LevelControl._Instance.isPause = false;
@@ -108,11 +108,11 @@ public class Tips : MonoBehaviour
                         gameUiScript.Instance.tabHeroOut();
                     };
                     LevelControl._Instance.isPause = true;
-                    ScenarioManager._Instance.ShowDialogScenario(3, func1);
+                    ScenarioManager._Instance.ShowDialogScenario(3, closeDialogDele);
                 }
                 else if (Guide == 210 && StudyChangePig != -1)
                 {
-                    ScenarioDele func1 = () =>
+                    ScenarioDele closeDialogDele = () =>
                     {
                         GameData.guideProgress = 220;
                         LevelControl._Instance.isPause = false;
@@ -120,7 +120,7 @@ public class Tips : MonoBehaviour
                         gameUiScript.Instance.tabHeroOut();
                     };
                     LevelControl._Instance.isPause = true;
-                    ScenarioManager._Instance.ShowDialogScenario(4, func1);
+                    ScenarioManager._Instance.ShowDialogScenario(4, closeDialogDele);
                 }
             }
 
