@@ -39,8 +39,8 @@ public class winScript : MonoBehaviour {
 	int winStar = 0;
 	bool goldAdd = false;
 	int addGoldNum;
-	int gold1;
-	int gold2;
+	int rewardGold;
+	int shownGold;
 
 	public void Awake()
 	{
@@ -54,7 +54,7 @@ public class winScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Counts the coin display up by addGoldNum per frame and stops exactly on gold1, so the last
+	/// Counts the coin display up by addGoldNum per frame and stops exactly on rewardGold, so the last
 	/// step never overshoots.
 	/// </summary>
 	void Update () 
@@ -63,13 +63,13 @@ public class winScript : MonoBehaviour {
 		{
 			if(goldAdd)
 			{
-				gold2 = gold2+addGoldNum;
-				if(gold2>=gold1)
+				shownGold = shownGold+addGoldNum;
+				if(shownGold>=rewardGold)
 				{
-					gold2 = gold1;
+					shownGold = rewardGold;
 					goldAdd = false;
 				}
-				winGold.text = gold2+"";
+				winGold.text = shownGold+"";
 			}
 		}
 	}
@@ -199,13 +199,13 @@ public class winScript : MonoBehaviour {
 		goldAdd = true;
 		// The coin reward is the score divided by 10; the count-up takes about 20 frames, e.g.
 		// score 5000 gives 500 coins at 25 per frame.
-		gold1 = gameUiScript.Instance.count / 10;
-		gold2 = 0;
-		addGoldNum = gold1 / 20;
+		rewardGold = gameUiScript.Instance.count / 10;
+		shownGold = 0;
+		addGoldNum = rewardGold / 20;
 		// Keeps the step at least 1 so small rewards still finish.
 		if(addGoldNum<1)addGoldNum=1;
 		// The coins are granted at once; only the display counts up.
-		Gold.Instance.setGold (gold1);
+		Gold.Instance.setGold (rewardGold);
 		SaveData.save ();
 	}
 
