@@ -23,8 +23,8 @@ public class Scenario
         for (int i = 0; i < textStr.Count; )
         {
             dm.next.SetActive(false);
-            bool isTemp = false;
-            while (!isTemp)
+            bool lineShown = false;
+            while (!lineShown)
             {
                 System.Text.StringBuilder tempText = new System.Text.StringBuilder();
                 for (int j = 0; j < textStr[i].Length; j++)
@@ -45,7 +45,7 @@ public class Scenario
                         yield return null;
                     }
                 }
-                isTemp = true;
+                lineShown = true;
             }
 
             if (!dm.next.activeSelf)
@@ -68,7 +68,6 @@ public class Scenario
 
     public Sprite GetSprite(string name)
     {
-        string str = "Scenario/Head/" + name;
-        return Resources.Load(str, typeof(Sprite)) as Sprite;
+        return Resources.Load("Scenario/Head/" + name, typeof(Sprite)) as Sprite;
     }
 }
