@@ -70,10 +70,9 @@ public class LoadingHUDControl : MonoBehaviour {
 	void Start () {
 		loadNum = 0;
 		jindutiao.fillAmount = 0;
-		System.Random xx = new System.Random();
+		System.Random rand = new System.Random();
 		// Next's upper bound is exclusive, so any tip index can be chosen.
-		int temp = xx.Next(0,tips_str.Length);
-		Tips.text = "温馨提示："+tips_str[temp];
+		Tips.text = "温馨提示："+tips_str[rand.Next(0,tips_str.Length)];
 		Debug.Log ("Loading Scene Name: "+LoadLevel.sceneName.ToString());	
 		next ();
 	}
