@@ -190,7 +190,7 @@ public class gameUiScript : MonoBehaviour
 		defenMax += num;
 		// Each frame adds one twentieth of the running target, so the shown score catches up in
 		// about twenty frames; at least 1 so small targets still advance.
-		addDefen = (int)(defenMax / 20);
+		addDefen = defenMax / 20;
 		if(addDefen < 1){
 			addDefen = 1;
 		}
@@ -266,8 +266,7 @@ public class gameUiScript : MonoBehaviour
 	public void setBossHp(int hp,int hpMax){
 		bossHpText.text = hp+"/"+hpMax;
 		// With hpMax of 0 this gives infinity or NaN.
-		float fillAmount = hp * 1.0f / hpMax;
-		bossHp.DOFillAmount(fillAmount,0.2f);
+		bossHp.DOFillAmount(hp * 1.0f / hpMax,0.2f);
 	
 	}
 
