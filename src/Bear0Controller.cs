@@ -165,8 +165,8 @@ public class Bear0Controller : MonoBehaviour
     private void FixedUpdate()
     {
         // Pins z to 0 on every physics step so the character stays on the play plane.
-        Vector3 dirVec = this.transform.position;
-        this.transform.position = new Vector3(dirVec.x, dirVec.y, 0);
+        Vector3 pos = this.transform.position;
+        this.transform.position = new Vector3(pos.x, pos.y, 0);
     }
 
     /// <summary>
@@ -180,9 +180,9 @@ public class Bear0Controller : MonoBehaviour
             return true;
         }
 
-        float radius = 0.2f;
+        float rayLength = 0.2f;
         RaycastHit raycastHit;
-        if (Physics.Raycast(this.transform.position, Vector3.down, out raycastHit, radius))
+        if (Physics.Raycast(this.transform.position, Vector3.down, out raycastHit, rayLength))
         {
             if (raycastHit.collider.isTrigger)
             {
@@ -317,28 +317,28 @@ public class Bear0Controller : MonoBehaviour
     /// </summary>
     public UnitTransition GetTransition()
     {
-        UnitTransition transition1 = new UnitTransition();
-        transition1.dir = this.dir;
-        transition1.position = this.transform.position;
-        transition1.rotation = this.transform.rotation;
-        transition1.parent = this.transform.parent;
-        transition1.unitState = this.FSM.CurrentStateName;
-        switch (transition1.unitState)
+        UnitTransition transition = new UnitTransition();
+        transition.dir = this.dir;
+        transition.position = this.transform.position;
+        transition.rotation = this.transform.rotation;
+        transition.parent = this.transform.parent;
+        transition.unitState = this.FSM.CurrentStateName;
+        switch (transition.unitState)
         {
             case U_STATE.DIAOHUAN:
-                transition1.diaohuanCtrl = ((StateDiaoHuan) this.FSM.GetCurrentState()).currentDiaohuan;
+                transition.diaohuanCtrl = ((StateDiaoHuan) this.FSM.GetCurrentState()).currentDiaohuan;
                 break;
             case U_STATE.TENGWAN:
-                transition1.tengwanCtrl = ((StateTengwan) this.FSM.GetCurrentState()).CurrentTengWan;
+                transition.tengwanCtrl = ((StateTengwan) this.FSM.GetCurrentState()).CurrentTengWan;
                 break;
             case U_STATE.PUSH:
-                transition1.boxCtrl = ((StatePushItem) this.FSM.GetCurrentState()).boxController;
+                transition.boxCtrl = ((StatePushItem) this.FSM.GetCurrentState()).boxController;
                 break;
             default:
                 break;
         }
 
-        return transition1;
+        return transition;
     }
 
     public void OnTransitionOut()
