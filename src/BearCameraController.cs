@@ -251,8 +251,8 @@ public class BearCameraController : MonoBehaviour {
                 }
                 // Boss-death framing sits bossDeadY up and bossDeadZ back from the target, 2.5 and
                 // 4 by default.
-                Vector3 argTemp = target.position + new Vector3(0, bossDeadY, -bossDeadZ);
-                if (Vector3.Distance(transform.position, argTemp) <= 0.3f)
+                Vector3 bossDeadPoint = target.position + new Vector3(0, bossDeadY, -bossDeadZ);
+                if (Vector3.Distance(transform.position, bossDeadPoint) <= 0.3f)
                 {
                     lookBossDeadState = 1;
                     isAllEnemyDead = true;
