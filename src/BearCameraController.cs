@@ -134,7 +134,7 @@ public class BearCameraController : MonoBehaviour {
     public void initPos(Vector3 pos)
     {
         transform.position = pos + Vector3.forward * -25.5f;
-        transform.rotation = Quaternion.Euler(10.5f, 0f, 0f);
+        transform.rotation = Quaternion.Euler(tempCameraRotation);
     }
     // 查看机关动作
     private void actLookOrgan()
@@ -156,7 +156,7 @@ public class BearCameraController : MonoBehaviour {
                 if (waitTime >= ctrl.waitPlayerTimeMax)
                 {
                     waitTime = 0f;
-                    smoothing = 5f;
+                    smoothing = smoothingMax;
                     transform.DORotate(target.rotation.eulerAngles, ctrl.moveToOrganTimeMax);
                     transform.DOMove(target.position, ctrl.moveToOrganTimeMax).OnComplete(() =>
                     {
@@ -189,7 +189,7 @@ public class BearCameraController : MonoBehaviour {
                 if (waitTime >= ctrl.waitOrganTimeMax)
                 {
                     waitTime = 0f;
-                    smoothing = 5f;
+                    smoothing = smoothingMax;
                     lookOrganState = 3;
                     target = GameManager.CurPigController.transform;
                     // Uses the same offset as normal follow, so the hand-back in state 4 happens
