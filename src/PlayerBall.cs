@@ -11,8 +11,8 @@ public class PlayerBall : BoxController
     public Vector3 speedMax = new Vector3(15, 20, 0);
     public Vector3 speedMax2 = new Vector3(5, 25, 0);
 
-    private Vector3 tempPower;
-    private Vector3 temp = Vector3.zero;
+    private Vector3 speedLimit;
+    private Vector3 clampedVelocity = Vector3.zero;
 
     /// <summary>
     /// The speed limit starts at speedMax. While the player touches the ball it switches to
@@ -20,7 +20,7 @@ public class PlayerBall : BoxController
     /// </summary>
     public void Awake()
     {
-        tempPower = speedMax;
+        speedLimit = speedMax;
     }
     void Start()
     {
@@ -28,36 +28,36 @@ public class PlayerBall : BoxController
 
     public void FixedUpdate()
     {
-        // Each axis of the velocity is clamped on its own to plus or minus tempPower. With
+        // Each axis of the velocity is clamped on its own to plus or minus speedLimit. With
         // speedMax an x of -18 becomes -15.
-        temp = Vector3.zero;
-        if (GetComponent<Rigidbody>().velocity.x < -tempPower.x)
+        clampedVelocity = Vector3.zero;
+        if (GetComponent<Rigidbody>().velocity.x < -speedLimit.x)
         {
-            temp.x = -tempPower.x;
+            clampedVelocity.x = -speedLimit.x;
         }
-        else if (GetComponent<Rigidbody>().velocity.x > tempPower.x)
+        else if (GetComponent<Rigidbody>().velocity.x > speedLimit.x)
         {
-            temp.x = tempPower.x;
-        }
-        else
-        {
-            temp.x = GetComponent<Rigidbody>().velocity.x;
-        }
-
-        if (GetComponent<Rigidbody>().velocity.y < -tempPower.y)
-        {
-            temp.y = -tempPower.y;
-        }
-        else if (GetComponent<Rigidbody>().velocity.y > tempPower.y)
-        {
-            temp.y = tempPower.y;
+            clampedVelocity.x = speedLimit.x;
         }
         else
         {
-            temp.y = GetComponent<Rigidbody>().velocity.y;
+            clampedVelocity.x = GetComponent<Rigidbody>().velocity.x;
         }
 
-        GetComponent<Rigidbody>().velocity = temp;
+        if (GetComponent<Rigidbody>().velocity.y < -speedLimit.y)
+        {
+            clampedVelocity.y = -speedLimit.y;
+        }
+        else if (GetComponent<Rigidbody>().velocity.y > speedLimit.y)
+        {
+            clampedVelocity.y = speedLimit.y;
+        }
+        else
+        {
+            clampedVelocity.y = GetComponent<Rigidbody>().velocity.y;
+        }
+
+        GetComponent<Rigidbody>().velocity = clampedVelocity;
     }
 
     void Attack()
@@ -68,9 +68,9 @@ public class PlayerBall : BoxController
     {
         if (other.CompareTag("Player"))
         {
-            var temp = other.gameObject.GetComponent<Bear0Controller>();
-            temp.OnStayPushBox(this);
-            tempPower = speedMax2;
+            var pig = other.gameObject.GetComponent<Bear0Controller>();
+            pig.OnStayPushBox(this);
+            speedLimit = speedMax2;
 
             // The ball is pushed away from the player along x, with force each physics step.
             int dir = other.transform.position.x < transform.position.x ? 1 : -1;
@@ -84,9 +84,9 @@ public class PlayerBall : BoxController
     {
         if (other.CompareTag("Player"))
         {
-            var temp = other.gameObject.GetComponent<Bear0Controller>();
-            temp.OnStayPushBox(this);
-            tempPower = speedMax2;
+            var pig = other.gameObject.GetComponent<Bear0Controller>();
+            pig.OnStayPushBox(this);
+            speedLimit = speedMax2;
         }
         // Any MyEnemy the ball enters is hit, whatever tagged it.
         var enemy = other.gameObject.GetComponent<MyEnemy>();
@@ -105,9 +105,9 @@ public class PlayerBall : BoxController
     {
         if (other.CompareTag("Player"))
         {
-            tempPower = speedMax;
-            var temp = other.gameObject.GetComponent<Bear0Controller>();
-            temp.OnExitPushBox(this);
+            speedLimit = speedMax;
+            var pig = other.gameObject.GetComponent<Bear0Controller>();
+            pig.OnExitPushBox(this);
         }
     }
 
