@@ -31,9 +31,9 @@ public class PlayerCover : MonoBehaviour
         anim = GetComponent<Animation>();
         controller = GetComponent<CharacterController>();
         myTransform = transform;
-        int num = anim.GetClipCount();
+        int clipCount = anim.GetClipCount();
         int i = 0;
-        animClips = new string[num];
+        animClips = new string[clipCount];
         // Clip names follow the order the Animation component lists them in, and the index values
         // used below depend on that order.
         foreach (AnimationState item in anim)
