@@ -21,7 +21,6 @@ public class PigData : MonoBehaviour
     public int GetOrganAtt()
     {
         int mapid = GameRunSetting.getMapId();
-        int Att = instance.OrganData.dataArray[mapid].Att;
-        return Att;
+        return instance.OrganData.dataArray[mapid].Att;
     }
 }
