@@ -78,7 +78,7 @@ public class MyActor : MonoBehaviour
     /// <summary>
     /// Raises the shared attack event for every subscriber; with no subscribers it does nothing.
     /// </summary>
-    public void addAtcEvent(int atcDamage, float attackdis, Vector2 attPower, bool isDir)
+    public void raiseAtcEvent(int atcDamage, float attackdis, Vector2 attPower, bool isDir)
     {
         if (MyActor.atcEvent != null)
         {
