@@ -134,7 +134,7 @@ public class BearCameraController : MonoBehaviour {
     public void initPos(Vector3 pos)
     {
         transform.position = pos + Vector3.forward * -25.5f;
-        transform.rotation = Quaternion.Euler(10.5f, 0f, 0f);
+        transform.rotation = Quaternion.Euler(tempCameraRotation);
     }
     // 查看机关动作
     private void actLookOrgan()
@@ -156,7 +156,7 @@ public class BearCameraController : MonoBehaviour {
                 if (waitTime >= ctrl.waitPlayerTimeMax)
                 {
                     waitTime = 0f;
-                    smoothing = 5f;
+                    smoothing = smoothingMax;
                     transform.DORotate(target.rotation.eulerAngles, ctrl.moveToOrganTimeMax);
                     transform.DOMove(target.position, ctrl.moveToOrganTimeMax).OnComplete(() =>
                     {
@@ -189,7 +189,7 @@ public class BearCameraController : MonoBehaviour {
                 if (waitTime >= ctrl.waitOrganTimeMax)
                 {
                     waitTime = 0f;
-                    smoothing = 5f;
+                    smoothing = smoothingMax;
                     lookOrganState = 3;
                     target = GameManager.CurPigController.transform;
                     // Uses the same offset as normal follow, so the hand-back in state 4 happens
@@ -251,8 +251,8 @@ public class BearCameraController : MonoBehaviour {
                 }
                 // Boss-death framing sits bossDeadY up and bossDeadZ back from the target, 2.5 and
                 // 4 by default.
-                Vector3 argTemp = target.position + new Vector3(0, bossDeadY, -bossDeadZ);
-                if (Vector3.Distance(transform.position, argTemp) <= 0.3f)
+                Vector3 bossDeadPoint = target.position + new Vector3(0, bossDeadY, -bossDeadZ);
+                if (Vector3.Distance(transform.position, bossDeadPoint) <= 0.3f)
                 {
                     lookBossDeadState = 1;
                     isAllEnemyDead = true;
