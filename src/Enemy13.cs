@@ -692,8 +692,7 @@ public class Enemy13 : MyEnemy
         {
             // Checks for ground 2 units ahead. A drop of more than 2 below the cast origin, which
             // is 1 below the feet, counts as a ledge. It only checks the side the enemy faces.
-            bool b = SampleHeight(transform.position + Vector3.left*2) > 2;
-            return b;
+            return SampleHeight(transform.position + Vector3.left*2) > 2;
             
         }
         return false;
@@ -703,8 +702,7 @@ public class Enemy13 : MyEnemy
     {
         if (dir == 1)
         {
-            bool b = SampleHeight(transform.position + Vector3.right*2) > 2;
-            return b;
+            return SampleHeight(transform.position + Vector3.right*2) > 2;
         }
         return false;
     }

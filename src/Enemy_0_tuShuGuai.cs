@@ -574,8 +574,7 @@ public class Enemy_0_tuShuGuai : MyEnemy
         {
             // The test is true when the ground 2 units ahead lies more than 1 unit below the feet,
             // since the ray starts 1 unit up.
-            bool aaa = SampleHeight(this.transform.position + Vector3.left * 2) > 2;
-            return aaa;
+            return SampleHeight(this.transform.position + Vector3.left * 2) > 2;
         }
         return false;
     }
@@ -583,8 +582,7 @@ public class Enemy_0_tuShuGuai : MyEnemy
     {
         if (dir == 1)
         {
-            bool aaa = SampleHeight(this.transform.position + Vector3.right * 2) > 2;
-            return aaa;
+            return SampleHeight(this.transform.position + Vector3.right * 2) > 2;
         }
 
         return false;

@@ -395,8 +395,7 @@ public class Enemy_13 : MonoBehaviour
     {
         if (dir == -1)
         {
-            bool aaa = SampleHeight(this.transform.position + Vector3.left * 2) > 2;
-            return aaa;
+            return SampleHeight(this.transform.position + Vector3.left * 2) > 2;
         }
         return false;
     }
@@ -404,8 +403,7 @@ public class Enemy_13 : MonoBehaviour
     {
         if (dir == 1)
         {
-            bool aaa = SampleHeight(this.transform.position + Vector3.right * 2) > 2;
-            return aaa;
+            return SampleHeight(this.transform.position + Vector3.right * 2) > 2;
         }
 
         return false;

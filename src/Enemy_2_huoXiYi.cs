@@ -792,8 +792,7 @@ public class Enemy_2_huoXiYi : MyEnemy
         {
             // Probes 2 units ahead. Ground more than 2 below the origin counts as a ledge, meaning
             // more than 1 below the point. It is only checked when facing that way.
-            bool b = SampleHeight(transform.position + Vector3.left * 2) > 2;
-            return b;
+            return SampleHeight(transform.position + Vector3.left * 2) > 2;
         }
 
         return false;
@@ -803,8 +802,7 @@ public class Enemy_2_huoXiYi : MyEnemy
     {
         if (dir == 1)
         {
-            bool b = SampleHeight(transform.position + Vector3.right * 2) > 2;
-            return b;
+            return SampleHeight(transform.position + Vector3.right * 2) > 2;
         }
 
         return false;

@@ -502,8 +502,7 @@ public class Enemy_6_snake : MyEnemy
         {
             // A ledge counts when the ground two units ahead is at least a whole unit lower after
             // both heights are floored.
-            bool f = (Mathf.Floor(SampleHeight(base.transform.position + UnityEngine.Vector3.left * 2)) < Mathf.Floor(base.transform.position.y));
-            return f;
+            return Mathf.Floor(SampleHeight(base.transform.position + UnityEngine.Vector3.left * 2)) < Mathf.Floor(base.transform.position.y);
         }
         return false;
     }
@@ -511,8 +510,7 @@ public class Enemy_6_snake : MyEnemy
     {
         if (dir == 1)
         {
-            bool f = (Mathf.Floor(SampleHeight(base.transform.position + UnityEngine.Vector3.right * 2)) < Mathf.Floor(base.transform.position.y));
-            return f;
+            return Mathf.Floor(SampleHeight(base.transform.position + UnityEngine.Vector3.right * 2)) < Mathf.Floor(base.transform.position.y);
         }
         return false;
     }
