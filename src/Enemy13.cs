@@ -526,14 +526,14 @@ public class Enemy13 : MyEnemy
         {
             return;
         }
-        int type = m_playerController.IsAtLeftOf(transform.position);
+        int side = m_playerController.IsAtLeftOf(transform.position);
         bearDir = m_playerController.getDir();
 
-        // type is the side the player stands on and bearDir the way the player faces, so with
+        // side is which side the player stands on and bearDir the way the player faces, so with
         // isDir set the hit lands only when the player faces this enemy.
         if (isDir)
         {
-            if (type == -1)
+            if (side == -1)
             {
                 if (bearDir == 1)
                 {
@@ -544,7 +544,7 @@ public class Enemy13 : MyEnemy
                     return;
                 }
             }
-            else if (type == 1)
+            else if (side == 1)
             {
                 if (bearDir == -1)
                 {

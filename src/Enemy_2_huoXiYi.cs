@@ -611,13 +611,13 @@ public class Enemy_2_huoXiYi : MyEnemy
             return;
         }
 
-        // a is the side the player stands on and bearDir the way the player faces, so a
+        // side is which side the player stands on and bearDir the way the player faces, so a
         // directional hit lands only when the player faces this enemy.
-        int a = m_playerController.IsAtLeftOf(transform.position);
+        int side = m_playerController.IsAtLeftOf(transform.position);
         bearDir = m_playerController.getDir();
         if (isDir)
         {
-            if (a == -1)
+            if (side == -1)
             {
                 if (bearDir == 1)
                 {
