@@ -217,16 +217,16 @@ public class Enemy_3_TieLongGuai : MyEnemy
             tempbullet.init(dir, att, bullet_Speed, bullet_lifeTime);
             // The target is jittered by ±1.5 on X and lifted 0.5 to 2 units on Y, so missiles do
             // not all converge on the player's feet.
-            Vector3 temp123= new Vector3(m_playerController.transform.position.x + UnityEngine.Random.Range(-1.5f, 1.5f), m_playerController.transform.position.y + UnityEngine.Random.Range(0.5f, 2f),0);
+            Vector3 tagPos= new Vector3(m_playerController.transform.position.x + UnityEngine.Random.Range(-1.5f, 1.5f), m_playerController.transform.position.y + UnityEngine.Random.Range(0.5f, 2f),0);
             if (dir==1)
             {
                 // The launch angle is mirrored for the left-facing direction: 90 when facing right
                 // and 180 − 90 = 90 when facing left, which gives the same number while i is 0.
-                tempbullet.setTagPos(temp123, 90 + i * 10);
+                tempbullet.setTagPos(tagPos, 90 + i * 10);
             }
             else
             {
-                tempbullet.setTagPos(temp123, 180 - (90 + i * 10));
+                tempbullet.setTagPos(tagPos, 180 - (90 + i * 10));
             }
             tempbullet.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
             Eff_poolManager.instance.addEff(tempbullet.transform.position, EffType.eff_TieLongGuaiAttack, 1.5f);
@@ -397,21 +397,21 @@ public class Enemy_3_TieLongGuai : MyEnemy
         this.velocity.y = 3f;
         // Skill damage scales with the enemy type: Ordinary loses full hpMax (an outright kill),
         // Elite half and Boss a quarter.
-        int num = 0;
+        int damage = 0;
         switch (this.CurEnemyType)
         {
             case MyActor.enemyType.Ordinary:
-                num = (int)this.hpMax;
+                damage = (int)this.hpMax;
                 break;
             case MyActor.enemyType.Elite:
-                num = (int)(this.hpMax * 0.5f);
+                damage = (int)(this.hpMax * 0.5f);
                 break;
             case MyActor.enemyType.Boss:
-                num = (int)(this.hpMax * 0.25f);
+                damage = (int)(this.hpMax * 0.25f);
                 break;
         }
-        this.hp -= num;
-        showAttNum(num);
+        this.hp -= damage;
+        showAttNum(damage);
         this.sliderHp.value = (float)this.hp / this.hpMax;
         if (this.hp <= 0)
         {
