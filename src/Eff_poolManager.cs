@@ -31,32 +31,32 @@ public class Eff_poolManager : MonoBehaviour
     public GameObject addEff(Vector3 v3, EffType type, float removeTime = 1.5f)
     {
 
-        Transform boy = null;
+        Transform spawned = null;
         switch (type)
         {
             case EffType.eff_TieLongGuaiAttack:
-                boy = sPool.Spawn("TX_Enemy_tielongguai@Attack");
+                spawned = sPool.Spawn("TX_Enemy_tielongguai@Attack");
                 break;
             case EffType.eff_TieLongGuaiDie:
-                boy = sPool.Spawn("TX_Enemy_tielongguai@Die");
+                spawned = sPool.Spawn("TX_Enemy_tielongguai@Die");
                 break;
             case EffType.eff_PaoDanBaoZha:
-                boy = sPool.Spawn("TX_paodan@baozha");
+                spawned = sPool.Spawn("TX_paodan@baozha");
                 break;
             case EffType.eff_ZhuiZongMiaoZhun:
-                boy = sPool.Spawn("TX_kalunguai@daodangenzong");
+                spawned = sPool.Spawn("TX_kalunguai@daodangenzong");
                 break;
             case EffType.eff_ShiXiangGuiSiWang:
-                boy = sPool.Spawn("TX_shixiangguai@siwang");
+                spawned = sPool.Spawn("TX_shixiangguai@siwang");
                 break;
 
         }
-        // A type with no case leaves boy null and this throws.
-        boy.position = v3;
-        boy.gameObject.SetActive(true);
+        // A type with no case leaves spawned null and this throws.
+        spawned.position = v3;
+        spawned.gameObject.SetActive(true);
         // The despawn is queued now; the returned object goes back to the pool after removeTime,
         // so holding it longer is unsafe.
-        sPool.Despawn(boy, removeTime);
-        return boy.gameObject;
+        sPool.Despawn(spawned, removeTime);
+        return spawned.gameObject;
     }
 }

@@ -35,23 +35,23 @@ public class Obj_poolManager : MonoBehaviour
     public GameObject addObj(Vector3 v3, ObjType type, float removeTime = 1.5f)
     {
 
-        Transform boy = null;
+        Transform spawned = null;
         switch (type)
         {
             case ObjType.OBJ_jinBi:
-                boy = sPool.Spawn("drop_jinbi");
+                spawned = sPool.Spawn("drop_jinbi");
                 break;
             case ObjType.OBJ_YinBi:
-                boy = sPool.Spawn("drop_YinBi");
+                spawned = sPool.Spawn("drop_YinBi");
                 break;
             case ObjType.OBJ_TongBi:
-                boy = sPool.Spawn("drop_TongBi");
+                spawned = sPool.Spawn("drop_TongBi");
                 break;
 
         }
-        boy.position = v3;
-        boy.gameObject.SetActive(true);
-        return boy.gameObject;
+        spawned.position = v3;
+        spawned.gameObject.SetActive(true);
+        return spawned.gameObject;
     }
 
     /// <summary>
