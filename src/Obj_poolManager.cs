@@ -60,21 +60,21 @@ public class Obj_poolManager : MonoBehaviour
     /// </summary>
     public void addJinBi(Vector3 v3, int score)
     {
-        int[] ss = { 100, 20, 5 };
-        int[] temp = new int[3];
+        int[] coinValues = { 100, 20, 5 };
+        int[] coinCounts = new int[3];
         int max = 5;
         int count = 0;
-        int temp3 = score;
-        for (int i = 0; i < ss.Length; i++)
+        int rest = score;
+        for (int i = 0; i < coinValues.Length; i++)
         {
-            temp[i] = temp3 / ss[i];
-            temp3 = temp3 % ss[i];
+            coinCounts[i] = rest / coinValues[i];
+            rest = rest % coinValues[i];
         }
 
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < coinCounts.Length; i++)
         {
-            for (int j = 0; j < temp[i]; j++)
+            for (int j = 0; j < coinCounts[i]; j++)
             {
                 GameObject gm = null;
                 if (i == 0)
@@ -92,7 +92,7 @@ public class Obj_poolManager : MonoBehaviour
 
                 // Each drop prefab must have GoldAI2; it is given that coin's value.
                 GoldAI2 ai = gm.GetComponent<GoldAI2>();
-                ai.init(ss[i]);
+                ai.init(coinValues[i]);
                 ai.gameObject.SetActive(true);
 
                 count++;
