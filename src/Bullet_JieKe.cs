@@ -41,7 +41,7 @@ public class Bullet_JieKe : MonoBehaviour
         desTime -= Time.deltaTime;
         if (desTime <= 0)
         {
-            showDestoryEffect();
+            destroySelf();
         }
     }
 
@@ -49,17 +49,17 @@ public class Bullet_JieKe : MonoBehaviour
     {
         if (other.tag == "Map")
         {
-            showDestoryEffect();
+            destroySelf();
         }
         else if(other.tag == "Player")
         {
             // Destroy is deferred to the end of the frame, so the damage call after it still runs.
-            showDestoryEffect();
+            destroySelf();
             attPlayer(other.GetComponent<Bear0Controller>());
         }
     }
 
-    private void showDestoryEffect()
+    private void destroySelf()
     {
         OnDestroy();
     }
