@@ -526,14 +526,14 @@ public class Enemy13 : MyEnemy
         {
             return;
         }
-        int type = m_playerController.IsAtLeftOf(transform.position);
+        int side = m_playerController.IsAtLeftOf(transform.position);
         bearDir = m_playerController.getDir();
 
-        // type is the side the player stands on and bearDir the way the player faces, so with
+        // side is which side the player stands on and bearDir the way the player faces, so with
         // isDir set the hit lands only when the player faces this enemy.
         if (isDir)
         {
-            if (type == -1)
+            if (side == -1)
             {
                 if (bearDir == 1)
                 {
@@ -544,7 +544,7 @@ public class Enemy13 : MyEnemy
                     return;
                 }
             }
-            else if (type == 1)
+            else if (side == 1)
             {
                 if (bearDir == -1)
                 {
@@ -692,8 +692,7 @@ public class Enemy13 : MyEnemy
         {
             // Checks for ground 2 units ahead. A drop of more than 2 below the cast origin, which
             // is 1 below the feet, counts as a ledge. It only checks the side the enemy faces.
-            bool b = SampleHeight(transform.position + Vector3.left*2) > 2;
-            return b;
+            return SampleHeight(transform.position + Vector3.left*2) > 2;
             
         }
         return false;
@@ -703,8 +702,7 @@ public class Enemy13 : MyEnemy
     {
         if (dir == 1)
         {
-            bool b = SampleHeight(transform.position + Vector3.right*2) > 2;
-            return b;
+            return SampleHeight(transform.position + Vector3.right*2) > 2;
         }
         return false;
     }
