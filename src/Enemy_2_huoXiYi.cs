@@ -415,7 +415,7 @@ public class Enemy_2_huoXiYi : MyEnemy
                 break;
             case StateName.Attack:
                 // The attack ends when the clip stops playing. The fire effect is switched off
-                // here, though the shown code never switches it on.
+                // here, though no script switches it on.
                 if (!playerAnimation.isPlaying)
                 {
                     eff_fire.SetActive(false);
