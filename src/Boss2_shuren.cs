@@ -724,7 +724,7 @@ public class Boss2_shuren : MyEnemy {
     }
     public void skill2Fire()
     {
-        GameObject ci = Instantiate(skill2Ci) as GameObject;
+        GameObject ci = Instantiate(skill2Ci);
         ci.transform.position = skill2Pos.position;
         // Mirrors the spike object on X by facing direction.
         ci.transform.localScale = new Vector3(dir*ciSacle.x,ciSacle.y,ciSacle.z);
@@ -742,7 +742,7 @@ public class Boss2_shuren : MyEnemy {
     public void skill3ReadyBall()
     {
         ball = null;
-        ball = Instantiate(skill3Ball) as GameObject;
+        ball = Instantiate(skill3Ball);
         ball.transform.parent = leftHandPos.parent;
         ball.transform.position = skill3Pos.position;
         ball.transform.rotation = skill3Pos.rotation;

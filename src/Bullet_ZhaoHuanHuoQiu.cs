@@ -51,7 +51,7 @@ public class Bullet_ZhaoHuanHuoQiu : MonoBehaviour {
 	private void showDestoryEffect(){
 		// obj_zhaohuan must be assigned in the inspector; SetActive(true) lets the template be
 		// kept inactive.
-		var eff = GameObject.Instantiate (obj_zhaohuan) as GameObject;
+		var eff = GameObject.Instantiate (obj_zhaohuan);
 		eff.transform.position = this.transform.position;
 		eff.gameObject.SetActive (true);
 		OnDestroy ();
