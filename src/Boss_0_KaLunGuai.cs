@@ -943,8 +943,7 @@ public class Boss_0_KaLunGuai : MyEnemy
             // A distance over 2 means the ground lies more than 1 unit below the probe point 2
             // units ahead, which is read as a ledge. Each check only probes when facing its own
             // side.
-            bool isDown = SampleHeight(transform.position + Vector3.left * 2f) > 2f;
-            return isDown;
+            return SampleHeight(transform.position + Vector3.left * 2f) > 2f;
         }
         return false;
     }
@@ -952,8 +951,7 @@ public class Boss_0_KaLunGuai : MyEnemy
     {
         if (dir == 1)
         {
-            bool isDown = SampleHeight(transform.position + Vector3.right * 2f) > 2f;
-            return isDown;
+            return SampleHeight(transform.position + Vector3.right * 2f) > 2f;
         }
         return false;
     }
@@ -1291,8 +1289,7 @@ public class Boss_0_KaLunGuai : MyEnemy
         eff_Attack_4_end.SetActive(true);
         setState(StateName.kalunguai_Attack4_end);
         att_feitui.SetActive(true);
-        EnemyAttBox box_attFeitui = att_feitui.GetComponent<EnemyAttBox>();
-        box_attFeitui.init(att);
+        att_feitui.GetComponent<EnemyAttBox>().init(att);
         isTrue = true;
         while (isTrue)          //飞行过程
         {

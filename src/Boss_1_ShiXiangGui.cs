@@ -721,8 +721,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
         {
             // A drop greater than 2 means there is no ground about 1 unit below the point 2 units
             // ahead, so there is a ledge in the facing direction.
-            bool ret = SampleHeight(transform.position + Vector3.left * 2) > 2f;
-            return ret;
+            return SampleHeight(transform.position + Vector3.left * 2) > 2f;
         }
         return false;
     }
@@ -730,8 +729,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
     {
         if (dir == 1)
         {
-            bool ret = SampleHeight(transform.position + Vector3.right * 2) > 2f;
-            return ret;
+            return SampleHeight(transform.position + Vector3.right * 2) > 2f;
         }
         return false;
     }
