@@ -54,9 +54,9 @@ public class Boss_0_kaLunGuai_Box : MonoBehaviour
         GameObject bossobj = Instantiate(boss_kaLun);
         // Child index 1 of the spawned prefab must hold the Boss_0_KaLunGuai component, or
         // GetComponent returns null and the next line throws.
-        Boss_0_KaLunGuai shixianggui = bossobj.transform.GetChild(1).GetComponent<Boss_0_KaLunGuai>();
-        shixianggui.gameObject.SetActive(true);
-        shixianggui.StartCoroutine(shixianggui.set_JoinGame());
+        Boss_0_KaLunGuai kalunguai = bossobj.transform.GetChild(1).GetComponent<Boss_0_KaLunGuai>();
+        kalunguai.gameObject.SetActive(true);
+        kalunguai.StartCoroutine(kalunguai.set_JoinGame());
         for (int i = 0; i < organBs.Length; i++)
         {
             organBs[i].setDeactivation();
