@@ -597,7 +597,7 @@ public class Boss_0_KaLunGuai : MyEnemy
     /// </summary>
     private int randomIndex(int[][] array)
     {
-        int state = -1;
+        int index = -1;
         int ran = Random.Range(0, 100);
         int tempTotal = 0;
         for (int i = 0; i < array.Length; i++)
@@ -608,7 +608,7 @@ public class Boss_0_KaLunGuai : MyEnemy
                 return array[i][1];
             }
         }
-        return state;
+        return index;
     }
 
     private void DestroyByClone()
@@ -1132,21 +1132,21 @@ public class Boss_0_KaLunGuai : MyEnemy
         // facing left.
         for (int j = 0; j < 1; j++)
         {
-            Bullet_ZhuiZongDaoDan bullet0 = Instantiate(bullet);
-            bullet0.gameObject.SetActive(true);
-            bullet0.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
+            Bullet_ZhuiZongDaoDan missile = Instantiate(bullet);
+            missile.gameObject.SetActive(true);
+            missile.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
             Vector3 tagPos = new Vector3(m_playerController.transform.position.x, m_playerController.transform.position.y + 0.5f, 0);
             if (dir == 1)
             {
-                bullet0.setTagPos(tagPos, angle + j*10);
+                missile.setTagPos(tagPos, angle + j*10);
             }
             else
             {
-                bullet0.setTagPos(tagPos, 180f - (angle + j * 10));
+                missile.setTagPos(tagPos, 180f - (angle + j * 10));
             }
 
 
-            bullet0.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
+            missile.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
         }
     }
     //----------------------2砸地技能-2
@@ -1199,14 +1199,14 @@ public class Boss_0_KaLunGuai : MyEnemy
     public void doEvent_ZhaoHuan()
     {
         //场景外火球出现，目标是主角
-        Bullet_ZhaoHuanHuoQiu bullet = Instantiate(obj_huoqiu);
+        Bullet_ZhaoHuanHuoQiu fireball = Instantiate(obj_huoqiu);
         // Spawns 5 units above the camera center. The target y is the spawn height minus the
         // ground distance measured from 1 unit above the spawn point, which is 1 unit below the
         // ground hit.
-        bullet.transform.position = new Vector3(BearCameraController.Instance.gameCam.transform.position.x, BearCameraController.Instance.gameCam.transform.position.y + 5, 0);
-        float height = SampleHeight(bullet.transform.position);
-        bullet.init(new Vector3(m_playerController.transform.position.x, (bullet.transform.position.y - height) , 0), atk_huoqiu, speed_huoqiu, 5);
-        bullet.gameObject.SetActive(true);
+        fireball.transform.position = new Vector3(BearCameraController.Instance.gameCam.transform.position.x, BearCameraController.Instance.gameCam.transform.position.y + 5, 0);
+        float height = SampleHeight(fireball.transform.position);
+        fireball.init(new Vector3(m_playerController.transform.position.x, (fireball.transform.position.y - height) , 0), atk_huoqiu, speed_huoqiu, 5);
+        fireball.gameObject.SetActive(true);
     }
 
     //-----------------------------飞腿攻击------boss入场技能--飞腿
@@ -1492,23 +1492,23 @@ public class Boss_0_KaLunGuai : MyEnemy
         float angle = 0;
         for (int j = 0; j < 1; j++)
         {
-            Bullet_ZhuiZongDaoDan bullet0 = Instantiate(bullet);
-            bullet0.gameObject.SetActive(true);
-            bullet0.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
+            Bullet_ZhuiZongDaoDan missile = Instantiate(bullet);
+            missile.gameObject.SetActive(true);
+            missile.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
             // Unlike doEvent_DaoDan, this aims at a random point: up to 1.5 units to either side
             // and 0.5–2 units above the player.
             Vector3 tagPos = new Vector3(m_playerController.transform.position.x + Random.Range(-1.5f, 1.5f), m_playerController.transform.position.y + Random.Range(0.5f, 2f), 0);
             if (dir == 1)
             {
-                bullet0.setTagPos(tagPos, angle + j * 10);
+                missile.setTagPos(tagPos, angle + j * 10);
             }
             else
             {
-                bullet0.setTagPos(tagPos, 180f - (angle + j * 10));
+                missile.setTagPos(tagPos, 180f - (angle + j * 10));
             }
 
 
-            bullet0.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
+            missile.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
         }
     }
 }
