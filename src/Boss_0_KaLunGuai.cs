@@ -1242,10 +1242,10 @@ public class Boss_0_KaLunGuai : MyEnemy
             velocity.y = -feiTui_moveY;
         }
 
-        bool isTrue = true;
+        bool isMoving = true;
 
         // Stops once the boss passes the sampled player y, moving at feiTui_moveY per second.
-        while (isTrue)          //飞行匹配主角y的过程
+        while (isMoving)          //飞行匹配主角y的过程
         {
             if (isGoLeft)
             {
@@ -1259,14 +1259,14 @@ public class Boss_0_KaLunGuai : MyEnemy
             {
                 if (transform.position.y > v3_player.y)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             if (!isGoUp)
             {
                 if (transform.position.y < v3_player.y)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             yield return null;
@@ -1290,8 +1290,8 @@ public class Boss_0_KaLunGuai : MyEnemy
         setState(StateName.kalunguai_Attack4_end);
         att_feitui.SetActive(true);
         att_feitui.GetComponent<EnemyAttBox>().init(att);
-        isTrue = true;
-        while (isTrue)          //飞行过程
+        isMoving = true;
+        while (isMoving)          //飞行过程
         {
             //攻击--飞到摄像机的左右+- 8个单位
             if (isGoLeft)
@@ -1307,14 +1307,14 @@ public class Boss_0_KaLunGuai : MyEnemy
                 // The dash ends 8 units past the camera center captured at the start.
                 if (transform.position.x < v3_Cam.x - 8f)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             if (!isGoLeft)
             {
                 if (transform.position.x > v3_Cam.x + 8f)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             yield return null;

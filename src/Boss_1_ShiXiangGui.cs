@@ -897,10 +897,10 @@ public class Boss_1_ShiXiangGui : MyEnemy
         }
         setState(StateName.shixiangguai_chongci);
         eff_ChongCi.SetActive(true);
-        bool isTrue = true;
+        bool isMoving = true;
         // The loop ends only once the target x is reached or passed in the facing direction, and
         // the mark is saved only then.
-        while (isTrue)
+        while (isMoving)
         {
             if (dir == -1)
             {
@@ -908,7 +908,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 if (transform.position.x <= (v3_Cam.x + chongci_TagX))
                 {
                         velocity.x = 0;
-                        isTrue = false;
+                        isMoving = false;
                         indexChongCiTag = newTagIndex;
                 }
             }
@@ -918,7 +918,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 if (transform.position.x >= (v3_Cam.x + chongci_TagX))
                 {
                     velocity.x = 0;
-                    isTrue = false;
+                    isMoving = false;
                     indexChongCiTag = newTagIndex;
                 }
             }
@@ -980,15 +980,15 @@ public class Boss_1_ShiXiangGui : MyEnemy
         setState(StateName.shixiangguai_fly);
         float movexTag = moveTag * r_attack1_tagOffx;
 
-        bool isTrue = true;
-        while (isTrue)
+        bool isMoving = true;
+        while (isMoving)
         {
             if (movexTag < 0)
             {
                 velocity.x = -speed_attack1_move;
                 if (transform.position.x <= (movexTag + v3_Cam.x))
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             else
@@ -996,7 +996,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 velocity.x = speed_attack1_move;
                 if (transform.position.x >= (movexTag + v3_Cam.x))
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             yield return null;
