@@ -764,12 +764,12 @@ public class Boss_0_KaLunGuai : MyEnemy
 
         // A directional hit lands only when the hero faces the boss: the hero's side of the boss
         // and its facing must be opposite.
-        int tempBearDir = m_playerController.IsAtLeftOf(centerPosition.position);
+        int bearSide = m_playerController.IsAtLeftOf(centerPosition.position);
         bearDir = m_playerController.getDir();
 
         if (isDir)
         {
-            if (tempBearDir == -1)
+            if (bearSide == -1)
             {
                 
                 if (bearDir == 1)
@@ -781,7 +781,7 @@ public class Boss_0_KaLunGuai : MyEnemy
                     return;
                 }
             }
-            else if (tempBearDir == 1)
+            else if (bearSide == 1)
             {
                 if (bearDir == -1)
                 {

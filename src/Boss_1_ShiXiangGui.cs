@@ -566,11 +566,11 @@ public class Boss_1_ShiXiangGui : MyEnemy
        
             // A directional hit counts only when the hero faces the boss: the hero's side of the
             // boss and its facing must be opposite.
-            int tempdir = m_playerController.IsAtLeftOf(centerPosition.position);
+            int bearSide = m_playerController.IsAtLeftOf(centerPosition.position);
             bearDir = m_playerController.getDir();
             if (isDir)
             {
-                if (tempdir == -1)
+                if (bearSide == -1)
                 {
                     if (bearDir == 1)
                     {
