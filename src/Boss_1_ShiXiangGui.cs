@@ -145,25 +145,25 @@ public class Boss_1_ShiXiangGui : MyEnemy
         resetIdleTime();
         resetRunTime();
         groundLaskLayer = LayerMask.GetMask("Map");
-        int mapId = 0;
+        int modelIndex = 0;
         // Map 11 reads index 0 of the BossDataAll tables; every other map reads index 1.
         if (GameRunSetting.getMapId() == 11)
         {
-            mapId = 0;
+            modelIndex = 0;
         }
         else
         {
-            mapId = 1;
+            modelIndex = 1;
         }
-        hp = BossDataAll.instance.boss1_hp[mapId];
+        hp = BossDataAll.instance.boss1_hp[modelIndex];
         hpMax = hp;
-        att = BossDataAll.instance.boss1_attackHit[mapId];
+        att = BossDataAll.instance.boss1_attackHit[modelIndex];
         // Cannon and laser damage both take the attack value loaded here, replacing their field
         // defaults.
         atk_paoDan = att;
         att_jiguang = att;
-        bodyAtt = BossDataAll.instance.boss1_bodyHit[mapId];
-        collisionsTimeMax = BossDataAll.instance.boss1_attackWait[mapId];
+        bodyAtt = BossDataAll.instance.boss1_bodyHit[modelIndex];
+        collisionsTimeMax = BossDataAll.instance.boss1_attackWait[modelIndex];
         Debug.Log("hp==" + hp + " att=" + att + "  bodyAtt=" + bodyAtt + " collisionsTimeMax=" + collisionsTimeMax);
 
         resetAttTime();
