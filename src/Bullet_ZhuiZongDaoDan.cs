@@ -47,16 +47,16 @@ public class Bullet_ZhuiZongDaoDan : MonoBehaviour {
 		if (waitChangeAngle > 0) {
 			waitChangeAngle -= FrameworkInit.dTime;
 		} else {
-			var a = MyFUNC.getAngle (transform.position.x, transform.position.y, v3_tag.x, v3_tag.y);
+			var tagAngle = MyFUNC.getAngle (transform.position.x, transform.position.y, v3_tag.x, v3_tag.y);
 			// Turns at most 5 degrees per frame toward the target. It snaps to the exact angle
 			// only when the helper returns neither -1 nor 1, presumably when within the 15 given.
-			var b = MyFUNC.getStartAngelToEndAngleType (angle, a,15);
-			if (b == -1) {
+			var turn = MyFUNC.getStartAngelToEndAngleType (angle, tagAngle,15);
+			if (turn == -1) {
 				angle -= 5;
-			} else if (b == 1) {
+			} else if (turn == 1) {
 				angle += 5;
 			} else {
-				angle = a;
+				angle = tagAngle;
 			}
 			v3_speed.Set (MyFUNC.getX_ (angle, speed), MyFUNC.getY_ (angle, speed), 0);
 		}
