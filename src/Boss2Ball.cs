@@ -6,7 +6,7 @@ public class Boss2Ball : MonoBehaviour {
     public GameObject dustEffect;
     [HideInInspector]
     public int att;
-    private Vector3 vec2;
+    private Vector3 velocity;
     [HideInInspector]
     public bool isStart;
     public Transform centerPosition;
@@ -24,15 +24,15 @@ public class Boss2Ball : MonoBehaviour {
         m_playerController = GameManager.CurPigController;
 	}
 	
-    public void toTarget(Vector3 vec)
+    public void toTarget(Vector3 target)
     {
         // The long linear spin toward a far negative Z angle keeps the ball rolling visually for
         // its whole lifetime; it does not affect movement.
         this.transform.DORotate(new Vector3(0, 0, -9999), 20, RotateMode.FastBeyond360).SetEase(Ease.Linear);
-        float a = MyFUNC.getAngle(transform.position.x, transform.position.y, vec.x, vec.y+1);
+        float angle = MyFUNC.getAngle(transform.position.x, transform.position.y, target.x, target.y+1);
         // The velocity per second; Update scales it by each frame's deltaTime.
-        vec2.x = MyFUNC.getX_(a, speed);
-        vec2.y = MyFUNC.getY_(a, speed);
+        velocity.x = MyFUNC.getX_(angle, speed);
+        velocity.y = MyFUNC.getY_(angle, speed);
 
 
         // Self-destruct after destroyTime seconds if the ball never touches the player or map.
@@ -40,7 +40,7 @@ public class Boss2Ball : MonoBehaviour {
     }
 	// Update is called once per frame
 	public void Update () {
-        transform.position = new Vector3((transform.position.x + vec2.x * Time.deltaTime), (transform.position.y + vec2.y * Time.deltaTime), 0);
+        transform.position = new Vector3((transform.position.x + velocity.x * Time.deltaTime), (transform.position.y + velocity.y * Time.deltaTime), 0);
     }
     private void finish()
     {
