@@ -597,7 +597,7 @@ public class Boss_0_KaLunGuai : MyEnemy
     /// </summary>
     private int randomIndex(int[][] array)
     {
-        int state = -1;
+        int index = -1;
         int ran = Random.Range(0, 100);
         int tempTotal = 0;
         for (int i = 0; i < array.Length; i++)
@@ -608,7 +608,7 @@ public class Boss_0_KaLunGuai : MyEnemy
                 return array[i][1];
             }
         }
-        return state;
+        return index;
     }
 
     private void DestroyByClone()
@@ -764,12 +764,12 @@ public class Boss_0_KaLunGuai : MyEnemy
 
         // A directional hit lands only when the hero faces the boss: the hero's side of the boss
         // and its facing must be opposite.
-        int tempBearDir = m_playerController.IsAtLeftOf(centerPosition.position);
+        int bearSide = m_playerController.IsAtLeftOf(centerPosition.position);
         bearDir = m_playerController.getDir();
 
         if (isDir)
         {
-            if (tempBearDir == -1)
+            if (bearSide == -1)
             {
                 
                 if (bearDir == 1)
@@ -781,7 +781,7 @@ public class Boss_0_KaLunGuai : MyEnemy
                     return;
                 }
             }
-            else if (tempBearDir == 1)
+            else if (bearSide == 1)
             {
                 if (bearDir == -1)
                 {
@@ -943,8 +943,7 @@ public class Boss_0_KaLunGuai : MyEnemy
             // A distance over 2 means the ground lies more than 1 unit below the probe point 2
             // units ahead, which is read as a ledge. Each check only probes when facing its own
             // side.
-            bool isDown = SampleHeight(transform.position + Vector3.left * 2f) > 2f;
-            return isDown;
+            return SampleHeight(transform.position + Vector3.left * 2f) > 2f;
         }
         return false;
     }
@@ -952,8 +951,7 @@ public class Boss_0_KaLunGuai : MyEnemy
     {
         if (dir == 1)
         {
-            bool isDown = SampleHeight(transform.position + Vector3.right * 2f) > 2f;
-            return isDown;
+            return SampleHeight(transform.position + Vector3.right * 2f) > 2f;
         }
         return false;
     }
@@ -1134,21 +1132,21 @@ public class Boss_0_KaLunGuai : MyEnemy
         // facing left.
         for (int j = 0; j < 1; j++)
         {
-            Bullet_ZhuiZongDaoDan bullet0 = Instantiate(bullet);
-            bullet0.gameObject.SetActive(true);
-            bullet0.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
+            Bullet_ZhuiZongDaoDan missile = Instantiate(bullet);
+            missile.gameObject.SetActive(true);
+            missile.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
             Vector3 tagPos = new Vector3(m_playerController.transform.position.x, m_playerController.transform.position.y + 0.5f, 0);
             if (dir == 1)
             {
-                bullet0.setTagPos(tagPos, angle + j*10);
+                missile.setTagPos(tagPos, angle + j*10);
             }
             else
             {
-                bullet0.setTagPos(tagPos, 180f - (angle + j * 10));
+                missile.setTagPos(tagPos, 180f - (angle + j * 10));
             }
 
 
-            bullet0.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
+            missile.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
         }
     }
     //----------------------2砸地技能-2
@@ -1201,14 +1199,14 @@ public class Boss_0_KaLunGuai : MyEnemy
     public void doEvent_ZhaoHuan()
     {
         //场景外火球出现，目标是主角
-        Bullet_ZhaoHuanHuoQiu bullet = Instantiate(obj_huoqiu);
+        Bullet_ZhaoHuanHuoQiu fireball = Instantiate(obj_huoqiu);
         // Spawns 5 units above the camera center. The target y is the spawn height minus the
         // ground distance measured from 1 unit above the spawn point, which is 1 unit below the
         // ground hit.
-        bullet.transform.position = new Vector3(BearCameraController.Instance.gameCam.transform.position.x, BearCameraController.Instance.gameCam.transform.position.y + 5, 0);
-        float height = SampleHeight(bullet.transform.position);
-        bullet.init(new Vector3(m_playerController.transform.position.x, (bullet.transform.position.y - height) , 0), atk_huoqiu, speed_huoqiu, 5);
-        bullet.gameObject.SetActive(true);
+        fireball.transform.position = new Vector3(BearCameraController.Instance.gameCam.transform.position.x, BearCameraController.Instance.gameCam.transform.position.y + 5, 0);
+        float height = SampleHeight(fireball.transform.position);
+        fireball.init(new Vector3(m_playerController.transform.position.x, (fireball.transform.position.y - height) , 0), atk_huoqiu, speed_huoqiu, 5);
+        fireball.gameObject.SetActive(true);
     }
 
     //-----------------------------飞腿攻击------boss入场技能--飞腿
@@ -1244,10 +1242,10 @@ public class Boss_0_KaLunGuai : MyEnemy
             velocity.y = -feiTui_moveY;
         }
 
-        bool isTrue = true;
+        bool isMoving = true;
 
         // Stops once the boss passes the sampled player y, moving at feiTui_moveY per second.
-        while (isTrue)          //飞行匹配主角y的过程
+        while (isMoving)          //飞行匹配主角y的过程
         {
             if (isGoLeft)
             {
@@ -1261,14 +1259,14 @@ public class Boss_0_KaLunGuai : MyEnemy
             {
                 if (transform.position.y > v3_player.y)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             if (!isGoUp)
             {
                 if (transform.position.y < v3_player.y)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             yield return null;
@@ -1291,10 +1289,9 @@ public class Boss_0_KaLunGuai : MyEnemy
         eff_Attack_4_end.SetActive(true);
         setState(StateName.kalunguai_Attack4_end);
         att_feitui.SetActive(true);
-        EnemyAttBox box_attFeitui = att_feitui.GetComponent<EnemyAttBox>();
-        box_attFeitui.init(att);
-        isTrue = true;
-        while (isTrue)          //飞行过程
+        att_feitui.GetComponent<EnemyAttBox>().init(att);
+        isMoving = true;
+        while (isMoving)          //飞行过程
         {
             //攻击--飞到摄像机的左右+- 8个单位
             if (isGoLeft)
@@ -1310,14 +1307,14 @@ public class Boss_0_KaLunGuai : MyEnemy
                 // The dash ends 8 units past the camera center captured at the start.
                 if (transform.position.x < v3_Cam.x - 8f)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             if (!isGoLeft)
             {
                 if (transform.position.x > v3_Cam.x + 8f)
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             yield return null;
@@ -1495,23 +1492,23 @@ public class Boss_0_KaLunGuai : MyEnemy
         float angle = 0;
         for (int j = 0; j < 1; j++)
         {
-            Bullet_ZhuiZongDaoDan bullet0 = Instantiate(bullet);
-            bullet0.gameObject.SetActive(true);
-            bullet0.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
+            Bullet_ZhuiZongDaoDan missile = Instantiate(bullet);
+            missile.gameObject.SetActive(true);
+            missile.init(dir, atk_daodan, bullet_Speed, bullet_lifeTime);
             // Unlike doEvent_DaoDan, this aims at a random point: up to 1.5 units to either side
             // and 0.5–2 units above the player.
             Vector3 tagPos = new Vector3(m_playerController.transform.position.x + Random.Range(-1.5f, 1.5f), m_playerController.transform.position.y + Random.Range(0.5f, 2f), 0);
             if (dir == 1)
             {
-                bullet0.setTagPos(tagPos, angle + j * 10);
+                missile.setTagPos(tagPos, angle + j * 10);
             }
             else
             {
-                bullet0.setTagPos(tagPos, 180f - (angle + j * 10));
+                missile.setTagPos(tagPos, 180f - (angle + j * 10));
             }
 
 
-            bullet0.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
+            missile.transform.position = new Vector3(firePosition.position.x, firePosition.position.y, 0);
         }
     }
 }

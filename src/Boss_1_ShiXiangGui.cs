@@ -145,25 +145,25 @@ public class Boss_1_ShiXiangGui : MyEnemy
         resetIdleTime();
         resetRunTime();
         groundLaskLayer = LayerMask.GetMask("Map");
-        int mapId = 0;
+        int modelIndex = 0;
         // Map 11 reads index 0 of the BossDataAll tables; every other map reads index 1.
         if (GameRunSetting.getMapId() == 11)
         {
-            mapId = 0;
+            modelIndex = 0;
         }
         else
         {
-            mapId = 1;
+            modelIndex = 1;
         }
-        hp = BossDataAll.instance.boss1_hp[mapId];
+        hp = BossDataAll.instance.boss1_hp[modelIndex];
         hpMax = hp;
-        att = BossDataAll.instance.boss1_attackHit[mapId];
+        att = BossDataAll.instance.boss1_attackHit[modelIndex];
         // Cannon and laser damage both take the attack value loaded here, replacing their field
         // defaults.
         atk_paoDan = att;
         att_jiguang = att;
-        bodyAtt = BossDataAll.instance.boss1_bodyHit[mapId];
-        collisionsTimeMax = BossDataAll.instance.boss1_attackWait[mapId];
+        bodyAtt = BossDataAll.instance.boss1_bodyHit[modelIndex];
+        collisionsTimeMax = BossDataAll.instance.boss1_attackWait[modelIndex];
         Debug.Log("hp==" + hp + " att=" + att + "  bodyAtt=" + bodyAtt + " collisionsTimeMax=" + collisionsTimeMax);
 
         resetAttTime();
@@ -566,11 +566,11 @@ public class Boss_1_ShiXiangGui : MyEnemy
        
             // A directional hit counts only when the hero faces the boss: the hero's side of the
             // boss and its facing must be opposite.
-            int tempdir = m_playerController.IsAtLeftOf(centerPosition.position);
+            int bearSide = m_playerController.IsAtLeftOf(centerPosition.position);
             bearDir = m_playerController.getDir();
             if (isDir)
             {
-                if (tempdir == -1)
+                if (bearSide == -1)
                 {
                     if (bearDir == 1)
                     {
@@ -721,8 +721,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
         {
             // A drop greater than 2 means there is no ground about 1 unit below the point 2 units
             // ahead, so there is a ledge in the facing direction.
-            bool ret = SampleHeight(transform.position + Vector3.left * 2) > 2f;
-            return ret;
+            return SampleHeight(transform.position + Vector3.left * 2) > 2f;
         }
         return false;
     }
@@ -730,8 +729,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
     {
         if (dir == 1)
         {
-            bool ret = SampleHeight(transform.position + Vector3.right * 2) > 2f;
-            return ret;
+            return SampleHeight(transform.position + Vector3.right * 2) > 2f;
         }
         return false;
     }
@@ -899,10 +897,10 @@ public class Boss_1_ShiXiangGui : MyEnemy
         }
         setState(StateName.shixiangguai_chongci);
         eff_ChongCi.SetActive(true);
-        bool isTrue = true;
+        bool isMoving = true;
         // The loop ends only once the target x is reached or passed in the facing direction, and
         // the mark is saved only then.
-        while (isTrue)
+        while (isMoving)
         {
             if (dir == -1)
             {
@@ -910,7 +908,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 if (transform.position.x <= (v3_Cam.x + chongci_TagX))
                 {
                         velocity.x = 0;
-                        isTrue = false;
+                        isMoving = false;
                         indexChongCiTag = newTagIndex;
                 }
             }
@@ -920,7 +918,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 if (transform.position.x >= (v3_Cam.x + chongci_TagX))
                 {
                     velocity.x = 0;
-                    isTrue = false;
+                    isMoving = false;
                     indexChongCiTag = newTagIndex;
                 }
             }
@@ -982,15 +980,15 @@ public class Boss_1_ShiXiangGui : MyEnemy
         setState(StateName.shixiangguai_fly);
         float movexTag = moveTag * r_attack1_tagOffx;
 
-        bool isTrue = true;
-        while (isTrue)
+        bool isMoving = true;
+        while (isMoving)
         {
             if (movexTag < 0)
             {
                 velocity.x = -speed_attack1_move;
                 if (transform.position.x <= (movexTag + v3_Cam.x))
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             else
@@ -998,7 +996,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 velocity.x = speed_attack1_move;
                 if (transform.position.x >= (movexTag + v3_Cam.x))
                 {
-                    isTrue = false;
+                    isMoving = false;
                 }
             }
             yield return null;
