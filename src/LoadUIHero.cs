@@ -32,7 +32,7 @@ public class LoadUIHero : MonoBehaviour
   public void LoadHeroMoxing()
   {
     GameObject obj = null;
-    obj = Instantiate(Model) as GameObject;
+    obj = Instantiate(Model);
     obj.transform.SetParent(null);
     LobbyHUDControl.Instance.moxingCamera = obj.transform.gameObject;
     // The model prefab's first 5 children are the heroes in hero-index order, and child 5 is the
