@@ -10,7 +10,7 @@ public class HuapoController : MonoBehaviour {
     public bool isStop;
     public bool isMoveLeft;
     Transform parent;
-    Vector2 ssss;
+    Vector2 slideVelocity;
     // Use this for initialization
     public void Start() {
         state = 0;
@@ -21,7 +21,7 @@ public class HuapoController : MonoBehaviour {
     public void OnTriggerEnter(Collider other) {
         if (other.CompareTag("Player")) {
             player = other.gameObject.GetComponent<Bear0Controller>();
-            logic(this.player);
+            setSlideVelocity(this.player);
             player.OnEnterHuapo(this);
         }
     }
@@ -38,7 +38,7 @@ public class HuapoController : MonoBehaviour {
         }
     }
 
-    void logic(Bear0Controller mybear) {
+    void setSlideVelocity(Bear0Controller mybear) {
         float eu = 0;
         // Maps the 0..360 Euler z to -180..180 so the cos/sin below work on the smallest tilt,
         // e.g. 330 becomes -30.
@@ -50,32 +50,32 @@ public class HuapoController : MonoBehaviour {
 
         // Magnitudes only; signs are set by quadrant next. With speed 20 and tilt 30, x is about
         // 17.3 and y is 10.
-        ssss.x = Mathf.Abs(speed * Mathf.Cos(Mathf.Abs(eu) * Mathf.PI / 180));
-        ssss.y = Mathf.Abs(speed * Mathf.Sin(Mathf.Abs(eu) * Mathf.PI/ 180));
+        slideVelocity.x = Mathf.Abs(speed * Mathf.Cos(Mathf.Abs(eu) * Mathf.PI / 180));
+        slideVelocity.y = Mathf.Abs(speed * Mathf.Sin(Mathf.Abs(eu) * Mathf.PI/ 180));
         //logic of direction
         if (parent.rotation.eulerAngles.z >= 0 &&parent.rotation.eulerAngles.z <= 90){
         }
         else if (parent.rotation.eulerAngles.z > 90 && parent.rotation.eulerAngles.z <= 180){
-            ssss.x = -ssss.x;
+            slideVelocity.x = -slideVelocity.x;
         }
         else if (parent.rotation.eulerAngles.z >= 270 && parent.rotation.eulerAngles.z < 360){
-            ssss.y = -ssss.y;
+            slideVelocity.y = -slideVelocity.y;
         }
         else if (parent.rotation.eulerAngles.z >= 180 && parent.rotation.eulerAngles.z < 270){
-            ssss.x = -ssss.x;
-            ssss.y = -ssss.y;
+            slideVelocity.x = -slideVelocity.x;
+            slideVelocity.y = -slideVelocity.y;
         }
 
         // isMoveLeft flips both components and the facing, so the same slope can push either way.
         if (isMoveLeft){
-            ssss.x = ssss.x * -1;
-            ssss.y = ssss.y * -1;
+            slideVelocity.x = slideVelocity.x * -1;
+            slideVelocity.y = slideVelocity.y * -1;
             player.setDir(-1);
         }else{
             player.setDir(1);
         }
 
         // Overwrites the player's velocity outright rather than adding to it.
-        mybear.moveDirection = ssss;
+        mybear.moveDirection = slideVelocity;
     }
 }
