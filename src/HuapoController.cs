@@ -9,13 +9,13 @@ public class HuapoController : MonoBehaviour {
     public float speed = 20;
     public bool isStop;
     public bool isMoveLeft;
-    Transform parent;
+    Transform slope;
     Vector2 slideVelocity;
     // Use this for initialization
     public void Start() {
         state = 0;
         player = GameManager.CurPigController;
-        parent = transform;
+        slope = transform;
     }
 
     public void OnTriggerEnter(Collider other) {
@@ -42,10 +42,10 @@ public class HuapoController : MonoBehaviour {
         float eu = 0;
         // Maps the 0..360 Euler z to -180..180 so the cos/sin below work on the smallest tilt,
         // e.g. 330 becomes -30.
-        if (parent.rotation.eulerAngles.z < 180)
-            eu = parent.rotation.eulerAngles.z;
+        if (slope.rotation.eulerAngles.z < 180)
+            eu = slope.rotation.eulerAngles.z;
         else
-            eu = parent.rotation.eulerAngles.z - 360;
+            eu = slope.rotation.eulerAngles.z - 360;
 
 
         // Magnitudes only; signs are set by quadrant next. With speed 20 and tilt 30, x is about
@@ -53,15 +53,15 @@ public class HuapoController : MonoBehaviour {
         slideVelocity.x = Mathf.Abs(speed * Mathf.Cos(Mathf.Abs(eu) * Mathf.PI / 180));
         slideVelocity.y = Mathf.Abs(speed * Mathf.Sin(Mathf.Abs(eu) * Mathf.PI/ 180));
         //logic of direction
-        if (parent.rotation.eulerAngles.z >= 0 &&parent.rotation.eulerAngles.z <= 90){
+        if (slope.rotation.eulerAngles.z >= 0 &&slope.rotation.eulerAngles.z <= 90){
         }
-        else if (parent.rotation.eulerAngles.z > 90 && parent.rotation.eulerAngles.z <= 180){
+        else if (slope.rotation.eulerAngles.z > 90 && slope.rotation.eulerAngles.z <= 180){
             slideVelocity.x = -slideVelocity.x;
         }
-        else if (parent.rotation.eulerAngles.z >= 270 && parent.rotation.eulerAngles.z < 360){
+        else if (slope.rotation.eulerAngles.z >= 270 && slope.rotation.eulerAngles.z < 360){
             slideVelocity.y = -slideVelocity.y;
         }
-        else if (parent.rotation.eulerAngles.z >= 180 && parent.rotation.eulerAngles.z < 270){
+        else if (slope.rotation.eulerAngles.z >= 180 && slope.rotation.eulerAngles.z < 270){
             slideVelocity.x = -slideVelocity.x;
             slideVelocity.y = -slideVelocity.y;
         }
