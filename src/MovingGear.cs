@@ -2,7 +2,7 @@ using UnityEngine;
 using DG.Tweening;
 
 public class MovingGear : MonoBehaviour {
-    private DOTweenPath dt;
+    private DOTweenPath tweenPath;
     private bool isMove = true;
 
     // Use this for initialization
@@ -10,7 +10,7 @@ public class MovingGear : MonoBehaviour {
     {
         if (transform.Find("Path") != null && transform.Find("Path").GetComponent<DOTweenPath>())
         {
-            dt = transform.Find("Path").GetComponent<DOTweenPath>();
+            tweenPath = transform.Find("Path").GetComponent<DOTweenPath>();
         }
     }
     
@@ -20,9 +20,9 @@ public class MovingGear : MonoBehaviour {
         // isMove stops these calls from repeating every frame.
         if (LevelControl._Instance != null && LevelControl._Instance.isPause)
         {
-            if (dt != null && isMove)
+            if (tweenPath != null && isMove)
             {
-                dt.DOPause();
+                tweenPath.DOPause();
                 isMove = false;
             }
             return;
@@ -31,7 +31,7 @@ public class MovingGear : MonoBehaviour {
         {
             if (!isMove)
             {
-                dt.DOPlay();
+                tweenPath.DOPlay();
                 isMove = true;
             }
         }
