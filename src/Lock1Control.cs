@@ -125,16 +125,14 @@ public class Lock1Control : OrganBase {
     public override void activation() {
         for (int i = 0; i < target.Length; i++) {
             // Each target must carry an OrganBase, or this throws.
-            OrganBase temp = target[i].GetComponent<OrganBase>();
-            temp.setActivation();
+            target[i].GetComponent<OrganBase>().setActivation();
         }
         isActivation = true;
     }
 
     public override void deactivation() {
         for (int i = 0; i < target.Length; i++) {
-            OrganBase temp = target[i].GetComponent<OrganBase>();
-            temp.setDeactivation();
+            target[i].GetComponent<OrganBase>().setDeactivation();
         }
     }
 

@@ -108,31 +108,27 @@ isDir 玩家的默认朝向 true 为右 false 为左
     }
     public override void activation() {
         for (int i = 0; i < target.Length; i++) {
-            OrganBase temp = target[i].GetComponent<OrganBase>();
-            temp.setActivation();
+            target[i].GetComponent<OrganBase>().setActivation();
         }
         isActivation = true;
     }
 
     public override void deactivation() {
         for(int i = 0; i < target.Length; i++) {
-            OrganBase temp = target[i].GetComponent<OrganBase>();
-            temp.setDeactivation();
+            target[i].GetComponent<OrganBase>().setDeactivation();
         }
     }
 
     void activateTargets() {
         for (int i = 0; i < target.Length; i++) {
-            OrganBase temp = target[i].GetComponent<OrganBase>();
-            temp.setActivation();
+            target[i].GetComponent<OrganBase>().setActivation();
         }
         isActivation = true;
     }
 
     void de() {
         for (int i = 0; i < target.Length; i++) {
-            OrganBase temp = target[i].GetComponent<OrganBase>();
-            temp.setDeactivation();
+            target[i].GetComponent<OrganBase>().setDeactivation();
         }
     }
 
