@@ -23,8 +23,7 @@ public class FireBoxControl : OrganBase {
         // moves.
         if (GetComponent<Rigidbody>() == null)
         {
-            var temp = gameObject.AddComponent<Rigidbody>();
-            temp.constraints = RigidbodyConstraints.FreezeAll;
+            gameObject.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
         }
 
         m_attack = PigData.instance.GetOrganAtt();

@@ -41,8 +41,7 @@ public class Sunkens : OrganBase
         tag = "DropOrgan";
         if (GetComponent<Rigidbody>() == null)
         {
-            var temp = gameObject.AddComponent<Rigidbody>();
-            temp.constraints = RigidbodyConstraints.FreezeAll;
+            gameObject.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;
         }
 
         m_attack = PigData.instance.GetOrganAtt();
