@@ -24,10 +24,10 @@ public class Lock1Control : OrganBase {
     public Transform showTarget;
     public bool isLook;
 
-    List<GameObject> temp = new List<GameObject>();
+    List<GameObject> onPlate = new List<GameObject>();
     public void Update() {
         // An object destroyed on the plate never sends its exit, so it is dropped here.
-        temp.RemoveAll(o => o == null);
+        onPlate.RemoveAll(o => o == null);
         switch (myType) {
             case Type.Normal:
 
@@ -35,7 +35,7 @@ public class Lock1Control : OrganBase {
             case Type.Countdown:
                 // Countdown: once nothing is on the plate and the camera is not on an organ, it
                 // releases after countdownTimeMax seconds.
-                if (isActivation && (temp.Count == 0) && !BearCameraController.isCamLookOrgan) {
+                if (isActivation && (onPlate.Count == 0) && !BearCameraController.isCamLookOrgan) {
                     countdownTime -= Time.deltaTime;
                     if (countdownTime <= 0) {
                         countdownTime = countdownTimeMax;
@@ -46,7 +46,7 @@ public class Lock1Control : OrganBase {
                 break;
             case Type.Out:
                 // Out: releases as soon as the plate is empty.
-                if (isActivation && (temp.Count == 0)) {
+                if (isActivation && (onPlate.Count == 0)) {
                     isActivation = false;
                     item.DOLocalMoveY(0.17f, 0.2f).OnComplete(lookTargetClose);
                 }
@@ -57,17 +57,17 @@ public class Lock1Control : OrganBase {
         bool isFristPlayer = false;
         // Drops a duplicate Player entry, at most one per frame, so double triggers cannot keep
         // the plate held.
-        for (int i = 0; i < temp.Count; i++) {
+        for (int i = 0; i < onPlate.Count; i++) {
 
-            if ("Player" == temp[i].tag) {
+            if ("Player" == onPlate[i].tag) {
                 if (isFristPlayer) {
-                    temp.Remove(temp[i]);
+                    onPlate.Remove(onPlate[i]);
                     break;
                 }
                 isFristPlayer = true;
 
             }
-            if ("Box1" == temp[i].tag) {
+            if ("Box1" == onPlate[i].tag) {
             }
         }
     }
@@ -75,7 +75,7 @@ public class Lock1Control : OrganBase {
     public void OnTriggerEnter(Collider other) {
         if (other.tag == "Player" || other.tag == "Box1" || other.tag == "SnowBall" || other.tag == "Scene_SafeStone") {
             // Each entering object presses the plate again and replays the smoke and sound.
-            temp.Add(other.gameObject);
+            onPlate.Add(other.gameObject);
 
             item.DOLocalMoveY(-0.17f, 0.2f).OnComplete(lookTarget);
             if (smoke) {
@@ -89,7 +89,7 @@ public class Lock1Control : OrganBase {
 
     public void OnTriggerExit(Collider other) {
         if (other.tag == "Player" || other.tag == "Box1" || other.tag == "SnowBall" || other.tag == "Scene_SafeStone") {
-            temp.Remove(other.gameObject);
+            onPlate.Remove(other.gameObject);
         }
     }
     private void lookTarget() {
