@@ -126,7 +126,7 @@ isDir 玩家的默认朝向 true 为右 false 为左
         isActivation = true;
     }
 
-    void de() {
+    void deactivateTargets() {
         for (int i = 0; i < target.Length; i++) {
             target[i].GetComponent<OrganBase>().setDeactivation();
         }
