@@ -19,7 +19,7 @@ public class OrganBase : MonoBehaviour
     public OrganType m_curType;
     public Transform ShoutDownTran;
     public Vector3 OrganDropForce;
-    private Rigidbody temp;
+    private Rigidbody dropBody;
     private bool isDropDown;
     private BoxCollider[] organBaseBoxColliders;
 
@@ -93,11 +93,11 @@ public class OrganBase : MonoBehaviour
         // The X part is signed by the player's facing, so the trap flies away from the hero. This
         // changes the serialized field itself, so the sign would flip again on a second drop.
         OrganDropForce.Set(OrganDropForce.x * GameManager.CurPigController.getDir(), OrganDropForce.y, OrganDropForce.z);
-        temp = GetComponent<Rigidbody>();
-        temp.AddForce(OrganDropForce, ForceMode.Force);
-        temp.useGravity = true;
-        temp.isKinematic = false;
-        temp.constraints = RigidbodyConstraints.None;
+        dropBody = GetComponent<Rigidbody>();
+        dropBody.AddForce(OrganDropForce, ForceMode.Force);
+        dropBody.useGravity = true;
+        dropBody.isKinematic = false;
+        dropBody.constraints = RigidbodyConstraints.None;
         // After 10 seconds both position and rotation are locked, so the dropped trap stays where
         // it landed.
         Invoke("FreezeRigibody", 10f);
@@ -110,7 +110,7 @@ public class OrganBase : MonoBehaviour
 
     void FreezeRigibody()
     {
-        temp.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePosition;
+        dropBody.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePosition;
     }
 
 
