@@ -65,7 +65,7 @@ public class BombController : MonoBehaviour {
 			attPlayer();
 		}
 
-		GameObject tempBoomEffect = (GameObject)Instantiate (effectBoom);
+		GameObject tempBoomEffect = Instantiate (effectBoom);
 
 		tempBoomEffect.transform.position = transform.position + Vector3.up * 0.5f;
 

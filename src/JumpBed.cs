@@ -68,7 +68,7 @@ public class JumpBed : MonoBehaviour {
     void OnTriggerEnter(Collider collider) {
         Bear0Controller bc = collider.gameObject.GetComponent<Bear0Controller>();
         // Anything without a Bear0Controller is ignored.
-        if (!(bool)bc) return;    //如果不是玩家 返回
+        if (!bc) return;    //如果不是玩家 返回
 
         //修正目标跳力
         float posX = collider.transform.position.x;
