@@ -38,8 +38,7 @@ public class Hole : MonoBehaviour {
         yield return new WaitForSeconds(1);
         BearCameraController.Instance.isPigDropInHole = false;
 
-        Transform tr = Checkpoint.CurrentCheckpoint.transform;
         // Placed 1 unit above the checkpoint.
-        GameManager.CurPigController.transform.position = tr.position + new Vector3(0, 1, 0);
+        GameManager.CurPigController.transform.position = Checkpoint.CurrentCheckpoint.transform.position + new Vector3(0, 1, 0);
     }
 }
