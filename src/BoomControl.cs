@@ -66,9 +66,9 @@ public class BoomControl : OrganBase
             attPlayer();
 
         }
-        GameObject temp = GameObject.Instantiate(effectBoom);
-        temp.transform.position = transform.position + Vector3.up * 0.5f;
-        Destroy(temp, 1.5f);
+        GameObject boomEffect = GameObject.Instantiate(effectBoom);
+        boomEffect.transform.position = transform.position + Vector3.up * 0.5f;
+        Destroy(boomEffect, 1.5f);
         // The trap removes itself on every explosion, whether or not the player was hit.
         Destroy(gameObject);
         Music.Instance().playSound("JG_zibao");
