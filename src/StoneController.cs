@@ -105,7 +105,7 @@ public class StoneController : MonoBehaviour
         {
             state = -1;
             // -1 blocks further activation while shaking, because only state 0 can start a drop.
-            transform.DOPunchPosition(shakePower, shakeTime, 10, 1f, false).SetEase(Ease.Linear).OnComplete(att);
+            transform.DOPunchPosition(shakePower, shakeTime, 10, 1f, false).SetEase(Ease.Linear).OnComplete(startDrop);
         }
             
     }
@@ -161,7 +161,7 @@ public class StoneController : MonoBehaviour
         BearCameraController.Instance.shakeCam();
     }
 
-    private void att()
+    private void startDrop()
     {
         // Snaps back to the start spot in case the shake left an offset.
         transform.position = initPosition;
