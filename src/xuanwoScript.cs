@@ -9,7 +9,7 @@ public class xuanwoScript : MonoBehaviour {
 
 	private Transform mTransform;
 	private int id;
-	private bool boo;
+	private bool isStarted;
 	// Use this for initialization
 	void Start () 
 	{
@@ -20,10 +20,10 @@ public class xuanwoScript : MonoBehaviour {
 	void Update () 
 	{
 		// Starts the chain once on the first Update, after Start has cached the transform.
-		if(!boo)
+		if(!isStarted)
 		{
 			setXiao();
-			boo=true;
+			isStarted=true;
 		}
 	}
 	void  setXiao()
