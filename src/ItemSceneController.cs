@@ -275,7 +275,7 @@ public class ItemSceneController : MonoBehaviour
 
             // The scroll origin is the Left x and Down y at camera depth -25.5; layer offsets are
             // measured from this point.
-            lastCamPos.Set(Left.position.x, Down.position.y, -25.5f);
+            lastCamPos.Set(Left.position.x, Down.position.y, cameraPosZ);
 
 
             Debug.Log(cameraController.transform.position.x + "////////////" + lastBackPos1.x);
