@@ -802,10 +802,7 @@ public class Boss_0_KaLunGuai : MyEnemy
         {
             hp = 0;
             setState(StateName.kalunguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         else
         {
@@ -860,9 +857,7 @@ public class Boss_0_KaLunGuai : MyEnemy
         {
             hp = 0;
             setState(StateName.kalunguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
@@ -880,9 +875,7 @@ public class Boss_0_KaLunGuai : MyEnemy
         {
             hp = 0;
             setState(StateName.kalunguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
@@ -1007,9 +1000,7 @@ public class Boss_0_KaLunGuai : MyEnemy
         {
             hp = 0;
             setState(StateName.kalunguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         else
         {

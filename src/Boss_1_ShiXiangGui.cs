@@ -604,9 +604,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
                 hp = 0;
                 setState(StateName.shixiangguai_Die);
 
-                GameData.Instance.setRenwu(4, 1);
-                GameData.Instance.setChengjiu(4, 1);
-                GameRunSetting.setBossDead(true);
+                countBossKill();
             }
             else
             {
@@ -647,9 +645,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
         {
             hp = 0;
             setState(StateName.shixiangguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
@@ -664,9 +660,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
         {
             hp = 0;
             setState(StateName.shixiangguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         gameUiScript.Instance.setBossHp(hp, (int)hpMax);
     }
@@ -837,9 +831,7 @@ public class Boss_1_ShiXiangGui : MyEnemy
         {
             hp = 0;
             setState(StateName.shixiangguai_Die);
-            GameData.Instance.setRenwu(4, 1);
-            GameData.Instance.setChengjiu(4, 1);
-            GameRunSetting.setBossDead(true);
+            countBossKill();
         }
         else
         {

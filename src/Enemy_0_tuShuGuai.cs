@@ -410,9 +410,7 @@ public class Enemy_0_tuShuGuai : MyEnemy
         {
             setState(StateName.Die);
             hp = 0;
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else if (state != StateName.Attack1 && state != StateName.Drilling0 && state != StateName.Unthread1)
@@ -470,9 +468,7 @@ public class Enemy_0_tuShuGuai : MyEnemy
         {
 
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -499,9 +495,7 @@ public class Enemy_0_tuShuGuai : MyEnemy
         {
 
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -645,9 +639,7 @@ public class Enemy_0_tuShuGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else if (state != StateName.Attack1 && state != StateName.Drilling0 && state != StateName.Unthread1)

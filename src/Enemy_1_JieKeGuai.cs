@@ -369,9 +369,7 @@ public class Enemy_1_JieKeGuai : MyEnemy
         {
             setState(StateName.Die);
             hp = 0;
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else if (state != StateName.Attack)
@@ -413,9 +411,7 @@ public class Enemy_1_JieKeGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -434,9 +430,7 @@ public class Enemy_1_JieKeGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -551,9 +545,7 @@ public class Enemy_1_JieKeGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else if (state != StateName.Attack)

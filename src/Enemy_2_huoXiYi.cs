@@ -648,9 +648,7 @@ public class Enemy_2_huoXiYi : MyEnemy
             // Die is set before hp is clamped to 0.
             setState(StateName.Die);
             hp = 0;
-            GameData.Instance.setRenwu(2, 1); //击杀1个火西猪  
-            GameData.Instance.setChengjiu(0, 1); //击杀1个火西猪
-            GameRunSetting.setAddNum_killEnemy(); //击杀火西猪
+            countKill(); //击杀1个火西猪
             DropItem();
         }
         else
@@ -700,9 +698,7 @@ public class Enemy_2_huoXiYi : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -722,9 +718,7 @@ public class Enemy_2_huoXiYi : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -859,9 +853,7 @@ public class Enemy_2_huoXiYi : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else

@@ -373,9 +373,7 @@ public class Enemy_3_TieLongGuai : MyEnemy
         {
             setState(StateName.Die); //死亡
             this.hp = 0;
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else if (state != StateName.Attack)
@@ -416,9 +414,7 @@ public class Enemy_3_TieLongGuai : MyEnemy
         if (this.hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -436,9 +432,7 @@ public class Enemy_3_TieLongGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
     }
@@ -549,9 +543,7 @@ public class Enemy_3_TieLongGuai : MyEnemy
         if (hp <= 0)
         {
             setState(StateName.Die);
-            GameData.Instance.setRenwu(2, 1);
-            GameData.Instance.setChengjiu(0, 1);
-            GameRunSetting.setAddNum_killEnemy();
+            countKill();
             DropItem();
         }
         else if (state != StateName.Attack)

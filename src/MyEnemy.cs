@@ -134,6 +134,22 @@ public class MyEnemy : MyActor
 	public virtual void fireAtt (int att)
 	{
 	}
+
+	/// <summary>The task, achievement and level counts of a kill, on every path that kills.</summary>
+	protected void countKill ()
+	{
+		GameData.Instance.setRenwu (2, 1);
+		GameData.Instance.setChengjiu (0, 1);
+		GameRunSetting.setAddNum_killEnemy ();
+	}
+
+	/// <summary>The task, achievement and boss-dead flag of a boss's death, on every path that kills it.</summary>
+	protected void countBossKill ()
+	{
+		GameData.Instance.setRenwu (4, 1);
+		GameData.Instance.setChengjiu (4, 1);
+		GameRunSetting.setBossDead (true);
+	}
 }
 
 public class MyEnemyData : MonoBehaviour
