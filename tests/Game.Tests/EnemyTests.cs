@@ -338,10 +338,7 @@ public class EnemyTests
     public void BossSkillsHitTheHero(int map, System.Type bossType, string events)
     {
         var p = Level(map);
-        ClearAllBut("bossArena");
-        WalkTo(p, EnemyScene.ArenaX, 15);
-        Assert.True(p.Until(() => gameUiScript.Instance.bossHpObj.activeSelf, 12));
-        var boss = (MyEnemy)Object.FindObjectOfType(bossType);
+        var boss = Boss(p, bossType);
         boss.enabled = false;
         p.Wait(Bear0Controller.PRT_TIME);
         int hp = Pig.Props.HP;
